@@ -1,0 +1,9 @@
+namespace CalvaTro
+{
+  //============================================================================
+  // DELEGATE
+  public delegate bool deltypeEagleOpen(WhichAppIsRunning eWhichAppIsRunning,
+                                        bool bAppSupportsDemoMode,
+                                        ScannerForm formClient);
+
+}
