@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Management;
 using System.IO;
 using ComponentFactory.Krypton.Toolkit;
-using DorriLix.Stunning_Forms;
-using DorriLix.Stunning_Charts;
 
 namespace CalvaTro
 {

@@ -4,13 +4,9 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using DorriLix;
 using CalvaTro.Charts;
-using CalvaTro.WiFiDaq;
-using CalvaTro.Radio;
 using System.Threading;
 using System.Text.RegularExpressions;
-using Rawether;
 using Thread = System.Threading.Thread;
 using ComponentFactory.Krypton.Toolkit;
 using System.Management;
@@ -2101,7 +2097,7 @@ namespace CalvaTro
         /// five print nothing. At higher levels the constructor's many calls mark its progress, so
         /// the last line traced shows how far it got.
         /// </summary>
-        public static void DbgView_PrintFileAndLineNumber(String strAppName)
+        public static void DbgView_PrintFileAndLineNumber(String strAppName = "")
         {
             switch (OurDebugLevel) {
                 case DebugLevel.Zero:

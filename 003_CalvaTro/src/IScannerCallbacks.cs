@@ -2,7 +2,6 @@ using System;
 using CalvaTro.Charts;
 using System.Windows.Forms;
 using System.Collections;
-using DorriLix;
 
 namespace CalvaTro
 {

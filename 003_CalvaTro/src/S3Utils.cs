@@ -8,7 +8,6 @@ using System.IO;
 using Amazon.S3;
 using Amazon.S3.Model;
 using Amazon.S3.Transfer;
-using DorriLix;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Management;

@@ -17,7 +17,7 @@ namespace CalvaTro
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmCheckForNewVersion));
-            this.customPanel1 = new DorriLix.CustomPanel();
+            this.customPanel1 = new ControlsBRAVATIX.CustomPanel();
             this.textBox1 = new System.Windows.Forms.TextBox();
             this.timerCheckProductVersion = new System.Windows.Forms.Timer(this.components);
             this.linklblFileUrl = new System.Windows.Forms.LinkLabel();
@@ -156,7 +156,7 @@ namespace CalvaTro
         private System.Windows.Forms.Timer timerCheckProductVersion;
         private System.Windows.Forms.LinkLabel linklblFileUrl;
         private System.Windows.Forms.Button btnFinished;
-        private DorriLix.CustomPanel customPanel1;
+        private ControlsBRAVATIX.CustomPanel customPanel1;
         private ComponentFactory.Krypton.Toolkit.KryptonLabel kryptonLabel1;
         private ComponentFactory.Krypton.Toolkit.KryptonLabel kryptonLabel2;
         private ComponentFactory.Krypton.Toolkit.KryptonLabel lblInstalledVersion;
