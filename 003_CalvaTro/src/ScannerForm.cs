@@ -25,6 +25,9 @@ namespace CalvaTro
             DataGlobals.MainForm = this;
 
             m_MenuStrip = new MenuStrip();
+            ToolStripMenuItem oHelpMenu = new ToolStripMenuItem("Help");
+            oHelpMenu.DropDownItems.Add("Check for New Version", null, menuCheckForNewVersion_Click);
+            m_MenuStrip.Items.Add(oHelpMenu);
             m_TabControl = new TabControl();
             m_TabControl.Dock = DockStyle.Fill;
             Controls.Add(m_TabControl);
@@ -44,6 +47,15 @@ namespace CalvaTro
         public TabControl Pages
         {
             get { return m_TabControl; }
+        }
+
+        private void menuCheckForNewVersion_Click(object sender, EventArgs e)
+        {
+            Version oInstalled = DataGlobals.CurrentApplicationVersion ?? new Version(DataGlobals.AppVersionString);
+            using (frmCheckForNewVersion frm = new frmCheckForNewVersion(m_eApp.ToString(), oInstalled))
+            {
+                frm.ShowDialog(this);
+            }
         }
 
         protected override void OnHandleCreated(EventArgs e)
