@@ -15,6 +15,7 @@ using System.Net;
 using System.Net.Mail;
 using System.Drawing.Imaging;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 
 //
 // S3Utils - these are utilities for accessing a file hosted on Amazon S3.
@@ -24,30 +25,6 @@ using System.Text.RegularExpressions;
 
 namespace CalvaTro
 {
-	public enum WhichS3File : int
-	{
-		Unknown = 0,
-		// Base License Keys which we send to customers to activate their software.
-		LicenseKeyBaseCodes = 10,
-		
-		// [activation emails, activation numbers, activation-date, activation-limit]
-		ClearWavesActivations,
-		ClearWavesDeactivations,
-		ClearWavesLicenseKeys,
-		TouchstoneProActivations,
-		TouchstoneProDeactivations,
-		TouchstoneProLicenseKeys,
-		IntermodAssistActivations,
-		IntermodAssistDeactivations,
-		IntermodAssistLicenseKeys,
-		WifiSurveyorActivations,
-		WifiSurveyorDeactivations,
-		WifiSurveyorLicenseKeys,
-		TouchstoneMobileActivations,
-		TouchstoneMobileDeactivations,
-		TouchstoneMobileLicenseKeys
-	};
-
 	public class S3Utils
 	{
 		// ************************************************
@@ -143,15 +120,15 @@ namespace CalvaTro
 			{
 				if (System.IO.File.Exists(strLocalFullPathname) == true) System.IO.File.Delete(strLocalFullPathname);
 				//download the file from the cloud					
-				TransferUtility utilityDownloadFile = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
+				TransferUtility utilityDownloadFile = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, Amazon.RegionEndpoint.USEast1);
 				AsyncCallback downloadCallback_BaseCodes = new AsyncCallback(downloadComplete_BaseCodes);
 				TransferUtilityDownloadRequest dRequest = new TransferUtilityDownloadRequest();
 				dRequest.FilePath = strLocalFullPathname;
 				dRequest.BucketName = "example-software-registration";
 				dRequest.Key = WhichBaseCodesFile;
 				IsDownloadCompleted = false;
-				IAsyncResult asDown = utilityDownloadFile.BeginDownload(dRequest, downloadCallback_BaseCodes, null);
-				utilityDownloadFile.EndDownload(asDown);
+				Task asDown = utilityDownloadFile.DownloadAsync(dRequest).ContinueWith(t => { downloadCallback_BaseCodes(t); t.GetAwaiter().GetResult(); });
+				asDown.GetAwaiter().GetResult();
 			}
 			catch (AmazonS3Exception ex)
 			{
@@ -178,17 +155,17 @@ namespace CalvaTro
 			try
 			{
 				//upload the file on the cloud
-				TransferUtility fileTransferUtility_BaseCodes = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
+				TransferUtility fileTransferUtility_BaseCodes = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, Amazon.RegionEndpoint.USEast1);
 				AsyncCallback uploadCallback_BaseCodes = new AsyncCallback(uploadComplete_BaseCodes);
 				TransferUtilityUploadRequest uRequest = new TransferUtilityUploadRequest();
 				uRequest.FilePath = strLocalFullPathname;
 				uRequest.BucketName = "example-software-registration";
 				uRequest.Key = WhichBaseCodesFile;
 				uRequest.StorageClass = S3StorageClass.ReducedRedundancy;
-				uRequest.AddHeader("x-amz-acl", "public-read");
+				uRequest.CannedACL = S3CannedACL.PublicRead;
 				IsUploadCompleted = false;
-				IAsyncResult asUp = fileTransferUtility_BaseCodes.BeginUpload(uRequest, uploadCallback_BaseCodes, null);
-				fileTransferUtility_BaseCodes.EndUpload(asUp);
+				Task asUp = fileTransferUtility_BaseCodes.UploadAsync(uRequest).ContinueWith(t => { uploadCallback_BaseCodes(t); t.GetAwaiter().GetResult(); });
+				asUp.GetAwaiter().GetResult();
 			}
 			catch (AmazonS3Exception ex)
 			{
@@ -955,9 +932,9 @@ namespace CalvaTro
 					}
 				}
 
-				AmazonS3 client;
-				client = Amazon.AWSClientFactory.CreateAmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
-				DeleteObjectRequest request_deleteObject = new DeleteObjectRequest().WithBucketName(strBucketName).WithKey(strFolderFile);
+				IAmazonS3 client;
+				client = new AmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, new AmazonS3Config { RegionEndpoint = Amazon.RegionEndpoint.USEast1 });
+				DeleteObjectRequest request_deleteObject = new DeleteObjectRequest { BucketName = strBucketName, Key = strFolderFile };
 				client.DeleteObject(request_deleteObject);
 				bool bSuccess = LookupObject(strBucketName, strFolderFile);
 				if (bSuccess == false)
@@ -1000,9 +977,9 @@ namespace CalvaTro
 				strFolderFile = strFolderFile.Replace("//", "/");
 
 				// Insert a line into an S3 object...
-				AmazonS3 client_PutObject;
-				client_PutObject = Amazon.AWSClientFactory.CreateAmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
-				PutObjectRequest request_PutObject = new PutObjectRequest().WithBucketName(strBucketName).WithKey(strFolderFile);
+				IAmazonS3 client_PutObject;
+				client_PutObject = new AmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, new AmazonS3Config { RegionEndpoint = Amazon.RegionEndpoint.USEast1 });
+				PutObjectRequest request_PutObject = new PutObjectRequest { BucketName = strBucketName, Key = strFolderFile };
 				request_PutObject.InputStream = new MemoryStream();
 				client_PutObject.PutObject(request_PutObject);
 				bool bSuccess = LookupObject(strBucketName, strFolderFile);
@@ -1018,8 +995,8 @@ namespace CalvaTro
 		{
 			try
 			{
-				AmazonS3 client;
-				client = Amazon.AWSClientFactory.CreateAmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
+				IAmazonS3 client;
+				client = new AmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, new AmazonS3Config { RegionEndpoint = Amazon.RegionEndpoint.USEast1 });
 				ListObjectsRequest request3 = new ListObjectsRequest();
 				request3.BucketName = strBucketName;
 				do
@@ -1067,10 +1044,9 @@ namespace CalvaTro
 				DebugMessage1 = "LookupObject: you are here #1";
 				strFolder += "/";
 
-				AmazonS3 client;
-				client = Amazon.AWSClientFactory.CreateAmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
-				ListObjectsRequest request3 = new ListObjectsRequest().WithBucketName(strBucketName).WithPrefix(strFolder);
-				request3.InputStream = new MemoryStream();
+				IAmazonS3 client;
+				client = new AmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, new AmazonS3Config { RegionEndpoint = Amazon.RegionEndpoint.USEast1 });
+				ListObjectsRequest request3 = new ListObjectsRequest { BucketName = strBucketName, Prefix = strFolder };
 				string strFolder2 = "";
 				string strEmail2 = "";
 				string strKey2 = "";
@@ -1198,8 +1174,8 @@ namespace CalvaTro
 		{
 			try
 			{
-				AmazonS3 client;
-				client = Amazon.AWSClientFactory.CreateAmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
+				IAmazonS3 client;
+				client = new AmazonS3Client(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, new AmazonS3Config { RegionEndpoint = Amazon.RegionEndpoint.USEast1 });
 				ListObjectsRequest request3 = new ListObjectsRequest();
 				request3.BucketName = strBucketName;
 				do
@@ -1292,16 +1268,16 @@ namespace CalvaTro
 			try
 			{
 				//upload the file on the cloud					
-				TransferUtility file_process = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
+				TransferUtility file_process = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, Amazon.RegionEndpoint.USEast1);
 				AsyncCallback callback = new AsyncCallback(notused_uploadComplete);
 				TransferUtilityUploadRequest request = new TransferUtilityUploadRequest();
 				request.FilePath = filePath;
 				request.BucketName = bucketName;
 				request.Key = toPath;
 				request.StorageClass = S3StorageClass.ReducedRedundancy;	// slightly cheaper storage
-				request.AddHeader("x-amz-acl", "public-read");
-				IAsyncResult ans = file_process.BeginUpload(request, callback, null);
-				file_process.EndUpload(ans);
+				request.CannedACL = S3CannedACL.PublicRead;
+				Task ans = file_process.UploadAsync(request).ContinueWith(t => { callback(t); t.GetAwaiter().GetResult(); });
+				ans.GetAwaiter().GetResult();
 			}
 			catch (AmazonS3Exception e)
 			{
@@ -1323,14 +1299,14 @@ namespace CalvaTro
 			try
 			{
 				//download the file from the cloud					
-				TransferUtility fileDownload = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
+				TransferUtility fileDownload = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, Amazon.RegionEndpoint.USEast1);
 				AsyncCallback downloadCallback = new AsyncCallback(notused_downloadComplete);
 				TransferUtilityDownloadRequest request = new TransferUtilityDownloadRequest();
 				request.FilePath = filePath;
 				request.BucketName = bucketName;
 				request.Key = toPath;
-				IAsyncResult ans = fileDownload.BeginDownload(request, downloadCallback, null);
-				fileDownload.EndDownload(ans);
+				Task ans = fileDownload.DownloadAsync(request).ContinueWith(t => { downloadCallback(t); t.GetAwaiter().GetResult(); });
+				ans.GetAwaiter().GetResult();
 			}
 			catch (AmazonS3Exception e)
 			{
@@ -1490,7 +1466,7 @@ namespace CalvaTro
 			{
 				if (System.IO.File.Exists(strLocalFullPathname) == true) System.IO.File.Delete(strLocalFullPathname);
 				//download the file from the cloud					
-				TransferUtility fileDownload = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
+				TransferUtility fileDownload = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, Amazon.RegionEndpoint.USEast1);
 				AsyncCallback downloadCallback = new AsyncCallback(notused_downloadComplete_Registration);
 				TransferUtilityDownloadRequest request = new TransferUtilityDownloadRequest();
 				request.FilePath = strLocalFullPathname;
@@ -1498,8 +1474,8 @@ namespace CalvaTro
 				request.Key = notused_GetKeyName();
 				IsDownloadCompleted = false;
 
-				IAsyncResult ans = fileDownload.BeginDownload(request, downloadCallback, null);
-				fileDownload.EndDownload(ans);
+				Task ans = fileDownload.DownloadAsync(request).ContinueWith(t => { downloadCallback(t); t.GetAwaiter().GetResult(); });
+				ans.GetAwaiter().GetResult();
 			}
 			catch (AmazonS3Exception ex)
 			{
@@ -1527,18 +1503,18 @@ namespace CalvaTro
 			try
 			{
 				//upload the file on the cloud
-				TransferUtility fileTransferUtility_Registration = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY);
+				TransferUtility fileTransferUtility_Registration = new TransferUtility(MY_AWS_ACCESS_KEY_ID, MY_AWS_SECRET_KEY, Amazon.RegionEndpoint.USEast1);
 				AsyncCallback uploadCallback_Registration = new AsyncCallback(notused_uploadComplete_Registration);
 				TransferUtilityUploadRequest request3 = new TransferUtilityUploadRequest();
 				request3.FilePath = strLocalFullPathname;
 				request3.BucketName = notused_GetBucketName();
 				request3.Key = notused_GetKeyName();
 				request3.StorageClass = S3StorageClass.ReducedRedundancy;
-				request3.AddHeader("x-amz-acl", "public-read");
+				request3.CannedACL = S3CannedACL.PublicRead;
 				IsUploadCompleted = false;
 
-				IAsyncResult ans = fileTransferUtility_Registration.BeginUpload(request3, uploadCallback_Registration, null);
-				fileTransferUtility_Registration.EndUpload(ans);
+				Task ans = fileTransferUtility_Registration.UploadAsync(request3).ContinueWith(t => { uploadCallback_Registration(t); t.GetAwaiter().GetResult(); });
+				ans.GetAwaiter().GetResult();
 			}
 			catch (AmazonS3Exception ex)
 			{
