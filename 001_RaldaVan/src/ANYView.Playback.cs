@@ -49,7 +49,7 @@ namespace RaldaVan
         // REF: Sleuth_FullSpectrum2
         public override void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.NotSet)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }

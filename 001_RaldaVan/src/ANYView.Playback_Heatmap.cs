@@ -6,7 +6,6 @@ using ControlsBRAVATIX;
 using CalvaTro;
 using Gigasoft.ProEssentials;
 using Gigasoft.ProEssentials.Enums;
-using PelmeTec;
 using Helpers = CalvaTro.Helpers;
 
 namespace RaldaVan
@@ -107,7 +106,7 @@ namespace RaldaVan
         // REF: Sleuth_SpectrumHeatmap2
         public override void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.NotSet)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }

@@ -28,7 +28,7 @@ namespace RaldaVan
         public virtual void Recreate(InitialProperties props)
         {
             // Only assign if not set properly
-            if(props.PropChartingMode != ChartingMode.NotSet ) { ThisChartingMode = props.PropChartingMode;}
+            if(props.PropChartingMode != ChartingMode.NoChange ) { ThisChartingMode = props.PropChartingMode;}
             if (! props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
             {
                 BRAVATIX_ChartTitle = props.PropChartTitle;

@@ -107,7 +107,7 @@ namespace RaldaVan
                 // and style change.
                 switch (DataGlobals.ThisApp)
                 {
-                    case WhichAppIsRunning.Sleuth:
+                    case WhichAppIsRunning.WifiSleuth:
 						m_pesgo.PeAnnotation.Line.YAxisColor[3] = System.Drawing.Color.FromArgb(255, 255, 255);
                         m_pesgo.PeAnnotation.Line.YAxisText[3] = "               Threshold Trace";
                         break;
@@ -290,7 +290,7 @@ namespace RaldaVan
             {
                 switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.IsmMode_2400_5_Ghz:
+                    case IsmMode.ISM_24X:
                         float f2_4_Ghz_fBaseMHz = 2401000000;    // 2401 MHz
                         fChannelWidth = 22000000;                 // 22 MHz
                         fChannelHeight = 5000000;                // 5 Mhz
@@ -307,7 +307,7 @@ namespace RaldaVan
                             fChannelStartFreq = fChannelStartFreq + fChannelWidth / 20;
                         }
                         break;
-                    case IsmMode.IsmMode_5000_Ghz:
+                    case IsmMode.ISM_5X:
                         // In the 5 GHz mode, the start frequency comes from the channel table at
                         // this index, and every span is 20 MHz wide.
                         float f5_Ghz_fStartFreq = CalvaTro.IsmBand.ChannelStartFreqHZ(CalvaTro.IsmBand.AvailableChannels5X[iChannel]);
@@ -361,7 +361,7 @@ namespace RaldaVan
                 m_pesgo.PeAnnotation.Graph.Y[iAnnotation] = fChannelY;
                 // End caps (types 98 and 94) are only shown in the 2.4 GHz mode. The 5 GHz spans
                 // show just the line and label.
-                if (CalvaTro.IsmBand.Instance.CurrentIsmMode == IsmMode.IsmMode_2400_5_Ghz)
+                if (CalvaTro.IsmBand.Instance.CurrentIsmMode == IsmMode.ISM_24X)
                 {
                     m_pesgo.PeAnnotation.Graph.Type[iAnnotation] = bShow == true ? 98 : 0;
                 }
@@ -391,7 +391,7 @@ namespace RaldaVan
                 iAnnotation = iAnnotation + 1;
                 m_pesgo.PeAnnotation.Graph.X[iAnnotation] = fChannelEndFreq;
                 m_pesgo.PeAnnotation.Graph.Y[iAnnotation] = fChannelY;
-                if (CalvaTro.IsmBand.Instance.CurrentIsmMode == IsmMode.IsmMode_2400_5_Ghz)
+                if (CalvaTro.IsmBand.Instance.CurrentIsmMode == IsmMode.ISM_24X)
                 {
                     m_pesgo.PeAnnotation.Graph.Type[iAnnotation] = bShow == true ? 94 : 0;
                 }
@@ -409,10 +409,10 @@ namespace RaldaVan
                 fChannelTextY = fChannelY + (fMaxYVal - fMinYVal) / 50;
                 switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.IsmMode_2400_5_Ghz:
+                    case IsmMode.ISM_24X:
                         strText = "Ch " + CalvaTro.IsmBand.AvailableChannels24X[iChannel].ToString();
                         break;
-                    case IsmMode.IsmMode_5000_Ghz:
+                    case IsmMode.ISM_5X:
                         strText = "Ch " + CalvaTro.IsmBand.AvailableChannels5X[iChannel].ToString();
                         break;
                 }

@@ -4,7 +4,6 @@ using System.Diagnostics.Eventing;
 using System.Diagnostics.Eventing.Reader;
 using System.Security.AccessControl;
 using System.Data.SqlClient;
-using PelmeTec;
 using RaldaVan;
 using ControlsBRAVATIX;
 using Gigasoft.ProEssentials;
@@ -59,10 +58,10 @@ namespace RaldaVan
                     }
 
                 // 向图表控件传送数据
-                Api.PEvset(PeSpecial.HObject, (int)(PEPtyp.PEP_faXDATAINSUBSETS_POINTS), MyXData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)(Api.EnumSetDataOption.XDataEvery), MyXData, PeData.Subsets * PeData.Points);
                 // The count passed must equal Subsets * Points so the control reads exactly the
                 // filled portion of each array.
-                Api.PEvset(PeSpecial.HObject, (int)(PEPtyp.PEP_faYDATAINSUBSETS_POINTS), MyYData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)(Api.EnumSetDataOption.YDataEvery), MyYData, PeData.Subsets * PeData.Points);
             }
             catch (Exception ex)
             {
@@ -91,8 +90,8 @@ namespace RaldaVan
                     }
 
                 // 向图表控件传送数据
-                Api.PEvset(PeSpecial.HObject, (int)(PEPtyp.PEP_faXDATAINSUBSETS_POINTS), MyXData, PeData.Subsets * PeData.Points);
-                Api.PEvset(PeSpecial.HObject, (int)(PEPtyp.PEP_faYDATAINSUBSETS_POINTS), MyYData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)(Api.EnumSetDataOption.XDataEvery), MyXData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)(Api.EnumSetDataOption.YDataEvery), MyYData, PeData.Subsets * PeData.Points);
             }
             catch (Exception ex)
             {

@@ -152,8 +152,8 @@ namespace RaldaVan
                     pointValues[nSubset * m_pego.PeData.Points + nPoint] = 0.0F;
                 }
 
-            Api.PEvset(m_pego.PeSpecial.HObject, EPEProperty.PEP_faYData, pointData, m_pego.PeData.Subsets * m_pego.PeData.Points);
-            Api.PEvset(m_pego.PeSpecial.HObject, EPEProperty.PEP_faYDataValue, pointValues, m_pego.PeData.Subsets * m_pego.PeData.Points);
+            Api.PEvset(m_pego.PeSpecial.HObject, Api.EnumSetDataOption.YDataEvery, pointData, m_pego.PeData.Subsets * m_pego.PeData.Points);
+            Api.PEvset(m_pego.PeSpecial.HObject, Api.EnumSetDataOption.YDataEvery, pointValues, m_pego.PeData.Subsets * m_pego.PeData.Points);
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace RaldaVan
         #region CONSTRUCTORS
         public BasicChannelHeatmap() : base()
 		{
-			Constructor_I(ChartingMode.C_RFEXPLORER_6GEXT);
+			Constructor_I(ChartingMode.Heatmap);
 		}
         public BasicChannelHeatmap(ChartingMode eChartingMode) : base()
         {
@@ -155,8 +155,8 @@ namespace RaldaVan
 
                 // ZDATA takes the signal values and YDATA takes the sweep numbers. In the surface
                 // plot, colour follows Z and the rows follow Y.
-                Api.PEvset(PeSpecial.HObject, (int)PEprop2.ZDATA, MyYData, PeData.Subsets * MAX_FREQUENCIES);
-                Api.PEvset(PeSpecial.HObject, (int)PEprop2.YDATA, MyZData, PeData.Subsets * MAX_FREQUENCIES);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.ZDataEvery, MyYData, PeData.Subsets * MAX_FREQUENCIES);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.YDataEvery, MyZData, PeData.Subsets * MAX_FREQUENCIES);
             }
             catch (Exception exp)
             {
@@ -270,9 +270,9 @@ namespace RaldaVan
                     }
                 }
 
-                Api.PEvset(PeSpecial.HObject, (int)PEprop2.XDATA, MyXData, PeData.Subsets * PeData.Points);
-                Api.PEvset(PeSpecial.HObject, (int)PEprop2.ZDATA, MyYData, PeData.Subsets * PeData.Points);
-                Api.PEvset(PeSpecial.HObject, (int)PEprop2.YDATA, MyZData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, MyXData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.ZDataEvery, MyYData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.YDataEvery, MyZData, PeData.Subsets * PeData.Points);
 
                 // Labels are redrawn here because their positions come from the X and Y ranges
                 // used for this fill.
@@ -311,7 +311,7 @@ namespace RaldaVan
             int iOffsetX = (int)(dMinX + ((dMaxX - dMinX) * 0.102));
             int iIntervalX = (int)((dMaxX - dMinX) / ((double)iNChannels * 0.98));
 
-            if ((int)DataGlobals.CurrentRadioMode == (int)DataGlobals.WorkingModes.C_MODE_SCANNING_WIFI) { 
+            if ((int)DataGlobals.CurrentRadioMode == (int)RadioMode.Radio5x) { 
                 // In Wi-Fi scanning mode the start is pulled left to 80% of that offset.
                 iOffsetX = (int)((double)iOffsetX * 0.8); 
             }
@@ -335,7 +335,7 @@ namespace RaldaVan
 
                 PeAnnotation.Graph.Type[i] = Convert.ToInt32(GraphAnnotationType.NoSymbol);
                 PeAnnotation.Graph.Color[i] = Color.FromArgb(255, 255, 255);
-                if ((int)DataGlobals.CurrentRadioMode == (int)DataGlobals.WorkingModes.C_MODE_SCANNING_WIFI)
+                if ((int)DataGlobals.CurrentRadioMode == (int)RadioMode.Radio5x)
                 {
                     //Draw these with the channel numbers
                     PeAnnotation.Graph.Text[i] = s_aiAvailabelChannels_5x[i].ToString();
@@ -430,7 +430,7 @@ namespace RaldaVan
 
             PeUserInterface.Scrollbar.ScrollingHorzZoom = false;
 
-            pecommon.SetCursorPrompting(false);
+            pecommon.SetCursorPrompting(false, CursorPromptLocation.Under);
             pecommon.SetUserInterfaceAllow(PeCommon.ZoomMode.AllowNone);
             pecommon.SetQuickStyle(PeCommon.BackgroundStyle.Chart112);
             pecommon.SetFonts();

@@ -130,8 +130,8 @@ namespace RaldaVan {
 
 				// Only Y and Z are pushed here. X stays at whatever UpdateData_Zero last sent,
 				// because the X positions do not change between calls.
-				Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Enums.ePEvset.YDATA, this.MyYData,	this.PeData.Subsets * MAX_FREQUENCIES);
-				Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Enums.ePEvset.ZDATA, this.MyZData,	this.PeData.Subsets * MAX_FREQUENCIES);
+				Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, this.MyYData,	this.PeData.Subsets * MAX_FREQUENCIES);
+				Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.ZDataEvery, this.MyZData,	this.PeData.Subsets * MAX_FREQUENCIES);
 			}	// try
 			catch (Exception  exception) {
 				DataGlobals.DbgView_PrintFileAndLineNumber("");
@@ -231,9 +231,9 @@ namespace RaldaVan {
 
 				 // X is sent here, the only place it is sent in this class; UpdateData_Test
 				 // depends on it.
-				 Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Enums.ePEvset.XDATA, this.MyXData,	this.PeData.Subsets * this.PeData.Points);
-				 Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Enums.ePEvset.YDATA, this.MyYData,	this.PeData.Subsets * this.PeData.Points);
-				 Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Enums.ePEvset.ZDATA, this.MyZData,	this.PeData.Subsets * this.PeData.Points);
+				 Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.XDataEvery, this.MyXData,	this.PeData.Subsets * this.PeData.Points);
+				 Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, this.MyYData,	this.PeData.Subsets * this.PeData.Points);
+				 Gigasoft.ProEssentials.Api.PEvset(this.PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.ZDataEvery, this.MyZData,	this.PeData.Subsets * this.PeData.Points);
 
 				// Draw Annotations Last ...
 				DrawChannelAnnotations(NCHANNELS);
@@ -257,8 +257,8 @@ namespace RaldaVan {
 		/////////////////////////////////////////////////////////////////////////////
 		public virtual void DrawChannelAnnotations(int iNChannels)
 		{
-			float fScaleMinimumY = this.PeGrid.Configure.ManualMinY;
-			float fScaleMaximumY = this.PeGrid.Configure.ManualMaxY;
+			float fScaleMinimumY = (float)this.PeGrid.Configure.ManualMinY;
+			float fScaleMaximumY = (float)this.PeGrid.Configure.ManualMaxY;
 
 			double fScaleMinimumX;
 			double fScaleMaximumX;
@@ -273,7 +273,7 @@ namespace RaldaVan {
 			int iBeginningX = (int)(fScaleMinimumX + (fScaleMaximumX - fScaleMinimumX) * 0.102);
 			int iSpacing = (int)((fScaleMaximumX - fScaleMinimumX) / (iNChannels * 0.98));
 
-			if (DataGlobals.CurrentRadioMode == DataGlobals.RadioMode.eDataMode301)
+			if (DataGlobals.CurrentRadioMode == RadioMode.Radio5x)
 				iBeginningX = (int)(iBeginningX * 0.8);
 			int nYValueForChannelLabels = -8;
 
@@ -297,7 +297,7 @@ namespace RaldaVan {
 				// White text is used for the channels that are actually shown, while unused slots
 				// keep black and empty text.
 				PeAnnotation.Graph.Color[i] = Color.FromArgb(255, 255, 255);
-				if (DataGlobals.CurrentRadioMode == DataGlobals.RadioMode.eDataMode301)
+				if (DataGlobals.CurrentRadioMode == RadioMode.Radio5x)
 				{
 					PeAnnotation.Graph.Text[i] = String.Format("{0}", s_aiAvailabelChannels_5x[i]);
 				}

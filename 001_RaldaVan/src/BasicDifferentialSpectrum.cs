@@ -129,8 +129,8 @@ namespace RaldaVan
 
                 // Both arrays are pushed in full (Subsets * Points values) after every change, so
                 // the chart always receives all three subsets together.
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faXDataMT, MyXData, ((PeData.Subsets * PeData.Points)));
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faYDataMT, MyYData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.XDataEvery, MyXData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, MyYData, ((PeData.Subsets * PeData.Points)));
             } // try
             catch (Exception e)
             {
@@ -161,8 +161,8 @@ namespace RaldaVan
                     }
                 } // for iSubset
 
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faXDataMT, MyXData, ((PeData.Subsets * PeData.Points)));
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faYDataMT, MyYData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.XDataEvery, MyXData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, MyYData, ((PeData.Subsets * PeData.Points)));
 
             } // try
             catch (Exception e)

@@ -141,8 +141,8 @@ namespace RaldaVan
                     MyYData[(iWhichSubset * PeData.Points) + i] = 0.0f;
                 }
 
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faXDataMT, MyXData, ((PeData.Subsets * PeData.Points)));
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faYDataMT, MyYData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.XDataEvery, MyXData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, MyYData, ((PeData.Subsets * PeData.Points)));
             } // try
             catch (Exception e)
             {
@@ -192,8 +192,8 @@ namespace RaldaVan
                     m_aiShadowValues[i] = (int)MyYData[(2 * PeData.Points) + i];
                 } // for i
 
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faXDataMT, MyXData, ((PeData.Subsets * PeData.Points)));
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faYDataMT, MyYData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.XDataEvery, MyXData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, MyYData, ((PeData.Subsets * PeData.Points)));
             } // try
             catch (Exception e)
             {
@@ -227,8 +227,8 @@ namespace RaldaVan
                     } // if
                 }
 
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faXDataMT, MyXData, ((PeData.Subsets * PeData.Points)));
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faYDataMT, MyYData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.XDataEvery, MyXData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, MyYData, ((PeData.Subsets * PeData.Points)));
 
                 // Channel lines and access-point markers are redrawn on every maxima update; the
                 // visibility flags decide whether they show.
@@ -281,8 +281,8 @@ namespace RaldaVan
                     MyYData[(2 * PeData.Points) + i] = afCurrent[i];
                 } // for i
 
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faXDataMT, MyXData, ((PeData.Subsets * PeData.Points)));
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faYDataMT, MyYData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.XDataEvery, MyXData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, MyYData, ((PeData.Subsets * PeData.Points)));
             } // try
             catch (Exception e)
             {
@@ -317,8 +317,8 @@ namespace RaldaVan
                     }
                 } // for iSubset
 
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faXDataMT, MyXData, ((PeData.Subsets * PeData.Points)));
-                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Enums.PEvActionType.PEP_faYDataMT, MyYData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.XDataEvery, MyXData, ((PeData.Subsets * PeData.Points)));
+                Gigasoft.ProEssentials.Api.PEvset(PeSpecial.HObject, Gigasoft.ProEssentials.Api.EnumSetDataOption.YDataEvery, MyYData, ((PeData.Subsets * PeData.Points)));
 
             } // try
             catch (Exception e)

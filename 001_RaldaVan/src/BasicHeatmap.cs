@@ -37,7 +37,7 @@ namespace RaldaVan
         public BasicHeatmap()
         {
             // With no mode given, the chart starts in standard heatmap mode.
-            Constructor_I(CalvaTro.ChartingMode.eStandardHeatmap);
+            Constructor_I(CalvaTro.ChartingMode.Heatmap);
         }
 
         public BasicHeatmap(CalvaTro.ChartingMode eChartingMode)
@@ -60,7 +60,7 @@ namespace RaldaVan
                         this.BRAVATIX_ChartTitle = "BasicHeatmap -- Title";
                         this.BRAVATIX_ChartSubtitle = "BasicHeatmap -- SubTitle";
                         this.BRAVATIX_NSubsets = MyPesgo.MAX_SWEEPS;
-                        this.BRAVATIX_NDataPoints = MyPesgo.MAX_FREQUENCIES;
+                        this.BRAVATIX_NDataPoints = MAX_FREQUENCIES;
                         this.BRAVATIX_XAxisLabel = "Frequency";
                         this.BRAVATIX_YAxisLabel = "Sweep";
                     }
@@ -82,9 +82,9 @@ namespace RaldaVan
             //Else Keep On Going
             this.CircQData.Reset();
 
-            float[] fTemp_1 = new float[MyPesgo.MAX_FREQUENCIES];
+            float[] fTemp_1 = new float[MAX_FREQUENCIES];
             object[] oData_Pop = null;
-            float[] farrTemp = new float[MyPesgo.MAX_FREQUENCIES];
+            float[] farrTemp = new float[MAX_FREQUENCIES];
             int m, n, iRow;
             double dStartFreq, dFreq;
 
@@ -99,7 +99,7 @@ namespace RaldaVan
                     // The ramp value is the point index, so level climbs from left to right. The
                     // modulo only matters if Points exceeds MAX_FREQUENCIES, and fTemp_1 would
                     // overflow first.
-                    fTemp_1[i] = i % MyPesgo.MAX_FREQUENCIES;
+                    fTemp_1[i] = i % MAX_FREQUENCIES;
                 }//end for
                 // Only one sweep is queued after Reset, so the test pattern fills just the first
                 // row.
@@ -113,7 +113,7 @@ namespace RaldaVan
                 oData_Pop = this.CircQData.GetSamplesInOrder();
                 // This copy is overwritten by the first pass of the loop below. It still throws if
                 // no sweep was queued, and the catch then returns false.
-                Array.Copy(((float[])oData_Pop[0]), farrTemp, MyPesgo.MAX_FREQUENCIES);
+                Array.Copy(((float[])oData_Pop[0]), farrTemp, MAX_FREQUENCIES);
                 iRow = 0;
                 for (m = 0; m < this.PeData.Subsets; m++)
                 {
@@ -123,7 +123,7 @@ namespace RaldaVan
                     { break; }
 
                     //Scale The Data Array
-                    Array.Copy(((float[])oData_Pop[m]), farrTemp, MyPesgo.MAX_FREQUENCIES);
+                    Array.Copy(((float[])oData_Pop[m]), farrTemp, MAX_FREQUENCIES);
 
                     // Each row is rescaled in place by the slider factor before it is plotted, so
                     // changing HeatmapSliderScalingFactor only shows after the next update.
@@ -177,9 +177,9 @@ namespace RaldaVan
             //Else Keep On Going
             this.CircQData.Reset();
 
-            float[] fTemp_1 = new float[MyPesgo.MAX_FREQUENCIES];
+            float[] fTemp_1 = new float[MAX_FREQUENCIES];
             object[] oData_Pop = null;
-            float[] farrTemp = new float[MyPesgo.MAX_FREQUENCIES];
+            float[] farrTemp = new float[MAX_FREQUENCIES];
             int m, n, iRow;
             double dStartFreq, dFreq;
 
@@ -206,7 +206,7 @@ namespace RaldaVan
 
                             default:
                                 {
-                                    fTemp_1[i] = i % MyPesgo.MAX_FREQUENCIES;
+                                    fTemp_1[i] = i % MAX_FREQUENCIES;
                                 }
                                 break;
 
@@ -221,7 +221,7 @@ namespace RaldaVan
                 dStartFreq = this.PeGrid.Configure.ManualMinX;
                 dFreq = (this.PeGrid.Configure.ManualMaxX - dStartFreq) / this.PeData.Points;
                 oData_Pop = this.CircQData.GetSamplesInOrder();
-                Array.Copy(((float[])oData_Pop[0]), farrTemp, MyPesgo.MAX_FREQUENCIES);
+                Array.Copy(((float[])oData_Pop[0]), farrTemp, MAX_FREQUENCIES);
                 iRow = 0;
                 for (m = 0; m < this.PeData.Subsets; m++)
                 {
@@ -229,7 +229,7 @@ namespace RaldaVan
                     { break; }
 
                     //Scale The Data Array
-                    Array.Copy(((float[])oData_Pop[m]), farrTemp, MyPesgo.MAX_FREQUENCIES);
+                    Array.Copy(((float[])oData_Pop[m]), farrTemp, MAX_FREQUENCIES);
 
                     PeCommon.RescaleScanRowForHeatmapChartF(this.ThisChartingMode, m_fHeatmapSliderScalingFactor, 100, ref farrTemp, this.PeData.Points);
 

@@ -121,13 +121,13 @@ namespace RaldaVan
         }
 
         /// <summary>
-        /// Only fields that differ from their sentinel are copied over: ChartingMode.Undefined, the
+        /// Only fields that differ from their sentinel are copied over: ChartingMode.NoChange, the
         /// text "&lt;empty&gt;" compared case-insensitively, and -99 for the counts. The chart is
         /// then rebuilt from scratch. A null title or label string throws here.
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Undefined)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 ThisChartingMode = props.PropChartingMode;
 
             if (props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase) == false)
@@ -231,8 +231,8 @@ namespace RaldaVan
                     this.MyYData[i * this.PeData.Points + j] = iYVal;
                 }//end looop
 
-            Api.PEvset(this.PeSpecial.HObject, (int)EvsetCommand.DynamicXPlotDataPreset, this.MyXData, this.PeData.Subsets * this.PeData.Points);
-            Api.PEvset(this.PeSpecial.HObject, (int)EvsetCommand.ZData, this.MyYData, this.PeData.Subsets * this.PeData.Points);
+            Api.PEvset(this.PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, this.MyXData, this.PeData.Subsets * this.PeData.Points);
+            Api.PEvset(this.PeSpecial.HObject, (int)Api.EnumSetDataOption.ZDataEvery, this.MyYData, this.PeData.Subsets * this.PeData.Points);
             #endregion
         }
 

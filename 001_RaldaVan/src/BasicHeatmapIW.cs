@@ -155,7 +155,7 @@ public const int MIN_VAL_HEATMAP = 0;
 /*x*/   m_pesgo.PeLegend.ContourStyle = true;
 /*x*/   m_pesgo.PePlot.Option.GraphDataLabels = true;
         
-            ((Pego)m_pesgo).PeConfigure.BorderTypes = TABorder.SingleLine;                 // border around entire graph
+            m_pesgo.PeConfigure.BorderTypes = TABorder.SingleLine;                 // border around entire graph
             m_pesgo.PePlot.Allow.ContourColors     = true;                                                              /* Colour the Contour Regions                */
             m_pesgo.PePlot.Allow.ContourLines      = true;                                                              /* Draw lines to show contour boundaries    */
             // Contour colours and lines are enabled and contour plotting is selected, so rows of

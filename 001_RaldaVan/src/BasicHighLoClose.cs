@@ -56,8 +56,8 @@ namespace RaldaVan
                         this.MyYData[1 * this.PeData.Points + j] = this.MyYData[2 * this.PeData.Points + j] * 1.1f; //high value
                     }//end loop
 
-                Api.PEvset(this.PeSpecial.HObject, (int)EvsetCommand.DynamicXPlotDataPreset, this.MyXData, this.PeData.Subsets * this.PeData.Points);
-                Api.PEvset(this.PeSpecial.HObject, (int)EvsetCommand.DynamicYPlotDataPreset, this.MyYData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, this.MyXData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, (int)Api.EnumSetDataOption.YDataEvery, this.MyYData, this.PeData.Subsets * this.PeData.Points);
             }
             catch (Exception oE)
             {
@@ -85,8 +85,8 @@ namespace RaldaVan
                         this.MyYData[i * this.PeData.Points + j] = 0;
                     }//end loop
 
-                Api.PEvset(this.PeSpecial.HObject, ((int)EvsetCommand.DynamicXPlotDataPreset), this.MyXData, this.PeData.Subsets * this.PeData.Points);
-                Api.PEvset(this.PeSpecial.HObject, ((int)EvsetCommand.DynamicYPlotDataPreset), this.MyYData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, ((int)Api.EnumSetDataOption.XDataEvery), this.MyXData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, ((int)Api.EnumSetDataOption.YDataEvery), this.MyYData, this.PeData.Subsets * this.PeData.Points);
             }
             catch (Exception oE)
             {

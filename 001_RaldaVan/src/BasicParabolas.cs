@@ -240,7 +240,7 @@ namespace RaldaVan
                 // exception is swallowed, so a failed label fails silently.
                 switch (IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.MODE_24X:
+                    case IsmMode.ISM_24X:
                         if (!(IsmBand.Instance.Is24xChannel(iWhichChannel)))
                         {
                             return;
@@ -250,7 +250,7 @@ namespace RaldaVan
                         iX = (int)Math.Max(dMinX + 1, iX);
                         iHeight = (int)Math.Max(dMinY + 5, iHeight);
                         break;
-                    case IsmMode.MODE_5X:
+                    case IsmMode.ISM_5X:
                         if (!(IsmBand.Instance.Is5xChannel(iWhichChannel)))
                         {
                             return;
@@ -296,7 +296,7 @@ namespace RaldaVan
 
             switch (IsmBand.Instance.CurrentIsmMode)
             {
-                case IsmMode.MODE_24X:
+                case IsmMode.ISM_24X:
                     if (!(IsmBand.Instance.Is24xChannel(iWhichChannel)))
                     {
                         return false;
@@ -311,7 +311,7 @@ namespace RaldaVan
                     iChannelIndex = (iWhichChannel - 1);
                     iX = ChannelXCoordinate(iChannelIndex);
                     break;
-                case IsmMode.MODE_5X:
+                case IsmMode.ISM_5X:
                     if (!(IsmBand.Instance.Is5xChannel(iWhichChannel)))
                     {
                         return false;
@@ -460,10 +460,10 @@ namespace RaldaVan
                 PeAnnotation.Graph.Color[iIndex] = Color.FromArgb(255, 255, 255);
                 switch (IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.MODE_24X:
+                    case IsmMode.ISM_24X:
                         PeAnnotation.Graph.Text[iIndex] = ((iIndex + 1).ToString());
                         break;
-                    case IsmMode.MODE_5X:
+                    case IsmMode.ISM_5X:
                         // In 5 GHz mode iNChannels must not exceed the 13 entries of
                         // s_aiAvailabelChannels_5x, or the lookup throws.
                         PeAnnotation.Graph.Text[iIndex] = (aiAvailVect[iIndex].ToString());

@@ -59,9 +59,7 @@ namespace RaldaVan
 							{
 
 								fVal = (float)(50+Math.Sin((double)m_nSinCounter*.075)*30 + Rand_Num.NextDouble()*15);
-								// Writing at i+1 leaves point 0 at zero and, on the last point,
-								// indexes one past Points.
-								PeData.Y[j,i+1] = (float)(fVal);
+								PeData.Y[j,i] = (float)(fVal);
 							}
 							
 						}

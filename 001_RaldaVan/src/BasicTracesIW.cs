@@ -281,10 +281,10 @@ namespace RaldaVan
                 }
             }
             
-            Api.PEvset(m_pesgo.PeSpecial.HObject, (int) Constants.PEP_faXDATA, afXData, 
+            Api.PEvset(m_pesgo.PeSpecial.HObject, (int) Api.EnumSetDataOption.XDataEvery, afXData, 
                 m_pesgo.PeData.Subsets * m_pesgo.PeData.Points);
 
-            Api.PEvset(m_pesgo.PeSpecial.HObject, (int) Constants.PEP_faYDATA, afYData, 
+            Api.PEvset(m_pesgo.PeSpecial.HObject, (int) Api.EnumSetDataOption.YDataEvery, afYData, 
                 m_pesgo.PeData.Subsets * m_pesgo.PeData.Points);
         }
 

@@ -16,7 +16,7 @@ namespace RaldaVan
     public class InitialProperties
     {
         // what chart do we want to create
-        private ChartingMode m_eChartingMode = ChartingMode.Pie;
+        private ChartingMode m_eChartingMode = ChartingMode.NoChange;
 
         // chart's title and subtitle
         private string m_strChartTitle = "<empty>";
@@ -266,7 +266,7 @@ namespace RaldaVan
         /// </summary>
         public void Clear()
         {
-            m_eChartingMode = ChartingMode.Pie;
+            m_eChartingMode = ChartingMode.NoChange;
 
             m_strChartTitle = "<empty>";
             m_strChartSubtitle = "<empty>";

@@ -3,9 +3,7 @@ using System.Drawing;
 using Gigasoft.ProEssentials;
 using Gigasoft.ProEssentials.Enums;
 using CalvaTro;
-using PeCommon;
-using NANAPIGlobals;
-using CustomPlotHelpers;
+using static RaldaVan.PeCommon;
 
 namespace RaldaVan
 {
@@ -114,7 +112,7 @@ namespace RaldaVan
                             }
                         }
                         break;
-                    case WhichAppIsRunning.RFExplorerR:
+                    case WhichAppIsRunning.TestRFExplorer:
                     case WhichAppIsRunning.RFExplorer_6g_combo:
                     case WhichAppIsRunning.Agilent_9x0121UsbTg:
                     case WhichAppIsRunning.Tinysa:

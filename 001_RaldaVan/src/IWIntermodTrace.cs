@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Gigasoft.ProEssentials;
 using Gigasoft.ProEssentials.Enums;
-using Gigasoft.ProEssentials.CustTypes;
 
-using WirelessTest.Common;
 using CalvaTro;
 
 namespace RaldaVan
@@ -75,13 +73,13 @@ namespace RaldaVan
         {
             switch (eWhichStrictness)
             {
-                case IntermodStrictness.Class_A: return Color.Orange;
-                case IntermodStrictness.Class_B: return Color.Yellow;
-                case IntermodStrictness.Class_C: return Color.SteelBlue;
-                case IntermodStrictness.Class_D: return Color.PaleGreen;
-                case IntermodStrictness.Class_E: return Color.Tan;
-                case IntermodStrictness.Class_F: return Color.Salmon;
-                case IntermodStrictness.Class_G: return Color.PowderBlue;
+                case IntermodStrictness.Strictest: return Color.Orange;
+                case IntermodStrictness.Strict: return Color.Yellow;
+                case IntermodStrictness.Moderate: return Color.SteelBlue;
+                case IntermodStrictness.Lenient: return Color.PaleGreen;
+                case IntermodStrictness.Weak: return Color.Tan;
+                case IntermodStrictness.Weaker: return Color.Salmon;
+                case IntermodStrictness.Weakest: return Color.PowderBlue;
                 default: return Color.PowderBlue;
             }
         }
@@ -192,85 +190,85 @@ namespace RaldaVan
             m_pesgo.PeAnnotation.Graph.X[80] = X_Offset;
             m_pesgo.PeAnnotation.Graph.Y[80] = dYMax - (1 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[80] = 0;
-            m_pesgo.PeAnnotation.Graph.Color[80] = GetStrictnessColor(IntermodStrictness.Class_A);
+            m_pesgo.PeAnnotation.Graph.Color[80] = GetStrictnessColor(IntermodStrictness.Strictest);
             m_pesgo.PeAnnotation.Graph.Text[80] = "Strictest";
 
             m_pesgo.PeAnnotation.Graph.X[81] = X_Offset2;
             m_pesgo.PeAnnotation.Graph.Y[81] = dYMax - (1 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[81] = 16;
-            m_pesgo.PeAnnotation.Graph.Color[81] = GetStrictnessColor(IntermodStrictness.Class_A);
+            m_pesgo.PeAnnotation.Graph.Color[81] = GetStrictnessColor(IntermodStrictness.Strictest);
             m_pesgo.PeAnnotation.Graph.Text[81] = "";
 
             m_pesgo.PeAnnotation.Graph.X[82] = X_Offset;
             m_pesgo.PeAnnotation.Graph.Y[82] = dYMax - (2 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[82] = 0;
-            m_pesgo.PeAnnotation.Graph.Color[82] = GetStrictnessColor(IntermodStrictness.Class_B);
+            m_pesgo.PeAnnotation.Graph.Color[82] = GetStrictnessColor(IntermodStrictness.Strict);
             m_pesgo.PeAnnotation.Graph.Text[82] = "Strict";
 
             m_pesgo.PeAnnotation.Graph.X[83] = X_Offset2;
             m_pesgo.PeAnnotation.Graph.Y[83] = dYMax - (2 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[83] = 16;
-            m_pesgo.PeAnnotation.Graph.Color[83] = GetStrictnessColor(IntermodStrictness.Class_B);
+            m_pesgo.PeAnnotation.Graph.Color[83] = GetStrictnessColor(IntermodStrictness.Strict);
             m_pesgo.PeAnnotation.Graph.Text[83] = "";
 
             m_pesgo.PeAnnotation.Graph.X[84] = X_Offset;
             m_pesgo.PeAnnotation.Graph.Y[84] = dYMax - (3 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[84] = 0;
-            m_pesgo.PeAnnotation.Graph.Color[84] = GetStrictnessColor(IntermodStrictness.Class_C);
+            m_pesgo.PeAnnotation.Graph.Color[84] = GetStrictnessColor(IntermodStrictness.Moderate);
             m_pesgo.PeAnnotation.Graph.Text[84] = "Moderate";
 
             m_pesgo.PeAnnotation.Graph.X[85] = X_Offset2;
             m_pesgo.PeAnnotation.Graph.Y[85] = dYMax - (3 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[85] = 16;
-            m_pesgo.PeAnnotation.Graph.Color[85] = GetStrictnessColor(IntermodStrictness.Class_C);
+            m_pesgo.PeAnnotation.Graph.Color[85] = GetStrictnessColor(IntermodStrictness.Moderate);
             m_pesgo.PeAnnotation.Graph.Text[85] = "";
 
             m_pesgo.PeAnnotation.Graph.X[86] = X_Offset;
             m_pesgo.PeAnnotation.Graph.Y[86] = dYMax - (4 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[86] = 0;
-            m_pesgo.PeAnnotation.Graph.Color[86] = GetStrictnessColor(IntermodStrictness.Class_D);
+            m_pesgo.PeAnnotation.Graph.Color[86] = GetStrictnessColor(IntermodStrictness.Lenient);
             m_pesgo.PeAnnotation.Graph.Text[86] = "Lenient";
 
             m_pesgo.PeAnnotation.Graph.X[87] = X_Offset2;
             m_pesgo.PeAnnotation.Graph.Y[87] = dYMax - (4 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[87] = 16;
-            m_pesgo.PeAnnotation.Graph.Color[87] = GetStrictnessColor(IntermodStrictness.Class_D);
+            m_pesgo.PeAnnotation.Graph.Color[87] = GetStrictnessColor(IntermodStrictness.Lenient);
             m_pesgo.PeAnnotation.Graph.Text[87] = "";
 
             m_pesgo.PeAnnotation.Graph.X[88] = X_Offset;
             m_pesgo.PeAnnotation.Graph.Y[88] = dYMax - (5 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[88] = 0;
-            m_pesgo.PeAnnotation.Graph.Color[88] = GetStrictnessColor(IntermodStrictness.Class_E);
+            m_pesgo.PeAnnotation.Graph.Color[88] = GetStrictnessColor(IntermodStrictness.Weak);
             m_pesgo.PeAnnotation.Graph.Text[88] = "Weak";
 
             m_pesgo.PeAnnotation.Graph.X[89] = X_Offset2;
             m_pesgo.PeAnnotation.Graph.Y[89] = dYMax - (5 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[89] = 16;
-            m_pesgo.PeAnnotation.Graph.Color[89] = GetStrictnessColor(IntermodStrictness.Class_E);
+            m_pesgo.PeAnnotation.Graph.Color[89] = GetStrictnessColor(IntermodStrictness.Weak);
             m_pesgo.PeAnnotation.Graph.Text[89] = "";
 
             m_pesgo.PeAnnotation.Graph.X[90] = X_Offset;
             m_pesgo.PeAnnotation.Graph.Y[90] = dYMax - (6 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[90] = 0;
-            m_pesgo.PeAnnotation.Graph.Color[90] = GetStrictnessColor(IntermodStrictness.Class_F);
+            m_pesgo.PeAnnotation.Graph.Color[90] = GetStrictnessColor(IntermodStrictness.Weaker);
             m_pesgo.PeAnnotation.Graph.Text[90] = "Weaker";
 
             m_pesgo.PeAnnotation.Graph.X[91] = X_Offset2;
             m_pesgo.PeAnnotation.Graph.Y[91] = dYMax - (6 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[91] = 16;
-            m_pesgo.PeAnnotation.Graph.Color[91] = GetStrictnessColor(IntermodStrictness.Class_F);
+            m_pesgo.PeAnnotation.Graph.Color[91] = GetStrictnessColor(IntermodStrictness.Weaker);
             m_pesgo.PeAnnotation.Graph.Text[91] = "";
 
             m_pesgo.PeAnnotation.Graph.X[92] = X_Offset;
             m_pesgo.PeAnnotation.Graph.Y[92] = dYMax - (7 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[92] = 0;
-            m_pesgo.PeAnnotation.Graph.Color[92] = GetStrictnessColor(IntermodStrictness.Class_G);
+            m_pesgo.PeAnnotation.Graph.Color[92] = GetStrictnessColor(IntermodStrictness.Weakest);
             m_pesgo.PeAnnotation.Graph.Text[92] = "Weakest";
 
             m_pesgo.PeAnnotation.Graph.X[93] = X_Offset2;
             m_pesgo.PeAnnotation.Graph.Y[93] = dYMax - (7 * dHeightDivisions);
             m_pesgo.PeAnnotation.Graph.Type[93] = 16;
-            m_pesgo.PeAnnotation.Graph.Color[93] = GetStrictnessColor(IntermodStrictness.Class_G);
+            m_pesgo.PeAnnotation.Graph.Color[93] = GetStrictnessColor(IntermodStrictness.Weakest);
             m_pesgo.PeAnnotation.Graph.Text[93] = "";
 
             if (bForceRefresh)
@@ -517,7 +515,7 @@ namespace RaldaVan
                 // Show just basic hotspots
 
                 // Lockout area, from bottom to top, left (A)
-                Color crImcYellow = GetStrictnessColor(IntermodStrictness.Class_A);
+                Color crImcYellow = GetStrictnessColor(IntermodStrictness.Strictest);
                 foreach (SmartFreq sf in DataGlobals.SmartFreqSet_ClassA)
                 {
                     m_pesgo.PeAnnotation.Graph.X[iWhichHotspot_A] = Convert.ToDouble((float) sf.m_i64FreqHz);
@@ -538,7 +536,7 @@ namespace RaldaVan
                 }
 
                 // left (B)
-                Color crImcOrange = GetStrictnessColor(IntermodStrictness.Class_B);
+                Color crImcOrange = GetStrictnessColor(IntermodStrictness.Strict);
                 foreach (SmartFreq sf in DataGlobals.SmartFreqSet_ClassB)
                 {
                     // float holds only about 7 significant digits. At hundreds of MHz, an offset
@@ -559,7 +557,7 @@ namespace RaldaVan
                 }
 
                 // left (C)
-                Color crImcBlue = GetStrictnessColor(IntermodStrictness.Class_C);
+                Color crImcBlue = GetStrictnessColor(IntermodStrictness.Moderate);
                 foreach (SmartFreq sf in DataGlobals.SmartFreqSet_ClassC)
                 {
                     float fFreqOffset = ((float) sf.m_i64FreqHz) + ((float) iOffset_Class_D);
@@ -578,7 +576,7 @@ namespace RaldaVan
                 }
 
                 // left (D)
-                Color crImcPurple = GetStrictnessColor(IntermodStrictness.Class_D);
+                Color crImcPurple = GetStrictnessColor(IntermodStrictness.Lenient);
                 foreach (SmartFreq sf in DataGlobals.SmartFreqSet_ClassD)
                 {
                     float fFreqOffset = ((float) sf.m_i64FreqHz) + ((float) iOffset_Class_F);

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using Gigasoft.ProEssentials;
 
-using PeCommon;
+using static RaldaVan.PeCommon;
 using CalvaTro;
 
 namespace RaldaVan
@@ -138,7 +138,7 @@ namespace RaldaVan
                             }
                         }
 
-                        if (DataGlobals.IsDebugLevelEnabled(DebugLevel.PerformanceView))
+                        if (DataGlobals.IsDebugLevelEnabled(DebugLevel.One))
                         {
                             float[] aDbmSignalStrengths = new float[m_pego.PeData.Subsets * m_pego.PeData.Points];
 
@@ -155,12 +155,12 @@ namespace RaldaVan
                             int nSubsetAndPointCount = m_pego.PeData.Subsets * m_pego.PeData.Points;
                             float fMedianSignal = Helpers.ComputeMedian(aDbmSignalStrengths, nSubsetAndPointCount);
 
-                            DataGlobals.DbgView_Printf(DebugLevel.PerformanceView, string.Format("{0}: NBuckets = {1}; Median Signal = {2}", "Monitored", nSubsetAndPointCount, fMedianSignal), false);
+                            DataGlobals.DbgView_Printf(DebugLevel.One, string.Format("{0}: NBuckets = {1}; Median Signal = {2}", "Monitored", nSubsetAndPointCount, fMedianSignal), false);
                         }
 
                         // The data array is flat, laid out as subset * Points + point, e.g. subset
                         // 1, point 3 of 20 points goes to index 23.
-                        Api.PEvset(m_pego.PeSpecial.HObject, EADO.PEP_faDATA, aData, m_pego.PeData.Subsets * m_pego.PeData.Points);
+                        Api.PEvset(m_pego.PeSpecial.HObject, Api.EnumSetDataOption.YDataEvery, aData, m_pego.PeData.Subsets * m_pego.PeData.Points);
                     }
                 }
 
@@ -198,7 +198,7 @@ namespace RaldaVan
                     }
                 }
 
-                Api.PEvset(m_pego.PeSpecial.HObject, EADO.PEP_faDATA, aData, m_pego.PeData.Subsets * m_pego.PeData.Points);
+                Api.PEvset(m_pego.PeSpecial.HObject, Api.EnumSetDataOption.YDataEvery, aData, m_pego.PeData.Subsets * m_pego.PeData.Points);
             }
 
             // IMPORTANT: Since CustomGridNumbersY is a per-axis property, we must set the Grid.WorkingAxis = 0, where

@@ -8,10 +8,7 @@ using Gigasoft.ProEssentials.Enums;
 
 
 using CalvaTro;
-using MiriLor;
-using GridCtrlBRAVATIX;
 using ControlsBRAVATIX;
-using PelmeTec;
 
 
 namespace RaldaVan
@@ -446,7 +443,7 @@ namespace RaldaVan
 
                                             // Comes from the global max-hold array, which must
                                             // hold at least Points entries.
-                                            afPEsgoShadowArrayY[iWhichSubset * iNDataPoints + iWhichSignal] = DataGlobals.MaxHoldSignalStrengths[iWhichSignal];
+                                            afPEsgoShadowArrayY[iWhichSubset * iNDataPoints + iWhichSignal] = DataGlobals.PeakHoldSignalStrengths[iWhichSignal];
                                         }
                                     }
                                     break;
@@ -464,7 +461,7 @@ namespace RaldaVan
                                             else
                                                 afPEsgoShadowArrayX[iWhichSubset * iNDataPoints + iWhichSignal] = -1;
 
-                                            afPEsgoShadowArrayY[iWhichSubset * iNDataPoints + iWhichSignal] = DataGlobals.RoiMaxHoldSignalStrengths[iWhichSignal];
+                                            afPEsgoShadowArrayY[iWhichSubset * iNDataPoints + iWhichSignal] = DataGlobals.RoiPeakHoldSignalStrengths[iWhichSignal];
                                         }
                                     }
                                     break;
@@ -580,24 +577,24 @@ namespace RaldaVan
                                                 // Max-hold only grows here; it is kept in
                                                 // DataGlobals, so it survives chart rebuilds and is
                                                 // shared with any other chart reading it.
-                                                if (aiCurrentVals[iNextChartData] > DataGlobals.MaxHoldSignalStrengths[iNextChartData])
-                                                    DataGlobals.MaxHoldSignalStrengths[iNextChartData] = aiCurrentVals[iNextChartData];
+                                                if (aiCurrentVals[iNextChartData] > DataGlobals.PeakHoldSignalStrengths[iNextChartData])
+                                                    DataGlobals.PeakHoldSignalStrengths[iNextChartData] = aiCurrentVals[iNextChartData];
 
                                                 // Max-hold points are drawn one bucket width to the
                                                 // right of the live points.
                                                 afPEsgoShadowArrayX[iSubset * m_pesgo.PeData.Points + iNextChartData] = (float)(adCurrentFreqsHz[iNextChartData] + dBucketWidth_Hz);
                                                 MyXData_Saved[iSubset * m_pesgo.PeData.Points + iNextChartData] = (float)(adCurrentFreqsHz[iNextChartData] + dBucketWidth_Hz);
-                                                afPEsgoShadowArrayY[iSubset * m_pesgo.PeData.Points + iNextChartData] = DataGlobals.MaxHoldSignalStrengths[iNextChartData];
+                                                afPEsgoShadowArrayY[iSubset * m_pesgo.PeData.Points + iNextChartData] = DataGlobals.PeakHoldSignalStrengths[iNextChartData];
                                             }
                                             break;
                                         case SpectrumType.RoiSpectrum:
                                             {
-                                                if (aiCurrentVals[iNextChartData] > DataGlobals.RoiMaxHoldSignalStrengths[iNextChartData])
-                                                    DataGlobals.RoiMaxHoldSignalStrengths[iNextChartData] = aiCurrentVals[iNextChartData];
+                                                if (aiCurrentVals[iNextChartData] > DataGlobals.RoiPeakHoldSignalStrengths[iNextChartData])
+                                                    DataGlobals.RoiPeakHoldSignalStrengths[iNextChartData] = aiCurrentVals[iNextChartData];
 
                                                 afPEsgoShadowArrayX[iSubset * m_pesgo.PeData.Points + iNextChartData] = (float)(adCurrentFreqsHz[iNextChartData] + dBucketWidth_Hz);
                                                 MyXData_Saved[iSubset * m_pesgo.PeData.Points + iNextChartData] = (float)(adCurrentFreqsHz[iNextChartData] + dBucketWidth_Hz);
-                                                afPEsgoShadowArrayY[iSubset * m_pesgo.PeData.Points + iNextChartData] = DataGlobals.RoiMaxHoldSignalStrengths[iNextChartData];
+                                                afPEsgoShadowArrayY[iSubset * m_pesgo.PeData.Points + iNextChartData] = DataGlobals.RoiPeakHoldSignalStrengths[iNextChartData];
                                             }
                                             break;
                                         default:

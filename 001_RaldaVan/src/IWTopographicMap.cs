@@ -179,7 +179,7 @@ namespace RaldaVan
                     }
                 }
                 // 1 unit up has 3/4 intensity
-                if (nRaw + 1 < CountTargetCols)
+                if (nRaw + 1 < CountTargetRows)
                 {
                     ix = k + ((nRaw + 1) * CountTargetCols);
                     MyYData[ix] += n5;
@@ -189,7 +189,7 @@ namespace RaldaVan
                     }
                 }
                 // 2 units up has 1/2 intensity
-                if (nRaw + 2 < CountTargetCols)
+                if (nRaw + 2 < CountTargetRows)
                 {
                     ix = k + ((nRaw + 2) * CountTargetCols);
                     MyYData[ix] += n6;
@@ -199,7 +199,7 @@ namespace RaldaVan
                     }
                 }
                 // 3 units up has 1/4 intensity
-                if (nRaw + 3 < CountTargetCols)
+                if (nRaw + 3 < CountTargetRows)
                 {
                     ix = k + ((nRaw + 3) * CountTargetCols);
                     MyYData[ix] += n7;

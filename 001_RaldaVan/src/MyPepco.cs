@@ -184,9 +184,7 @@ namespace RaldaVan
 
             m_oListPointLabels = new System.Collections.ArrayList();
             this.PointLabels.Clear();
-            // Point labels are sized by the subset count, which starts at the chart default. Only
-            // a list that covers every point gets applied.
-            for (int i = 0; i < PeData.Subsets; i++)
+            for (int i = 0; i < PeData.Points; i++)
             {
                 this.PointLabels.Add("Ch #" + (i + 1).ToString());
             }

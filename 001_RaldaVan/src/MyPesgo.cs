@@ -301,9 +301,7 @@ namespace RaldaVan
 
             m_oListPointLabels = new System.Collections.ArrayList();
             this.PointLabels.Clear();
-            // Point labels are sized by the subset count, not the point count. ResetPointLabels
-            // copies them only if there are at least as many as points.
-            for (int i = 0; i < PeData.Subsets; i++)
+            for (int i = 0; i < PeData.Points; i++)
             {
                 this.PointLabels.Add("Ch #" + (i + 1).ToString());
             }

@@ -443,7 +443,7 @@ namespace RaldaVan
             {
                 // Only the global size and text shadows are set for pepco. The title, bold and
                 // axis-colour settings are not applied to it.
-                m_pepco.PeFonts.SizeGlobalCntl = m_fGlobalImageFontSize;  // Global image font size that works well relative to the vertical and horizontal size range of our images
+                m_pepco.PeFont.SizeGlobalCntl = m_fGlobalImageFontSize;  // Global image font size that works well relative to the vertical and horizontal size range of our images
 
                 // set text shadows off
                 m_pepco.PeConfigure.TextShadows = TextShadows.NoShadows;

@@ -85,7 +85,7 @@ namespace RaldaVan
             // seeded history and not from the base class's data.
             ClearoutDefaultData ( 0, 0 );
 
-            CreateChart ( eSpectrumType, CalvaTro.ContourData.InitialHeatMap );
+            CreateChart ( eSpectrumType, RaldaVan.ContourData.InitialHeatMap );
         }
 
         public void UpdateGridCoordTimestampAnnotation ( Pesgo pesgo, int iTimeIntervalPerScan )
@@ -336,7 +336,7 @@ namespace RaldaVan
 
             // The chart reads m_nTotalPoints values from each array, so that count must not exceed
             // the array lengths.
-            Api.PEvset ( pesgo.PeSpecial.HObject, (int)PeMemVariable.PEP_faXDATA, MyXData, m_nTotalPoints );
+            Api.PEvset ( pesgo.PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, MyXData, m_nTotalPoints );
             Api.PEvset ( pesgo.PeSpecial.HObject, 2900, MyYData, m_nTotalPoints );
             Api.PEvset ( pesgo.PeSpecial.HObject, 2140, MyZData, m_nTotalPoints );
         }
@@ -356,14 +356,14 @@ namespace RaldaVan
                 {
                     m_pesgo.PeData.Points = iNElems;
 
-                    CreateChart ( SpectrumType.FullSpectrum, CalvaTro.ContourData.InitialHeatMap );
+                    CreateChart ( SpectrumType.FullSpectrum, RaldaVan.ContourData.InitialHeatMap );
                 }
 
                 // The X and Z grid is rebuilt after any rebuild, so the frequencies follow the new
                 // start and end.
                 PrepareXZData_I ( iNElems, ai64StartFreqHz, ai64EndFreqHz );
                 
-                Api.PEvset ( pesgo.PeSpecial.HObject, (int)PeMemVariable.PEP_faXDATA, MyXData, m_nTotalPoints );
+                Api.PEvset ( pesgo.PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, MyXData, m_nTotalPoints );
                 Api.PEvset ( pesgo.PeSpecial.HObject, 2140, MyZData, m_nTotalPoints );
             }
             catch ( Exception Ex )
@@ -386,12 +386,12 @@ namespace RaldaVan
                 {
                     m_pesgo.PeData.Points = iNElems;
 
-                    CreateChart ( SpectrumType.FullSpectrum, CalvaTro.ContourData.InitialHeatMap );
+                    CreateChart ( SpectrumType.FullSpectrum, RaldaVan.ContourData.InitialHeatMap );
                 }
 
                 PrepareXZData_I ( iNElems, ai64FreqsHZ );
 
-                Api.PEvset ( pesgo.PeSpecial.HObject, (int)PeMemVariable.PEP_faXDATA, MyXData, m_nTotalPoints );
+                Api.PEvset ( pesgo.PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, MyXData, m_nTotalPoints );
                 Api.PEvset ( pesgo.PeSpecial.HObject, 2140, MyZData, m_nTotalPoints );
             }
             catch ( Exception Ex )
@@ -418,7 +418,7 @@ namespace RaldaVan
                 {
                     m_pesgo.PeData.Points = iNElems;
 
-                    CreateChart ( SpectrumType.FullSpectrum, CalvaTro.ContourData.InitialHeatMap );
+                    CreateChart ( SpectrumType.FullSpectrum, RaldaVan.ContourData.InitialHeatMap );
                 }
 
                 PrepareYData_I ( afOutput_dBm, iNElems );
@@ -431,7 +431,7 @@ namespace RaldaVan
                         // MyYData is read in subset-by-point order. It must hold at least
                         // Subsets*Points entries, or the exception is logged and the remaining
                         // cells stay as they were.
-                        m_pesgo.PeData.Z[row, col + 1] = MyYData[index++];
+                        m_pesgo.PeData.Z[row, col] = MyYData[index++];
                     }
                 }
             }
@@ -456,7 +456,7 @@ namespace RaldaVan
                 {
                     m_pesgo.PeData.Points = iNElems;
 
-                    CreateChart ( SpectrumType.FullSpectrum, CalvaTro.ContourData.InitialHeatMap );
+                    CreateChart ( SpectrumType.FullSpectrum, RaldaVan.ContourData.InitialHeatMap );
                 }
 
                 // X and Z are prepared before Y, so that after a rebuild the history seeded by
@@ -464,7 +464,7 @@ namespace RaldaVan
                 PrepareXZData_I ( iNElems, ai64StartFreqHz, ai64EndFreqHz );
                 PrepareYData_I ( afOutput_dBm, iNElems );
                 
-                Api.PEvset ( pesgo.PeSpecial.HObject, (int)PeMemVariable.PEP_faXDATA, MyXData, m_nTotalPoints );
+                Api.PEvset ( pesgo.PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, MyXData, m_nTotalPoints );
                 Api.PEvset ( pesgo.PeSpecial.HObject, 2900, MyYData, m_nTotalPoints );
                 Api.PEvset ( pesgo.PeSpecial.HObject, 2140, MyZData, m_nTotalPoints );
             }

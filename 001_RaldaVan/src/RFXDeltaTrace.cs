@@ -127,8 +127,8 @@ namespace RaldaVan
                         }
                     }
 
-                    Api.PEvset ( m_pesgo.PeSpecial.HObject, (int)PeMemVariable.PEP_faXDATA, afX, m_pesgo.PeData.Subsets * m_pesgo.PeData.Points );
-                    Api.PEvset ( m_pesgo.PeSpecial.HObject, (int)PeMemVariable.PEP_faYDATA, afY, m_pesgo.PeData.Subsets * m_pesgo.PeData.Points );
+                    Api.PEvset ( m_pesgo.PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, afX, m_pesgo.PeData.Subsets * m_pesgo.PeData.Points );
+                    Api.PEvset ( m_pesgo.PeSpecial.HObject, (int)Api.EnumSetDataOption.YDataEvery, afY, m_pesgo.PeData.Subsets * m_pesgo.PeData.Points );
 
                     NewDaqSession = false;
                 }
@@ -175,10 +175,10 @@ namespace RaldaVan
 
                         // Same rule for these device series: no update yet means no previous scan,
                         // so the delta is zero.
-                        if ( DataGlobals.ObvaNiaBucketResults_Snapshot.Counter_Update > 0 )
+                        if ( DataGlobals.RFExplorerBucketResults_Snapshot.Counter_Update > 0 )
                         {
                             //---keep previous ObvaNiaBucketResults_Snapshot in a separate aiCurrentScanAmpsSnapshot, fill first row with the delta by subtracting aiCurrentScanAmpsSnapshot from the currentVals---
-                            DataGlobals.ObvaNiaBucketResults_Snapshot.SignalStrengths_dBm.CopyTo ( aiCurrentScanAmpsSnapshot, 0 );
+                            DataGlobals.RFExplorerBucketResults_Snapshot.SignalStrengths_dBm.CopyTo ( aiCurrentScanAmpsSnapshot, 0 );
 
                             for ( int i = 0; i < m_pesgo.PeData.Points; ++i )
                             {
@@ -208,8 +208,8 @@ namespace RaldaVan
                     afY[i] = ( float )m_aiDeltaSnapshot[i];
                 }
 
-                Api.PEvset ( m_pesgo.PeSpecial.HObject, (int)PeMemVariable.PEP_faXDATA, afX, m_pesgo.PeData.Subsets * m_pesgo.PeData.Points );
-                Api.PEvset ( m_pesgo.PeSpecial.HObject, (int)PeMemVariable.PEP_faYDATA, afY, m_pesgo.PeData.Subsets * m_pesgo.PeData.Points );
+                Api.PEvset ( m_pesgo.PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, afX, m_pesgo.PeData.Subsets * m_pesgo.PeData.Points );
+                Api.PEvset ( m_pesgo.PeSpecial.HObject, (int)Api.EnumSetDataOption.YDataEvery, afY, m_pesgo.PeData.Subsets * m_pesgo.PeData.Points );
 
                 return true;
             }

@@ -2,7 +2,6 @@ using ControlsBRAVATIX;
 using CalvaTro;
 using Gigasoft.ProEssentials; // For Pego
 using Gigasoft.ProEssentials.Enums; // For ManualScaleControl
-using MiriLor;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -127,7 +126,7 @@ namespace RaldaVan
                 Annotations annotations = new Annotations(m_pego);
                 IsmMode eOperationalBand = IsmBand.Instance.CurrentIsmMode;
 
-                if ((eOperationalBand != IsmMode.Mode_900MHz) && (eOperationalBand != IsmMode.Mode_2400MHz))
+                if ((eOperationalBand != IsmMode.ISM_24X) && (eOperationalBand != IsmMode.ISM_24X))
                 {
                     return false;
                 }
@@ -243,7 +242,7 @@ namespace RaldaVan
                     }
 
                     // Print the median value in the debug view...
-                    if (DataGlobals.IsDebugLevelEnabled(DebugLevel.DebugLevel_1))
+                    if (DataGlobals.IsDebugLevelEnabled(DebugLevel.One))
                     {
                         float[] aData = new float[m_pego.PeData.Subsets * m_pego.PeData.Points];
                         int iData;
@@ -262,7 +261,7 @@ namespace RaldaVan
 
                         iData = m_pego.PeData.Subsets * m_pego.PeData.Points;
                         fMedian = Helpers.ComputeMedian(aData, iData);
-                        DataGlobals.DbgView_Printf(DebugLevel.DebugLevel_1, string.Format("{0}: NBuckets = {1}; Median Signal = {2}", "Monitored", iData, fMedian), false);
+                        DataGlobals.DbgView_Printf(DebugLevel.One, string.Format("{0}: NBuckets = {1}; Median Signal = {2}", "Monitored", iData, fMedian), false);
                     }
 
                     Gigasoft.ProEssentials.Api.PEvset(m_pego.PeSpecial.HObject, SSET_NEWYDATA_3DARRAY, dataArray, m_pego.PeData.Subsets * m_pego.PeData.Points);
@@ -296,7 +295,7 @@ namespace RaldaVan
                     }
 
                     // Print the median value in the debug view...
-                    if (DataGlobals.IsDebugLevelEnabled(DebugLevel.DebugLevel_1))
+                    if (DataGlobals.IsDebugLevelEnabled(DebugLevel.One))
                     {
                         float[] aData = new float[m_pego.PeData.Subsets * m_pego.PeData.Points];
                         int iData;
@@ -312,7 +311,7 @@ namespace RaldaVan
 
                         iData = m_pego.PeData.Subsets * m_pego.PeData.Points;
                         fMedian = Helpers.ComputeMedian(aData, iData);
-                        DataGlobals.DbgView_Printf(DebugLevel.DebugLevel_1, string.Format("{0}: NBuckets = {1}; Median Signal = {2}", "Monitored", iData, fMedian), false);
+                        DataGlobals.DbgView_Printf(DebugLevel.One, string.Format("{0}: NBuckets = {1}; Median Signal = {2}", "Monitored", iData, fMedian), false);
                     }
 
                     Gigasoft.ProEssentials.Api.PEvset(m_pego.PeSpecial.HObject, SSET_NEWYDATA_3DARRAY, dataArray, m_pego.PeData.Subsets * m_pego.PeData.Points);

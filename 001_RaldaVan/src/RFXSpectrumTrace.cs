@@ -575,7 +575,7 @@ namespace RaldaVan
 						{
 							afYData_i[(i * m_pesgo.PeData.Points) + j] = -1;
 						}
-						afXData_i[(i * m_pesgo.PeData.Points) + j] = CalvaTro.DataGlobals.MaxHoldSignalStrengths[j];
+						afXData_i[(i * m_pesgo.PeData.Points) + j] = CalvaTro.DataGlobals.PeakHoldSignalStrengths[j];
 					}
 				}
 			}
@@ -658,8 +658,8 @@ namespace RaldaVan
 				}
 				else
 				{
-					afYData_i[i] = CalvaTro.DataGlobals.MaxHoldFreqsHZ[i];
-					afXData_i[i] = CalvaTro.DataGlobals.MaxHoldSignalStrengths[i];
+					afYData_i[i] = CalvaTro.DataGlobals.PeakHoldFreqsHZ[i];
+					afXData_i[i] = CalvaTro.DataGlobals.PeakHoldSignalStrengths[i];
 				}
 			}
 
@@ -754,7 +754,7 @@ namespace RaldaVan
 					MyXData_Saved[i] = (float)adCurrentFreqsHz[i];
 					// The frequencies of the current trace are copied into the shared max-hold
 					// frequencies, which HideMaximaTrace reads back when it shows the trace again.
-					CalvaTro.DataGlobals.MaxHoldFreqsHZ[i] = (long)adCurrentFreqsHz[i];
+					CalvaTro.DataGlobals.PeakHoldFreqsHZ[i] = (long)adCurrentFreqsHz[i];
 				}
 				Api.PEvsetEx(m_pesgo.PeSpecial.HObject, PEP_faCustomXBuffer, iNBuckets, iNBuckets, afYData_i, ref fValue);
 				Api.PEvsetEx(m_pesgo.PeSpecial.HObject, PEP_faCustomYBuffer, iNBuckets * 1, iNBuckets, afXData_i, ref fValue);

@@ -451,7 +451,7 @@ namespace RaldaVan
                                         // The ROI view reads the ROI max-hold values instead of
                                         // the threshold values, but it takes X from the same saved
                                         // array.
-                                        adY[(nWhichSubset * this.m_pesgo.PeData.Points) + iWhichPoint] = DataGlobals.RoiMaxHoldSignalStrengths[iWhichPoint];
+                                        adY[(nWhichSubset * this.m_pesgo.PeData.Points) + iWhichPoint] = DataGlobals.RoiPeakHoldSignalStrengths[iWhichPoint];
                                     }
                                 break;
                             }
@@ -768,7 +768,7 @@ namespace RaldaVan
                     this.m_pesgo.PeGrid.MultiAxesSubsets[1] = 1;
                     this.m_pesgo.PeGrid.OverlapMultiAxes[0] = 2;
                     this.m_pesgo.PeGrid.WorkingAxis = 0;                    
-                    pecommon.SetYScalingMode(ManualScaleControl.MinMax, -30.0, -30.0);
+                    pecommon.SetYScalingMode(ManualScaleControl.MinMax, -118.0, -30.0);
                     this.m_pesgo.PeGrid.WorkingAxis = 1;
                     pecommon.SetYScalingMode(ManualScaleControl.MinMax, 0.0, 100.0);
                     // hides the y axis (on the right) of the threshold trace

@@ -282,9 +282,8 @@ namespace RaldaVan {
                     {
                         for (int j = 0; j < this.m_pesgo.PeData.Points; j++)
                         {
-                            // MyYData is read in the same row-major order it was built in. The
-                            // chart column is written at j + 1, one past the data column.
-                            this.m_pesgo.PeData.Z[i, j + 1] = base.MyYData[num++];
+                            // MyYData is read in the same row-major order it was built in.
+                            this.m_pesgo.PeData.Z[i, j] = base.MyYData[num++];
                         }
                     }
                 }

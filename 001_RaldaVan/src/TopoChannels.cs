@@ -250,14 +250,14 @@ namespace RaldaVan
             // Any other mode returns here and leaves the row and the spacer flags unchanged.
             switch (whichApp)
             {
-            case WhichAppIsRunning.IS_MONITORING_1200:
+            case WhichAppIsRunning.Monitor:
                 for (int i = 0; i < iNElems; i++)
                 {
                     afRowOfRawData[i] = 0f;
                 }
                 break;
 
-            case WhichAppIsRunning.IS_SLEUTHING_NOT_MONITORING:
+            case WhichAppIsRunning.WifiSleuth:
                 for (int i = 0; i < iNElems; i++)
                 {
                     afRowOfRawData[i] = 118f;
@@ -386,12 +386,12 @@ namespace RaldaVan
                 WhichAppIsRunning whichApp = DataGlobals.ThisApp;
                 switch (whichApp)
                 {
-                case WhichAppIsRunning.IS_SLEUTHING_NOT_MONITORING:
+                case WhichAppIsRunning.WifiSleuth:
                     PrepareXZData_I(iNElems);
                     PrepareYData_I(afRowOfRawData, iNElems);
                     break;
 
-                case WhichAppIsRunning.IS_MONITORING_1200:
+                case WhichAppIsRunning.Monitor:
                     for (int i = 0; i < iNElems; i++)
                     {
                         // Convert to dBm for display
@@ -483,7 +483,7 @@ namespace RaldaVan
             // labelled as such.
             switch(IsmBand.Instance.CurrentIsmMode)
             {
-                case IsmMode.IsmMode24X:
+                case IsmMode.ISM_24X:
                     for (int iCount = 0; iCount < IsmBand.COUNT_WIFICHANNELS_24X_5X; iCount++)
                     {
                         // Each label is placed relative to the previous one, so an offset of 1.05
@@ -502,7 +502,7 @@ namespace RaldaVan
                     }
                     break;
 
-                case IsmMode.IsmMode5X:
+                case IsmMode.ISM_5X:
                     for (int iCount = 0; iCount < IsmBand.COUNT_WIFICHANNELS_24X_5X; iCount++)
                     {
                         PeAnnotation.Graph.X[iCount]=last+rOffsetWidths[iCount];
@@ -520,7 +520,7 @@ namespace RaldaVan
                     break;
 
                 default:
-                    IsmBand.Instance.CurrentIsmMode=IsmMode.IsmMode24X;
+                    IsmBand.Instance.CurrentIsmMode=IsmMode.ISM_24X;
                     for (int iCount = 0; iCount < IsmBand.COUNT_WIFICHANNELS_24X_5X; iCount++)
                     {
                         PeAnnotation.Graph.X[iCount]=last+rOffsetWidths[iCount];

@@ -145,13 +145,13 @@ namespace RaldaVan
                 WhichAppIsRunning whichApp = DataGlobals.ThisApp;
                 switch (whichApp)
                 {
-                case WhichAppIsRunning.IS_SLEUTHING_NOT_MONITORING:
+                case WhichAppIsRunning.WifiSleuth:
                     // Each mode uses its own dBm-to-row conversion, so the rows follow that mode's
                     // scale.
                     iRawData = Helpers.SignalStrength_DbmToRaw_IW1800(-1 * (int)afRowOfRawData[col]);
                     break;
 
-                case WhichAppIsRunning.IS_MONITORING_1200:
+                case WhichAppIsRunning.Monitor:
                     iRawData = Helpers.SignalStrength_DbmToRaw_Sleuth_Topo(-1 * (int)afRowOfRawData[col]);
                     break;
 
@@ -219,12 +219,12 @@ namespace RaldaVan
                 WhichAppIsRunning whichApp = DataGlobals.ThisApp;
                 switch (whichApp)
                 {
-                case WhichAppIsRunning.IS_SLEUTHING_NOT_MONITORING:
+                case WhichAppIsRunning.WifiSleuth:
                     PrepareXZData_I(iNElems);
                     PrepareYData_I(afRowOfRawData, iNElems);
                     break;
 
-                case WhichAppIsRunning.IS_MONITORING_1200:
+                case WhichAppIsRunning.Monitor:
                     // Convert directly to screen viewable values
                     for (int i = 0; i < iNElems; i++)
                     {
@@ -254,7 +254,7 @@ namespace RaldaVan
                 Api.PEvset(PeSpecial.HObject, 2140, MyZData, m_nTotalPoints);
 
                 // Channel lines are drawn over the spectrum only in monitoring mode.
-                if (DataGlobals.ThisApp == WhichAppIsRunning.IS_MONITORING_1200)
+                if (DataGlobals.ThisApp == WhichAppIsRunning.Monitor)
                 {
                     Annotations ann = new Annotations(this);
                     ann.DrawChannelLines(AnnotationId.WifiChannelLines_Base, Color.FromArgb(255, 255, 255), 38, IsChannelLinesVisible, 1.0f);

@@ -11,7 +11,6 @@ using Gigasoft.ProEssentials.Enums;
 using CalvaTro;
 using ControlsBRAVATIX;
 
-using BigSpectrum = ControlsBRAVATIX.KryptonBigSpectrum_V1_00;
 using GridCtrl;
 
 
@@ -584,7 +583,7 @@ namespace RaldaVan
 
                     // The background shows the intermod class; red text still marks a conflicted
                     // reserved frequency on top of it.
-                    einput.BackColor = IWIntermodTrace.GetStrictnessColor(IntermodStrictness.ClassA);
+                    einput.BackColor = IWIntermodTrace.GetStrictnessColor(IntermodStrictness.Strictest);
                     einput.ForeColor = Color.Black;
                     if (oFreq.m_bIsReservedFrequency && oFreq.m_bIsReservedConflicted)
                     {
@@ -653,7 +652,7 @@ namespace RaldaVan
 
                     // Extra band rows get the same class colour so they read as part of the
                     // frequency above.
-                    AppendAdditionalChannelBands(oFreq, aiCounts_ChannelBands, gl, IWIntermodTrace.GetStrictnessColor(IntermodStrictness.ClassA));
+                    AppendAdditionalChannelBands(oFreq, aiCounts_ChannelBands, gl, IWIntermodTrace.GetStrictnessColor(IntermodStrictness.Strictest));
                 }
 
                 // Class B rows follow all class A rows; the layout per row is the same as for
@@ -663,7 +662,7 @@ namespace RaldaVan
                     GLItem einput = new GLItem();
                     einput.SubItems.Clear();
 
-                    einput.BackColor = IWIntermodTrace.GetStrictnessColor(IntermodStrictness.ClassB);
+                    einput.BackColor = IWIntermodTrace.GetStrictnessColor(IntermodStrictness.Strict);
                     einput.ForeColor = Color.Black;
                     if (oFreq.m_bIsReservedFrequency && oFreq.m_bIsReservedConflicted)
                     {
@@ -730,7 +729,7 @@ namespace RaldaVan
 
                     gl.Items.Add(einput);
 
-                    AppendAdditionalChannelBands(oFreq, aiCounts_ChannelBands, gl, IWIntermodTrace.GetStrictnessColor(IntermodStrictness.ClassB));
+                    AppendAdditionalChannelBands(oFreq, aiCounts_ChannelBands, gl, IWIntermodTrace.GetStrictnessColor(IntermodStrictness.Strict));
                 }
                 
                 // Class C rows follow class B, with the same layout.
@@ -739,7 +738,7 @@ namespace RaldaVan
                     GLItem einput = new GLItem();
                     einput.SubItems.Clear();
                     
-                    einput.BackColor = IWIntermodTrace.GetStrictnessColor(IntermodStrictness.ClassC);
+                    einput.BackColor = IWIntermodTrace.GetStrictnessColor(IntermodStrictness.Moderate);
                     einput.ForeColor = Color.Black;
                     if (oFreq.m_bIsReservedFrequency && oFreq.m_bIsReservedConflicted)
                     {
@@ -806,7 +805,7 @@ namespace RaldaVan
 
                     gl.Items.Add(einput);
 
-                    AppendAdditionalChannelBands(oFreq, aiCounts_ChannelBands, gl, IWIntermodTrace.GetStrictnessColor(IntermodStrictness.ClassC));
+                    AppendAdditionalChannelBands(oFreq, aiCounts_ChannelBands, gl, IWIntermodTrace.GetStrictnessColor(IntermodStrictness.Moderate));
                 }
 
                 // Class D rows come last, with the same layout.
@@ -815,7 +814,7 @@ namespace RaldaVan
                     GLItem einput = new GLItem();
                     einput.SubItems.Clear();
                     
-                    einput.BackColor = IWIntermodTrace.GetStrictnessColor(IntermodStrictness.ClassD);
+                    einput.BackColor = IWIntermodTrace.GetStrictnessColor(IntermodStrictness.Lenient);
                     einput.ForeColor = Color.Black;
                     if (oFreq.m_bIsReservedFrequency && oFreq.m_bIsReservedConflicted)
                     {
@@ -882,7 +881,7 @@ namespace RaldaVan
 
                     gl.Items.Add(einput);
 
-                    AppendAdditionalChannelBands(oFreq, aiCounts_ChannelBands, gl, IWIntermodTrace.GetStrictnessColor(IntermodStrictness.ClassD));
+                    AppendAdditionalChannelBands(oFreq, aiCounts_ChannelBands, gl, IWIntermodTrace.GetStrictnessColor(IntermodStrictness.Lenient));
                 }
             }
             catch (Exception exc)

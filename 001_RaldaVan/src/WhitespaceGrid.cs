@@ -9,10 +9,8 @@ using Gigasoft.ProEssentials.Enums;
 
 using CalvaTro;
 using ControlsBRAVATIX;
-using MiriLor;
 using GridCtrl;
 
-using BigSpectrum = ControlsBRAVATIX.KryptonBigSpectrum_V1_00;
 
 
 namespace RaldaVan

@@ -42,7 +42,8 @@ namespace CalvaTro
         Weak,
         Weaker,
         Weakest,
-        Unknown
+        Unknown,
+        Custom              // user-chosen classes
     }
     #endregion
 
@@ -91,7 +92,8 @@ namespace CalvaTro
         V2HomeRF_USB_or_PCMCIA_Device,
         WiNRADiO_G305e,
         Zydas_80211b_USB_Device,
-        Unknown
+        Unknown,
+        WavePlus
     }
     #endregion
 
@@ -281,7 +283,15 @@ namespace CalvaTro
         GenerateFromSmartSpectrumTrace,
         GenerateFromSmartImport,
 
-        Unknown
+        Unknown,
+
+        // Calculation modes of the transmitter/intermod charts
+        HighVelocity,
+        Sixty_CPU,
+        WhiteSpaceOnly,
+        SmartMOCA,
+        LimitedSmartMOCA,
+        ManualSmartMOCA
     }
     #endregion
 
@@ -301,7 +311,26 @@ namespace CalvaTro
         WifiPROBE24X,
         WifiSurveyor,
 
-        Unknown
+        Unknown,
+
+        // Chart modes of the 001_RaldaVan charts
+        NoChange,           // InitialProperties: leave the chart's mode as it is
+        Pie,
+        Dots,
+        Heatmap,
+        MaxHold,
+        Waterfall,
+        Delta,
+        Marker,
+        Vanish,
+        Percent,
+        History,
+        SpecialTwoD,
+        OneD,
+        ThreeD,
+        CHANNEL_TIMECOURSE_5x,
+        DEVICE_TIMECOURSE,
+        eChannelHeatmap_5xOnly
     }
     #endregion
 
@@ -351,7 +380,35 @@ namespace CalvaTro
         WifiSurveyor,
         NetSurveyor24X,
 
-        Unknown
+        Unknown,
+
+        // Spectrum-analyser and monitoring apps named by the 001_RaldaVan spectrum charts
+        Monitor,
+        SPR,
+        ContourRaw,
+        ContourTopo,
+        SignalHound,
+        SignalHound_USB_SA44_SA124,
+        RFExplorer_6g_combo,
+        Agilent_9x0121UsbTg,
+        Tinysa,
+        Show360,
+        RD6002_RSSI,
+        OBVANIA_3G_PLUS_SERIES,
+        OBVANIA_4G_PLUS_SERIES,
+        OBVANIA_6G_PLUS_SERIES,
+        WSUB1G_SERIES,
+        RFMaryland2015,
+        RFMaryland2016,
+        RFMaryland2018,
+        RFMaryland_IW,
+        RFX_APP_005,
+        RFX_APP_851_FX2,
+        WSM_CONFIG_6GHZ,
+        WIFI_ANALYZER_24GHZ,
+        ChildAppRFEx,
+        ChildAppRftxdtbase,
+        ChildAppRdmpio
     }
     #endregion
 

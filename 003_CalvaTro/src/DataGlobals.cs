@@ -51,6 +51,10 @@ namespace CalvaTro
         public const int RTLSDR_MAX_MONITORED_BANDS_SPAN = 1700000000;
 
         public const int MAX_WHITESPACE_SPANS = 100;
+
+        // Spectrum density dots: one annotation per (signal %, bucket %) key, 0..100 * 100 + 0..100
+        public const bool ENABLE_SPECTRUM_DENSITY_DOTS = true;
+        public const int SPECTRUM_DENSITY_MAX_DOTS = 100 * 100 + 100;
         public const int MAX_TRANSMITTERS = 24;
 
         /// <summary>
@@ -815,6 +819,9 @@ namespace CalvaTro
             get { return m_aiMonitoredFrequenciesRawSignalStrengths; }
             set { m_aiMonitoredFrequenciesRawSignalStrengths = value; }
         }
+
+        // Highest raw reading so far per monitored frequency
+        public static int[] MonitoredFrequenciesRawMaxHolds { get; set; } = new int[MAX_MONITORED_FREQUENCIES];
 
         public static int AlertThresholdForMonitoredFrequencies
         {

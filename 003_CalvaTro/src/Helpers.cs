@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace CalvaTro
@@ -10,6 +11,193 @@ namespace CalvaTro
     public static class Helpers
     {
         #region Chart helpers
+
+        // Signal scales: dBm from MinimumSignalStrength (-118) up to -30 dBm
+        public const int MinimumSignalStrength = DataGlobals.TOUCHSTONE_CHARTS_BASELINE_DBM;
+        public const int MaximumRssi = 255;                 // top of the Sleuth raw scale
+        private const int MAX_SIGNAL_DBM = -30;
+        private const int MAX_TARGET_COLS = 500;            // heatmap columns suggested at most
+
+        // Hz of a bin when iNPoints bins evenly cover dStartHz..dEndHz
+        public static int BinToHz_I(int iBin, int iNPoints, double dStartHz, double dEndHz)
+        {
+            if (iNPoints <= 0)
+            {
+                return (int)dStartHz;
+            }
+            return (int)Math.Round(dStartHz + iBin * (dEndHz - dStartHz) / iNPoints);
+        }
+
+        // Flags (channel number, else 0) the Wi-Fi channel indexes covering a bin of the full spectrum trace; returns how many
+        public static int BinToWifiChannels(int iBin, ref int[] aiChannels)
+        {
+            long i64Hz = (long)DataGlobals.SpectrumTrace_StartFrequency + (long)iBin *
+                ((long)DataGlobals.SpectrumTrace_EndFrequency - (long)DataGlobals.SpectrumTrace_StartFrequency) / Math.Max(1, DataGlobals.FullPointsPerScan);
+            int[] aiFound = new int[IsmBand.COUNT_WIFICHANNELS_24X_5X + 2];
+            int iFound = IsmBand.FreqHzToChannels(i64Hz, ref aiFound);
+            int iCount = 0;
+            for (int i = 0; i < iFound; i++)
+            {
+                int iIndex = aiFound[i] <= 14 ? aiFound[i] - 1
+                    : (IsmBand.AvailableChannels5X == null ? -1 : Array.IndexOf(IsmBand.AvailableChannels5X, aiFound[i]));
+                if (iIndex >= 0 && iIndex < aiChannels.Length)
+                {
+                    aiChannels[iIndex] = aiFound[i];
+                    iCount++;
+                }
+            }
+            return iCount;
+        }
+
+        // Bins merged per heatmap column (iBinsPerCol) so that at most MAX_TARGET_COLS columns hold a full scan; returns the columns
+        public static int SuggestedCountTargetCols(ref int iBinsPerCol)
+        {
+            int iPoints = Math.Max(1, DataGlobals.FullPointsPerScan);
+            iBinsPerCol = (iPoints + MAX_TARGET_COLS - 1) / MAX_TARGET_COLS;
+            return iPoints / iBinsPerCol;
+        }
+
+        // Puts iNIn readings into iNOut buckets, each the strongest reading of its bucket (and its Hz); returns the points written
+        public static int CondenseRawData(int[] aiAmps, long[] ai64Hz, int iNIn, ref int[] aiAmpsOut, ref long[] ai64HzOut, int iNOut)
+        {
+            int iN = Math.Min(iNIn, Math.Min(aiAmps.Length, ai64Hz.Length));
+            if (iN <= iNOut)
+            {
+                Array.Copy(aiAmps, aiAmpsOut, iN);
+                Array.Copy(ai64Hz, ai64HzOut, iN);
+                return iN;
+            }
+            for (int iBucket = 0; iBucket < iNOut; iBucket++)
+            {
+                int iBest = iBucket * iN / iNOut;
+                for (int i = iBest + 1; i < (iBucket + 1) * iN / iNOut; i++)
+                {
+                    if (aiAmps[i] > aiAmps[iBest])
+                    {
+                        iBest = i;
+                    }
+                }
+                aiAmpsOut[iBucket] = aiAmps[iBest];
+                ai64HzOut[iBucket] = ai64Hz[iBest];
+            }
+            return iNOut;
+        }
+
+        // CondenseRawData in place: iN readings become at most iNMax
+        public static int CondenseRealTimeRawData(ref long[] ai64Hz, ref int[] aiAmps, int iN, int iNMax)
+        {
+            if (ai64Hz == null || aiAmps == null)
+            {
+                return 0;
+            }
+            int[] aiAmpsOut = new int[Math.Max(0, Math.Min(iN, iNMax))];
+            long[] ai64HzOut = new long[aiAmpsOut.Length];
+            int iCount = CondenseRawData(aiAmps, ai64Hz, iN, ref aiAmpsOut, ref ai64HzOut, aiAmpsOut.Length);
+            Array.Copy(aiAmpsOut, aiAmps, iCount);
+            Array.Copy(ai64HzOut, ai64Hz, iCount);
+            return iCount;
+        }
+
+        public static int ComputeMaximum(int[] aiValues)
+        {
+            int iMax = int.MinValue;
+            foreach (int i in aiValues)
+            {
+                iMax = Math.Max(iMax, i);
+            }
+            return aiValues.Length == 0 ? 0 : iMax;
+        }
+
+        public static int ComputeAverage(int[] aiValues)
+        {
+            long i64Sum = 0;
+            foreach (int i in aiValues)
+            {
+                i64Sum += i;
+            }
+            return aiValues.Length == 0 ? 0 : (int)(i64Sum / aiValues.Length);
+        }
+
+        // Median of the first iN values
+        public static float ComputeMedian(float[] afValues, int iN)
+        {
+            iN = Math.Min(iN, afValues.Length);
+            if (iN <= 0)
+            {
+                return 0;
+            }
+            float[] afSorted = new float[iN];
+            Array.Copy(afValues, afSorted, iN);
+            Array.Sort(afSorted);
+            return iN % 2 == 1 ? afSorted[iN / 2] : (afSorted[iN / 2 - 1] + afSorted[iN / 2]) / 2;
+        }
+
+        // e.g. 470.25 MHz with 1000000 gives 470250000 Hz
+        public static long ConvertDecimalToLongUsingScalingFactor(decimal dValue, int iScalingFactor)
+        {
+            return (long)Math.Round(dValue * iScalingFactor);
+        }
+
+        // IW1800 raw: 1 per dB above -118 dBm
+        public static int SignalStrength_DbmToRaw_IW1800(int iDbm)
+        {
+            return Math.Max(0, iDbm - MinimumSignalStrength);
+        }
+
+        public static float SignalStrength_RawToDbm_IW1800(float fRaw)
+        {
+            return fRaw + MinimumSignalStrength;
+        }
+
+        // Sleuth raw: -118..-30 dBm spread over 0..MaximumRssi
+        public static int SignalStrength_DbmToRaw_Sleuth(int iDbm)
+        {
+            int iRaw = (iDbm - MinimumSignalStrength) * MaximumRssi / (MAX_SIGNAL_DBM - MinimumSignalStrength);
+            return Math.Max(0, Math.Min(MaximumRssi, iRaw));
+        }
+
+        public static float SignalStrength_RawToDbm_Sleuth(float fRaw)
+        {
+            return MinimumSignalStrength + fRaw * (MAX_SIGNAL_DBM - MinimumSignalStrength) / MaximumRssi;
+        }
+
+        // Topographic rows: 1 per dB above the -115 dBm target baseline
+        public static int SignalStrength_DbmToRaw_Sleuth_Topo(int iDbm)
+        {
+            return Math.Max(0, iDbm - DataGlobals.TARGET_BASELINE_DBM);
+        }
+
+        // 1 per dB above the scan's baseline (DataGlobals.ScanBaselineValue_dBm)
+        public static int SignalStrength_DbmToRaw_WithBaseline(int iDbm)
+        {
+            return Math.Max(0, iDbm - DataGlobals.ScanBaselineValue_dBm);
+        }
+
+        // -115..-30 dBm mapped linearly onto iMin..iMax (clamped)
+        public static int SignalStrength_DbmToRaw_Baseline_Generic(int iDbm, int iMin, int iMax)
+        {
+            double dFraction = (double)(iDbm - DataGlobals.TARGET_BASELINE_DBM) / (MAX_SIGNAL_DBM - DataGlobals.TARGET_BASELINE_DBM);
+            dFraction = Math.Max(0, Math.Min(1, dFraction));
+            return (int)Math.Round(iMin + dFraction * (iMax - iMin));
+        }
+
+        // Log-distance path loss: dBm = reference power + exponent * log10(distance / raw)
+        public static double SignalStrength_RawToDbm_Generic(float fRaw, int iPathLossExponent, int iReferencePower, int iDistance)
+        {
+            return iReferencePower + iPathLossExponent * Math.Log10(iDistance / Math.Max(1.0, fRaw));
+        }
+
+        // Strongest (Signal_dBm) first
+        public static void SortBssidInfos_Rssi(ref ArrayList aoBssidInfos)
+        {
+            aoBssidInfos.Sort(Comparer<BssidInfo>.Create((a, b) => ParseDbm(b.Signal_dBm).CompareTo(ParseDbm(a.Signal_dBm))));
+        }
+
+        private static int ParseDbm(string strDbm)
+        {
+            int iDbm;
+            return int.TryParse(strDbm, out iDbm) ? iDbm : int.MinValue;
+        }
 
         #endregion
 

@@ -159,7 +159,7 @@ namespace Gigasoft.ProEssentials
         public void ConvPixelToGraph(ref int iAxis, ref int iX, ref int iY, ref double dX, ref double dY,
                                      bool bRightAxis, bool bTopAxis, bool bGraphToPixel)
         {
-            PeGridConfigure cfg = m_oOwner.PeGrid.Configure;
+            ConfigureGridItems cfg = m_oOwner.PeGrid.Configure;
             double dMinX = cfg.ManualMinX, dMaxX = cfg.ManualMaxX;
             if (dMaxX <= dMinX)
             {

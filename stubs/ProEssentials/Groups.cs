@@ -252,11 +252,11 @@ namespace Gigasoft.ProEssentials
     {
         public PeGridGroup()
         {
-            Configure = new PeGridConfigure(this);
+            Configure = new ConfigureGridItems(this);
         }
 
-        public PeGridConfigure Configure { get; private set; }
-        public PeGridOption Option { get; } = new PeGridOption();
+        public ConfigureGridItems Configure { get; private set; }
+        public OptionGridItems Option { get; } = new OptionGridItems();
         public PeGridZoom Zoom { get; } = new PeGridZoom();
         public int WorkingAxis { get; set; }
         public GridLineControl LineControl { get; set; }
@@ -266,14 +266,14 @@ namespace Gigasoft.ProEssentials
     }
 
     // The Y scale is kept per PeGrid.WorkingAxis.
-    public class PeGridConfigure
+    public class ConfigureGridItems
     {
         private readonly PeGridGroup m_oGrid;
         private readonly PeList<double> m_adMinY = new PeList<double>();
         private readonly PeList<double> m_adMaxY = new PeList<double>();
         private readonly PeList<ManualScaleControl> m_aeScaleY = new PeList<ManualScaleControl>();
 
-        internal PeGridConfigure(PeGridGroup oGrid)
+        internal ConfigureGridItems(PeGridGroup oGrid)
         {
             m_oGrid = oGrid;
         }
@@ -311,7 +311,7 @@ namespace Gigasoft.ProEssentials
         public string ManualMaxPointLabel { get; set; }
     }
 
-    public class PeGridOption
+    public class OptionGridItems
     {
         public bool CustomGridNumbersX { get; set; }
         public bool CustomGridNumbersY { get; set; }
