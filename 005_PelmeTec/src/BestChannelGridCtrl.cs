@@ -405,8 +405,8 @@ namespace PelmeTec
             }
             else
             {
-                // Reads the status cell by position, so the column order must not change.
-                string active = myDataView_o.Rows[rowIndex].Cells[7].Value.ToString();
+                // Reads the status cell by column name.
+                string active = myDataView_o.Rows[rowIndex].Cells["Quality (%)"].Value.ToString();
                 if (active.Equals("No Signal", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     return true;
@@ -437,7 +437,7 @@ namespace PelmeTec
             }
             else
             {
-                string active = myDataView_o.Rows[rowIndex].Cells[10].Value.ToString();
+                string active = myDataView_o.Rows[rowIndex].Cells["Active"].Value.ToString();
                 if (active.Equals("NO", StringComparison.OrdinalIgnoreCase) == true)
                 {
                     return true;

@@ -150,7 +150,7 @@ namespace WifiBRAVATIX
                         return "2472";
 
                     case "14":
-                        return "2477";
+                        return "2484";
                 }
                 return "Unknown";
             }

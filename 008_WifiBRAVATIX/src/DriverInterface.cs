@@ -268,14 +268,14 @@ namespace WifiBRAVATIX
                         {
                             // Cancelling the choice ends the whole process rather than returning
                             // to the caller.
-                            Helpers.InternalErrorMB("Failed to select a valid BindingName");
+                            ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show("Failed to select a valid BindingName");
                             Environment.Exit(1);
                             return false;
                         }
                     }
                     else
                     {
-                        Helpers.InternalErrorMB("*** ERROR: Internal Error -- Failed to select a valid BindingName");
+                        ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show("*** ERROR: Internal Error -- Failed to select a valid BindingName");
                         Environment.Exit(1);
                         return false;
                     }
@@ -455,7 +455,7 @@ namespace WifiBRAVATIX
                 }
                 else
                 {
-                    Helpers.InternalErrorMB("*** ERROR: Internal Error -- Neither NDIS nor Native WiFi is available");
+                    ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show("*** ERROR: Internal Error -- Neither NDIS nor Native WiFi is available");
                     return false;//must bail out because we will crash next
                 }
             }
@@ -584,13 +584,13 @@ namespace WifiBRAVATIX
                 {
                     switch (IsmBand.Instance.CurrentIsmMode)
                     {
-                        case IsmMode.Ism_2p4x:
+                        case IsmMode.ISM_24X:
                             if (IsmBand.Instance.Is24xChannel(iChannel) == false)
                             {
                                 continue;
                             }
                             break;
-                        case IsmMode.Ism_5x:
+                        case IsmMode.ISM_5X:
                             if (IsmBand.Instance.Is5xChannel(iChannel) == false)
                             {
                                 continue;
