@@ -379,6 +379,12 @@ namespace CalvaTro
         TestRFExplorer,
         WifiSurveyor,
         NetSurveyor24X,
+        // test harnesses and the packet-capture receiver (RegistrationCode's list)
+        EvvaVelVstests,
+        CalvaTroVstests,
+        FirmwareTests,
+        IfxW32N55Vstests,
+        PacCapReceiver,
 
         Unknown,
 
@@ -481,7 +487,9 @@ namespace CalvaTro
         ResetProgressBar,
         UpdateProgressBar,
 
-        Undefined
+        Undefined,
+
+        eEventHandlerNOP                        // nothing to do (the Eagle control's last splash call)
     }
     #endregion
 

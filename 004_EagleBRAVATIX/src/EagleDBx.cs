@@ -222,7 +222,9 @@ namespace EagleBRAVATIX
 
             try
             {
-                bResult = Open(eWhichAppIsRunning, bAppSupportsDemoMode, formClient);
+                // SimpleOpen clears ClientForm; the client form is kept for the later exit requests.
+                bResult = SimpleOpen(eWhichAppIsRunning, bAppSupportsDemoMode, Callback_InitializationStatus);
+                ClientForm = formClient;
             }
             catch (System.Exception)
             {
@@ -279,7 +281,7 @@ namespace EagleBRAVATIX
                 // including ones InitINI maps to WifiEagle, goes through it.
                 switch (eWhichAppIsRunning)
                 {
-                    case WhichAppIsRunning.eAppNetSurveyorPro:
+                    case WhichAppIsRunning.WifiGauge:
                         IfxEagleEngine.ThisInstance.ExecInitializer();
                         IfxW32N55.ThisInstance.EnumInfo_Dump();
 
@@ -290,7 +292,7 @@ namespace EagleBRAVATIX
 
                         break;
 
-                    case WhichAppIsRunning.eAppDebugGeneric:
+                    case WhichAppIsRunning.GenericApp:
                         IfxEagleEngine.ThisInstance.ExecInitializer();
                         IfxW32N55.ThisInstance.EnumInfo_Dump();
 
@@ -317,7 +319,7 @@ namespace EagleBRAVATIX
                 // its labels and only then shows it.
                 switch (Authorizor.TheRunningApp)
                 {
-                    case WhichAppIsRunning.eAppWifiEagle:
+                    case WhichAppIsRunning.WifiEagle:
                         {
                             DebugLogger.WriteToLogEx(ThisAssembly.ModuleName, "Show splash screen");
 
@@ -345,7 +347,7 @@ namespace EagleBRAVATIX
                             break;
                         }
 
-                    case WhichAppIsRunning.eAppNetSurveyorPro:
+                    case WhichAppIsRunning.WifiGauge:
                         {
                             DataGlobals.CurrentSplashForm = frmSplash4.Instance;
 
@@ -356,8 +358,8 @@ namespace EagleBRAVATIX
                             break;
                         }
 
-                    case WhichAppIsRunning.eAppVerastarWifiCopper:
-                    case WhichAppIsRunning.eAppVeraLink:
+                    case WhichAppIsRunning.VeraLink:
+                    case WhichAppIsRunning.AirHORNCtrlDriver:
                         {
                             DataGlobals.CurrentSplashForm = frmSplashMinimal.Instance;
 
@@ -374,9 +376,9 @@ namespace EagleBRAVATIX
 
                     // These apps show no splash. The failure handlers do not hide one for
                     // DebugIMMI, DebugGeneric or PacCapTransmitter.
-                    case WhichAppIsRunning.eAppDebugIMMI:
-                    case WhichAppIsRunning.eAppDebugGeneric:
-                    case WhichAppIsRunning.eAppPacCapTransmitter:
+                    case WhichAppIsRunning.IMMITest:
+                    case WhichAppIsRunning.GenericApp:
+                    case WhichAppIsRunning.PacCapTransmitter:
                         {
                             break;
                         }
@@ -462,15 +464,15 @@ namespace EagleBRAVATIX
 
                 if (!SoftResetEagleEngine())
                 {
-                    if (Authorizor.TheRunningApp != WhichAppIsRunning.eAppDebugIMMI &&
-                        Authorizor.TheRunningApp != WhichAppIsRunning.eAppPacCapTransmitter &&
-                        Authorizor.TheRunningApp != WhichAppIsRunning.eAppDebugGeneric)
+                    if (Authorizor.TheRunningApp != WhichAppIsRunning.IMMITest &&
+                        Authorizor.TheRunningApp != WhichAppIsRunning.PacCapTransmitter &&
+                        Authorizor.TheRunningApp != WhichAppIsRunning.GenericApp)
                     {
                         frmSplash2.HideSplash();
                     }
 
                     // NetSurveyorPro gets no failure dialog.
-                    if (Authorizor.TheRunningApp != WhichAppIsRunning.eAppNetSurveyorPro)
+                    if (Authorizor.TheRunningApp != WhichAppIsRunning.WifiGauge)
                     {
                         frmFailedToInitializeDevice fi = new frmFailedToInitializeDevice();
                         fi.ShowDialog();
@@ -478,8 +480,8 @@ namespace EagleBRAVATIX
 
                     switch (Authorizor.TheRunningApp)
                     {
-                        case WhichAppIsRunning.eAppWifiEagle:
-                        case WhichAppIsRunning.eAppNetSurveyorPro:
+                        case WhichAppIsRunning.WifiEagle:
+                        case WhichAppIsRunning.WifiGauge:
                             return false;
 
                         default:
@@ -532,7 +534,7 @@ namespace EagleBRAVATIX
         {
             switch (Authorizor.TheRunningApp)
             {
-                case WhichAppIsRunning.eAppWifiEagle:
+                case WhichAppIsRunning.WifiEagle:
                     if (0 == IfxEagleEngine.CompareHashes())
                     {
                         System.Windows.Forms.MessageBox.Show("Invalid Registration Code -- could not start transmission.\n\nThe application will now exit...\n",
@@ -575,7 +577,7 @@ namespace EagleBRAVATIX
 
                     break;
 
-                case WhichAppIsRunning.eAppNetSurveyorPro:
+                case WhichAppIsRunning.WifiGauge:
                     {
                         IfxEagleEngine.RunWifiGaugeMode();
 
@@ -716,9 +718,9 @@ namespace EagleBRAVATIX
             {
                 switch (Authorizor.TheRunningApp)
                 {
-                    case WhichAppIsRunning.eAppDebugIMMI:
-                    case WhichAppIsRunning.eAppDebugGeneric:
-                    case WhichAppIsRunning.eAppPacCapTransmitter:
+                    case WhichAppIsRunning.IMMITest:
+                    case WhichAppIsRunning.GenericApp:
+                    case WhichAppIsRunning.PacCapTransmitter:
                         {
                             fi.ShowDialog();
 
@@ -727,9 +729,9 @@ namespace EagleBRAVATIX
                             break;
                         }
 
-                    case WhichAppIsRunning.eAppVerastar:
-                    case WhichAppIsRunning.eAppWifiCopper:
-                    case WhichAppIsRunning.eAppMultiBand:
+                    case WhichAppIsRunning.AirHORN:
+                    case WhichAppIsRunning.WifiCopper:
+                    case WhichAppIsRunning.AirHornDbx:
                         {
                             frmSplash2.HideSplash();
 
@@ -739,8 +741,8 @@ namespace EagleBRAVATIX
                             break;
                         }
 
-                    case WhichAppIsRunning.eAppVerastarWifiCopper:
-                    case WhichAppIsRunning.eAppVeraLink:
+                    case WhichAppIsRunning.VeraLink:
+                    case WhichAppIsRunning.AirHORNCtrlDriver:
                         {
                             frmSplashMinimal.HideSplash();
 
@@ -751,7 +753,7 @@ namespace EagleBRAVATIX
                             break;
                         }
 
-                    case WhichAppIsRunning.eAppWifiEagle:
+                    case WhichAppIsRunning.WifiEagle:
                         {
                             frmSplash2.HideSplash();
                             frmSplash3.HideSplash();
@@ -761,7 +763,7 @@ namespace EagleBRAVATIX
                             break;
                         }
 
-                    case WhichAppIsRunning.eAppNetSurveyorPro:
+                    case WhichAppIsRunning.WifiGauge:
                         {
                             frmSplash2.HideSplash();
                             frmSplash4.HideSplash();
@@ -796,7 +798,7 @@ namespace EagleBRAVATIX
             {
                 switch (Authorizor.TheRunningApp)
                 {
-                    case WhichAppIsRunning.eAppDebugIMMI:
+                    case WhichAppIsRunning.IMMITest:
                         {
                             IfxEagleEngine.SetIsIMMIApplication(1);
                             
@@ -811,7 +813,7 @@ namespace EagleBRAVATIX
                             break;
                         }
 
-                    case WhichAppIsRunning.eAppPacCapTransmitter:
+                    case WhichAppIsRunning.PacCapTransmitter:
                         {
                             IfxEagleEngine.SetIsIMMIApplication(1);
 
@@ -826,12 +828,12 @@ namespace EagleBRAVATIX
                             break;
                         }
 
-                    case WhichAppIsRunning.eAppVerastar:
-                    case WhichAppIsRunning.eAppWifiEagle:
-                    case WhichAppIsRunning.eAppWifiCopper:
-                    case WhichAppIsRunning.eAppMultiBand:
-                    case WhichAppIsRunning.eAppVerastarWifiCopper:
-                    case WhichAppIsRunning.eAppVeraLink:
+                    case WhichAppIsRunning.AirHORN:
+                    case WhichAppIsRunning.WifiEagle:
+                    case WhichAppIsRunning.WifiCopper:
+                    case WhichAppIsRunning.AirHornDbx:
+                    case WhichAppIsRunning.VeraLink:
+                    case WhichAppIsRunning.AirHORNCtrlDriver:
                         {
                             Boolean bInitCompleted = false;
 
@@ -872,9 +874,9 @@ namespace EagleBRAVATIX
 
                                 switch (Authorizor.TheRunningApp)
                                 {
-                                    case WhichAppIsRunning.eAppVerastar:
-                                    case WhichAppIsRunning.eAppWifiCopper:
-                                    case WhichAppIsRunning.eAppMultiBand:
+                                    case WhichAppIsRunning.AirHORN:
+                                    case WhichAppIsRunning.WifiCopper:
+                                    case WhichAppIsRunning.AirHornDbx:
                                         {
                                             // Invoke is synchronous, so the worker waits here
                                             // until the UI thread has handled the splash event.
@@ -883,15 +885,15 @@ namespace EagleBRAVATIX
                                             break;
                                         }
 
-                                    case WhichAppIsRunning.eAppVerastarWifiCopper:
-                                    case WhichAppIsRunning.eAppVeraLink:
+                                    case WhichAppIsRunning.VeraLink:
+                                    case WhichAppIsRunning.AirHORNCtrlDriver:
                                         {
                                             frmSplashMinimal.Instance.Invoke(SplashMinimalEventHandler, new Object[] { 0 });
 
                                             break;
                                         }
 
-                                    case WhichAppIsRunning.eAppWifiEagle:
+                                    case WhichAppIsRunning.WifiEagle:
                                         {
                                             frmSplash3.Instance.Invoke(Splash3EventHandler, new Object[] { 0 });
 
@@ -919,24 +921,24 @@ namespace EagleBRAVATIX
 
                                 switch (Authorizor.TheRunningApp)
                                 {
-                                    case WhichAppIsRunning.eAppVerastar:
-                                    case WhichAppIsRunning.eAppWifiCopper:
-                                    case WhichAppIsRunning.eAppMultiBand:
+                                    case WhichAppIsRunning.AirHORN:
+                                    case WhichAppIsRunning.WifiCopper:
+                                    case WhichAppIsRunning.AirHornDbx:
                                         {
                                             frmSplash2.Instance.Invoke(Splash2EventHandler, new Object[] { EventHandlerCode.eEventHandlerNOP });
 
                                             break;
                                         }
 
-                                    case WhichAppIsRunning.eAppVerastarWifiCopper:
-                                    case WhichAppIsRunning.eAppVeraLink:
+                                    case WhichAppIsRunning.VeraLink:
+                                    case WhichAppIsRunning.AirHORNCtrlDriver:
                                         {
                                             frmSplashMinimal.Instance.Invoke(SplashMinimalEventHandler, new Object[] { EventHandlerCode.eEventHandlerNOP });
 
                                             break;
                                         }
 
-                                    case WhichAppIsRunning.eAppWifiEagle:
+                                    case WhichAppIsRunning.WifiEagle:
                                         {
                                             frmSplash3.Instance.Invoke(Splash3EventHandler, new Object[] { EventHandlerCode.eEventHandlerNOP });
 
@@ -965,24 +967,24 @@ namespace EagleBRAVATIX
 
                             switch (Authorizor.TheRunningApp)
                             {
-                                case WhichAppIsRunning.eAppVerastar:
-                                case WhichAppIsRunning.eAppWifiCopper:
-                                case WhichAppIsRunning.eAppMultiBand:
+                                case WhichAppIsRunning.AirHORN:
+                                case WhichAppIsRunning.WifiCopper:
+                                case WhichAppIsRunning.AirHornDbx:
                                     {
                                         frmSplash2.Instance.Invoke(Splash2EventHandler, new Object[] { EventHandlerCode.eEventHandlerNOP });
 
                                         break;
                                     }
 
-                                case WhichAppIsRunning.eAppVerastarWifiCopper:
-                                case WhichAppIsRunning.eAppVeraLink:
+                                case WhichAppIsRunning.VeraLink:
+                                case WhichAppIsRunning.AirHORNCtrlDriver:
                                     {
                                         frmSplashMinimal.Instance.Invoke(SplashMinimalEventHandler, new Object[] { EventHandlerCode.eEventHandlerNOP });
 
                                         break;
                                     }
 
-                                case WhichAppIsRunning.eAppWifiEagle:
+                                case WhichAppIsRunning.WifiEagle:
                                     {
                                         frmSplash3.Instance.Invoke(Splash3EventHandler, new Object[] { EventHandlerCode.eEventHandlerNOP });
 
@@ -1015,7 +1017,7 @@ namespace EagleBRAVATIX
 
                     // NetSurveyorPro uses the minimal init mode, polls once per second (about 150
                     // passes within the limit) and does not pulse a splash.
-                    case WhichAppIsRunning.eAppNetSurveyorPro:
+                    case WhichAppIsRunning.WifiGauge:
                         {
                             Boolean bInitCompleted = false;
 
@@ -1155,7 +1157,7 @@ namespace EagleBRAVATIX
 
                 switch (Authorizor.TheRunningApp)
                 {
-                    case WhichAppIsRunning.eAppDebugGeneric:
+                    case WhichAppIsRunning.GenericApp:
                         {
                             if (!IfxEagleEngine.InitNONImmi())
                                 return false;
@@ -1170,7 +1172,7 @@ namespace EagleBRAVATIX
                             // NetSurveyorPro.
                             if ((!ScannerControl.UserWishesToUseDemoMode) &&
                                 (DataGlobals.WhatToDoWithWZCService.Equals("stop", System.StringComparison.OrdinalIgnoreCase) == true) &&
-                                Authorizor.TheRunningApp != WhichAppIsRunning.eAppNetSurveyorPro)
+                                Authorizor.TheRunningApp != WhichAppIsRunning.WifiGauge)
                             {
                                 if (!ToggleWZCService.UncheckWZCService())
                                 {
@@ -1181,7 +1183,7 @@ namespace EagleBRAVATIX
                             }
                             
                             if (!ScannerControl.UserWishesToUseDemoMode &&
-                                Authorizor.TheRunningApp != WhichAppIsRunning.eAppNetSurveyorPro)
+                                Authorizor.TheRunningApp != WhichAppIsRunning.WifiGauge)
                             {
                                 String sAdapter;
                                 Boolean bResult = false;
@@ -1196,7 +1198,7 @@ namespace EagleBRAVATIX
                                 {
                                     switch (Authorizor.TheRunningApp)
                                     {
-                                        case WhichAppIsRunning.eAppDebugIMMI:
+                                        case WhichAppIsRunning.IMMITest:
                                             {
                                                 // Only DebugIMMI uses the adapter name.
                                                 // PacCapTransmitter and the default both call the
@@ -1205,7 +1207,7 @@ namespace EagleBRAVATIX
                                                 break;
                                             }
 
-                                        case WhichAppIsRunning.eAppPacCapTransmitter:
+                                        case WhichAppIsRunning.PacCapTransmitter:
                                             {
                                                 bResult = DevMgr.IMMI_DisableEnableDevice();
                                                 break;
@@ -1222,13 +1224,13 @@ namespace EagleBRAVATIX
                                 {
                                     switch (Authorizor.TheRunningApp)
                                     {
-                                        case WhichAppIsRunning.eAppWifiEagle:
+                                        case WhichAppIsRunning.WifiEagle:
                                             {
                                                 bResult = DevMgr.WifiEagle_DisableEnableDevice();
                                                 break;
                                             }
 
-                                        case WhichAppIsRunning.eAppWifiCopper:
+                                        case WhichAppIsRunning.WifiCopper:
                                             {
                                                 // WifiCopper tries its own routine first and falls
                                                 // back to the Zydas1211 routine only if the first
@@ -1241,13 +1243,13 @@ namespace EagleBRAVATIX
                                                 break;
                                             }
 
-                                        case WhichAppIsRunning.eAppMultiBand:
+                                        case WhichAppIsRunning.AirHornDbx:
                                             {
                                                 bResult = DevMgr.WifiEagle_DisableEnableDevice();
                                                 break;
                                             }
 
-                                        case WhichAppIsRunning.eAppVerastar:
+                                        case WhichAppIsRunning.AirHORN:
                                             {
                                                 bResult = DevMgr.Zydas1211_DisableEnableDevice();
                                                 break;
@@ -1313,7 +1315,7 @@ namespace EagleBRAVATIX
 
                 switch (Authorizor.TheRunningApp)
                 {
-                    case WhichAppIsRunning.eAppDebugGeneric:
+                    case WhichAppIsRunning.GenericApp:
                         {
                             if (!IfxEagleEngine.InitNONImmi())
                                 return false;
@@ -1324,7 +1326,7 @@ namespace EagleBRAVATIX
                     default:
                         {
                             if ((!ScannerControl.UserWishesToUseDemoMode) &&
-                                (Authorizor.TheRunningApp != WhichAppIsRunning.eAppNetSurveyorPro))
+                                (Authorizor.TheRunningApp != WhichAppIsRunning.WifiGauge))
                             {
                                 // Unlike InitEagleEngine, this method never reads bResult, so the
                                 // outcome of the adapter reset does not stop the reinitialisation.
@@ -1335,13 +1337,13 @@ namespace EagleBRAVATIX
                                 {
                                     switch (Authorizor.TheRunningApp)
                                     {
-                                        case WhichAppIsRunning.eAppDebugIMMI:
+                                        case WhichAppIsRunning.IMMITest:
                                             {
                                                 bResult = DevMgr.Generic80211_DisableEnableDevice(sAdapter);
                                                 break;
                                             }
 
-                                        case WhichAppIsRunning.eAppPacCapTransmitter:
+                                        case WhichAppIsRunning.PacCapTransmitter:
                                             {
                                                 bResult = DevMgr.IMMI_DisableEnableDevice();
                                                 break;
@@ -1358,13 +1360,13 @@ namespace EagleBRAVATIX
                                 {
                                     switch (Authorizor.TheRunningApp)
                                     {
-                                        case WhichAppIsRunning.eAppWifiEagle:
+                                        case WhichAppIsRunning.WifiEagle:
                                             {
                                                 bResult = DevMgr.WifiEagle_DisableEnableDevice();
                                                 break;
                                             }
 
-                                        case WhichAppIsRunning.eAppWifiCopper:
+                                        case WhichAppIsRunning.WifiCopper:
                                             {
                                                 bResult = DevMgr.WifiCopper_DisableEnableDevice();
                                                 if (!bResult)
@@ -1374,13 +1376,13 @@ namespace EagleBRAVATIX
                                                 break;
                                             }
 
-                                        case WhichAppIsRunning.eAppMultiBand:
+                                        case WhichAppIsRunning.AirHornDbx:
                                             {
                                                 bResult = DevMgr.WifiEagle_DisableEnableDevice();
                                                 break;
                                             }
 
-                                        case WhichAppIsRunning.eAppVerastar:
+                                        case WhichAppIsRunning.AirHORN:
                                             {
                                                 bResult = DevMgr.Zydas1211_DisableEnableDevice();
                                                 break;
@@ -1396,7 +1398,7 @@ namespace EagleBRAVATIX
 
                             switch (Authorizor.TheRunningApp)
                             {
-                                case WhichAppIsRunning.eAppPacCapTransmitter:
+                                case WhichAppIsRunning.PacCapTransmitter:
                                     {
                                         if (!m_oEagleEngine.RunPacCapTestMode(101))
                                             return false;
@@ -1404,7 +1406,7 @@ namespace EagleBRAVATIX
                                         break;
                                     }
 
-                                case WhichAppIsRunning.eAppDebugIMMI:
+                                case WhichAppIsRunning.IMMITest:
                                     {
                                         if (!m_oEagleEngine.RunIMMITestMode(101))
                                             return false;
@@ -1415,10 +1417,10 @@ namespace EagleBRAVATIX
                                 // VerastarWifiCopper and VeraLink are not listed here, so they
                                 // take the default branch and run RunInitMode without waiting for
                                 // completion.
-                                case WhichAppIsRunning.eAppWifiEagle:
-                                case WhichAppIsRunning.eAppMultiBand:
-                                case WhichAppIsRunning.eAppWifiCopper:
-                                case WhichAppIsRunning.eAppVerastar:
+                                case WhichAppIsRunning.WifiEagle:
+                                case WhichAppIsRunning.AirHornDbx:
+                                case WhichAppIsRunning.WifiCopper:
+                                case WhichAppIsRunning.AirHORN:
                                     {
                                         Boolean bInitCompleted = false;
 
@@ -1453,24 +1455,24 @@ namespace EagleBRAVATIX
 
                                                 switch (Authorizor.TheRunningApp)
                                                 {
-                                                    case WhichAppIsRunning.eAppVerastar:
-                                                    case WhichAppIsRunning.eAppWifiCopper:
-                                                    case WhichAppIsRunning.eAppMultiBand:
+                                                    case WhichAppIsRunning.AirHORN:
+                                                    case WhichAppIsRunning.WifiCopper:
+                                                    case WhichAppIsRunning.AirHornDbx:
                                                         {
                                                             frmSplash2.Instance.Invoke(Splash2EventHandler, new Object[] { 0 });
 
                                                             break;
                                                         }
 
-                                                    case WhichAppIsRunning.eAppVerastarWifiCopper:
-                                                    case WhichAppIsRunning.eAppVeraLink:
+                                                    case WhichAppIsRunning.VeraLink:
+                                                    case WhichAppIsRunning.AirHORNCtrlDriver:
                                                         {
                                                             frmSplashMinimal.Instance.Invoke(SplashMinimalEventHandler, new Object[] { 0 });
 
                                                             break;
                                                         }
 
-                                                    case WhichAppIsRunning.eAppWifiEagle:
+                                                    case WhichAppIsRunning.WifiEagle:
                                                         {
                                                             frmSplash3.Instance.Invoke(Splash3EventHandler, new Object[] { 0 });
 
@@ -1506,7 +1508,7 @@ namespace EagleBRAVATIX
                                         break;
                                     }
 
-                                case WhichAppIsRunning.eAppNetSurveyorPro:
+                                case WhichAppIsRunning.WifiGauge:
                                     {
                                         Boolean bInitCompleted = false;
 
@@ -1579,7 +1581,7 @@ namespace EagleBRAVATIX
 
             switch (eWhichAppIsRunning)
             {
-                case WhichAppIsRunning.eAppVerastar:
+                case WhichAppIsRunning.AirHORN:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1587,7 +1589,7 @@ namespace EagleBRAVATIX
                         break;
                     }
 
-                case WhichAppIsRunning.eAppMultiBand:
+                case WhichAppIsRunning.AirHornDbx:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1595,7 +1597,7 @@ namespace EagleBRAVATIX
                         break;
                     }
 
-                case WhichAppIsRunning.eAppWifiCopper:
+                case WhichAppIsRunning.WifiCopper:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1603,7 +1605,7 @@ namespace EagleBRAVATIX
                         break;
                     }
                 
-                case WhichAppIsRunning.eAppWifiEagle:
+                case WhichAppIsRunning.WifiEagle:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1611,7 +1613,7 @@ namespace EagleBRAVATIX
                         break;
                     }
 
-                case WhichAppIsRunning.eAppDebugIMMI:
+                case WhichAppIsRunning.IMMITest:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1619,7 +1621,7 @@ namespace EagleBRAVATIX
                         break;
                     }
 
-                case WhichAppIsRunning.eAppPacCapTransmitter:
+                case WhichAppIsRunning.PacCapTransmitter:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1627,7 +1629,7 @@ namespace EagleBRAVATIX
                         break;
                     }
                                 
-                case WhichAppIsRunning.eAppDebugGeneric:
+                case WhichAppIsRunning.GenericApp:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1635,7 +1637,7 @@ namespace EagleBRAVATIX
                         break;
                     }
 
-                case WhichAppIsRunning.eAppAirQT:
+                case WhichAppIsRunning.AirQT:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1643,7 +1645,7 @@ namespace EagleBRAVATIX
                         break;
                     }
 
-                case WhichAppIsRunning.eAppNetSurveyorPro:
+                case WhichAppIsRunning.WifiGauge:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1653,7 +1655,7 @@ namespace EagleBRAVATIX
 
                 // The file names do not follow the enum names: VeraLink reads
                 // AIRHORNCTRL-DRIVER.INI, and VerastarWifiCopper reads VERALINK.INI.
-                case WhichAppIsRunning.eAppVeraLink:
+                case WhichAppIsRunning.AirHORNCtrlDriver:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1661,7 +1663,7 @@ namespace EagleBRAVATIX
                         break;
                     }
 
-                case WhichAppIsRunning.eAppVerastarWifiCopper:
+                case WhichAppIsRunning.VeraLink:
                     {
                         Authorizor.TheRunningApp = eWhichAppIsRunning;
 
@@ -1671,7 +1673,7 @@ namespace EagleBRAVATIX
 
                 default:
                     {
-                        Authorizor.TheRunningApp = WhichAppIsRunning.eAppWifiEagle;
+                        Authorizor.TheRunningApp = WhichAppIsRunning.WifiEagle;
 
                         sFilename = "WIFIEAGLE.INI";
                         break;

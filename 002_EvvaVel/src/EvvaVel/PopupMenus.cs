@@ -183,28 +183,28 @@ namespace EvvaVel
                 case "RaldaVan.Sleuth_TopographicSpectrum2":
                     rv = ((Pesgo)sender).PeSpecial.HObject;
                     break;
-                case "BasicDifferentialSpectrum":
+                case "RaldaVan.BasicDifferentialSpectrum":
                     rv = ((Pesgo)sender).PeSpecial.HObject;
                     break;
-                case "BasicFullSpectrum":
+                case "RaldaVan.BasicFullSpectrum":
                     rv = ((Pesgo)sender).PeSpecial.HObject;
                     break;
-                case "BasicBars":
+                case "RaldaVan.BasicBars":
                     rv = ((Pego)sender).PeSpecial.HObject;
                     break;
-                case "BasicChannelSpectrogram":
+                case "RaldaVan.BasicChannelSpectrogram":
                     rv = ((Pe3do)sender).PeSpecial.HObject;
                     break;
-                case "BasicDifferentialBars":
+                case "RaldaVan.BasicDifferentialBars":
                     rv = ((Pego)sender).PeSpecial.HObject;
                     break;
-                case "BasicHighLoClose":
+                case "RaldaVan.BasicHighLoClose":
                     rv = ((Pego)sender).PeSpecial.HObject;
                     break;
-                case "BasicPieChart":
+                case "RaldaVan.BasicPieChart":
                     rv = ((Pepco)sender).PeSpecial.HObject;
                     break;
-                case "BasicStackedBars":
+                case "RaldaVan.BasicStackedBars":
                     rv = ((Pego)sender).PeSpecial.HObject;
                     break;
                 case "RaldaVan.Playback_BssidTimecourses":
@@ -223,7 +223,7 @@ namespace EvvaVel
                     rv = ((Pesgo)sender).PeSpecial.HObject;
                     break;
                 case "RaldaVan.Scanner_ChannelSpectrogram":
-                    rv = ((Pesgo)sender).PeSpecial.HObject;
+                    rv = ((Pe3do)sender).PeSpecial.HObject;
                     break;
                 case "RaldaVan.Scanner_ChannelUsage":
                     rv = ((Pego)sender).PeSpecial.HObject;

@@ -203,14 +203,14 @@ namespace EvvaVel
             // value not listed here returns false at once, without a callback.
             switch (CalvaTro.DataGlobals.ThisApp)
             {
-                case WhichAppIsRunning.IsAirHORN:
-                case WhichAppIsRunning.IsAirHornDbx:
-                case WhichAppIsRunning.IsWifiCopper:
-                case WhichAppIsRunning.IsWifiEagle:
-                case WhichAppIsRunning.IsIMMITest:
-                case WhichAppIsRunning.IsPacCapTransmitter:
-                case WhichAppIsRunning.IsVeraLinkDevice:
-                case WhichAppIsRunning.IsVeraLinkLocator:
+                case WhichAppIsRunning.AirHORN:
+                case WhichAppIsRunning.AirHornDbx:
+                case WhichAppIsRunning.WifiCopper:
+                case WhichAppIsRunning.WifiEagle:
+                case WhichAppIsRunning.IMMITest:
+                case WhichAppIsRunning.PacCapTransmitter:
+                case WhichAppIsRunning.VeraLink:
+                case WhichAppIsRunning.AirHORNCtrlDriver:
 
                     if (DataGlobals.UsingNamedPipesIPC == true)
                     {
@@ -218,9 +218,9 @@ namespace EvvaVel
                     }
                     goto case WhichAppIsRunning.EvvaVelVstests;
 
-                case WhichAppIsRunning.IsAirSleuthLite:
-                case WhichAppIsRunning.IsAirSleuthPro:
-                case WhichAppIsRunning.IsWifiSleuth:
+                case WhichAppIsRunning.AirSleuthLite:
+                case WhichAppIsRunning.AirSleuthPro:
+                case WhichAppIsRunning.WifiSleuth:
 
                     if (DataGlobals.UsingNamedPipesIPC == true)
                     {
@@ -228,7 +228,7 @@ namespace EvvaVel
                     }
                     goto case WhichAppIsRunning.EvvaVelVstests;
 
-                case WhichAppIsRunning.IsNone:
+                case WhichAppIsRunning.Unknown:
                     // Trace.Assert shows its failure dialog when TRACE is defined, and then
                     // execution carries on.
                     Trace.Assert(false);
@@ -238,46 +238,46 @@ namespace EvvaVel
                 case WhichAppIsRunning.CalvaTroVstests:
                 case WhichAppIsRunning.FirmwareTests:
                 case WhichAppIsRunning.IfxW32N55Vstests:
-                case WhichAppIsRunning.IsPacCapReceiver:
+                case WhichAppIsRunning.PacCapReceiver:
                     // bForceDemoMode only matters when no adapter address is found. True offers
                     // the demo-mode dialog. False either stops with a no-device form or, for
                     // IMMITest and PacCapTransmitter, goes straight to CompleteSecurityCheck.
                     switch (CalvaTro.DataGlobals.ThisApp)
                     {
-                        case WhichAppIsRunning.IsWifiCopper:
+                        case WhichAppIsRunning.WifiCopper:
                             bForceDemoMode = false;
                             break;
-                        case WhichAppIsRunning.IsAirHornDbx:
+                        case WhichAppIsRunning.AirHornDbx:
                             bForceDemoMode = false;
                             break;
-                        case WhichAppIsRunning.IsAirHORN:
+                        case WhichAppIsRunning.AirHORN:
                             bForceDemoMode = false;
                             break;
-                        case WhichAppIsRunning.IsWifiEagle:
+                        case WhichAppIsRunning.WifiEagle:
                             bForceDemoMode = true;
                             break;
-                        case WhichAppIsRunning.IsVeraLinkLocator:
+                        case WhichAppIsRunning.AirHORNCtrlDriver:
                             bForceDemoMode = false;
                             break;
-                        case WhichAppIsRunning.IsVeraLinkDevice:
+                        case WhichAppIsRunning.VeraLink:
                             bForceDemoMode = false;
                             break;
-                        case WhichAppIsRunning.IsIMMITest:
+                        case WhichAppIsRunning.IMMITest:
                             bForceDemoMode = false;
                             break;
-                        case WhichAppIsRunning.IsPacCapTransmitter:
+                        case WhichAppIsRunning.PacCapTransmitter:
                             bForceDemoMode = false;
                             break;
-                        case WhichAppIsRunning.IsAirSleuthPro:
+                        case WhichAppIsRunning.AirSleuthPro:
                             bForceDemoMode = true;
                             break;
-                        case WhichAppIsRunning.IsAirSleuthLite:
+                        case WhichAppIsRunning.AirSleuthLite:
                             bForceDemoMode = true;
                             break;
-                        case WhichAppIsRunning.IsWifiSleuth:
+                        case WhichAppIsRunning.WifiSleuth:
                             bForceDemoMode = true;
                             break;
-                        case WhichAppIsRunning.IsNone:
+                        case WhichAppIsRunning.Unknown:
                             bForceDemoMode = true;
                             break;
                         case WhichAppIsRunning.EvvaVelVstests:
@@ -292,7 +292,7 @@ namespace EvvaVel
                         case WhichAppIsRunning.IfxW32N55Vstests:
                             bForceDemoMode = true;
                             break;
-                        case WhichAppIsRunning.IsPacCapReceiver:
+                        case WhichAppIsRunning.PacCapReceiver:
                             bForceDemoMode = true;
                             break;
                         default:
@@ -314,12 +314,12 @@ namespace EvvaVel
 
                         if (DataGlobals.CurrentSplashForm != null)
                         {
-                            bVis = DataGlobals.CurrentSplashForm.Visible;
+                            bVis = ((Form)DataGlobals.CurrentSplashForm).Visible;
                         }
 
                         if (bVis == true)
                         {
-                            DataGlobals.CurrentSplashForm.Visible = false;
+                            ((Form)DataGlobals.CurrentSplashForm).Visible = false;
                         }
 
                         ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show("The application is not currently running with Administrative rights.",
@@ -329,8 +329,8 @@ namespace EvvaVel
 
                         if (bVis == true)
                         {
-                            DataGlobals.CurrentSplashForm.Visible = true;
-                            DataGlobals.CurrentSplashForm.Refresh();
+                            ((Form)DataGlobals.CurrentSplashForm).Visible = true;
+                            ((Form)DataGlobals.CurrentSplashForm).Refresh();
                         }
                     }
 
@@ -340,84 +340,84 @@ namespace EvvaVel
                     // process whatever UsingNamedPipesIPC says.
                     switch (CalvaTro.DataGlobals.ThisApp)
                     {
-                        case WhichAppIsRunning.IsIMMITest:
+                        case WhichAppIsRunning.IMMITest:
                             if (DataGlobals.UsingNamedPipesIPC == false)
                             {
                                 IfxEagleEngine.ThisInstance.ExecInitializer();
-                                goto case WhichAppIsRunning.IsAirHORN;
+                                goto case WhichAppIsRunning.AirHORN;
                             }
                             else
                             {
                                 IpcEagle.Initializer();
-                                goto case WhichAppIsRunning.IsAirHORN;
+                                goto case WhichAppIsRunning.AirHORN;
                             }
-                        case WhichAppIsRunning.IsPacCapTransmitter:
+                        case WhichAppIsRunning.PacCapTransmitter:
                             if (DataGlobals.UsingNamedPipesIPC == false)
                             {
                                 IfxEagleEngine.ThisInstance.ExecInitializer();
-                                goto case WhichAppIsRunning.IsAirHORN;
+                                goto case WhichAppIsRunning.AirHORN;
                             }
                             else
                             {
                                 IpcEagle.Initializer();
-                                goto case WhichAppIsRunning.IsAirHORN;
+                                goto case WhichAppIsRunning.AirHORN;
                             }
-                        case WhichAppIsRunning.IsAirSleuthPro:
-                        case WhichAppIsRunning.IsAirSleuthLite:
+                        case WhichAppIsRunning.AirSleuthPro:
+                        case WhichAppIsRunning.AirSleuthLite:
                             if (DataGlobals.UsingNamedPipesIPC == false)
                             {
                                 IfxSleuthEngine.ThisInstance.ExecInitializer();
-                                goto case WhichAppIsRunning.IsAirHORN;
+                                goto case WhichAppIsRunning.AirHORN;
                             }
                             else
                             {
                                 IpcSleuth.Initializer();
-                                goto case WhichAppIsRunning.IsAirHORN;
+                                goto case WhichAppIsRunning.AirHORN;
                             }
-                        case WhichAppIsRunning.IsNone:
+                        case WhichAppIsRunning.Unknown:
                             IfxSleuthEngine.ThisInstance.ExecInitializer();
-                            goto case WhichAppIsRunning.IsAirHORN;
+                            goto case WhichAppIsRunning.AirHORN;
                         case WhichAppIsRunning.EvvaVelVstests:
                         case WhichAppIsRunning.CalvaTroVstests:
                         case WhichAppIsRunning.FirmwareTests:
                         case WhichAppIsRunning.IfxW32N55Vstests:
-                        case WhichAppIsRunning.IsPacCapReceiver:
+                        case WhichAppIsRunning.PacCapReceiver:
                             // The test apps assert here and go on to the lookup without starting
                             // an engine.
                             Trace.Assert(false);
-                            goto case WhichAppIsRunning.IsAirHORN;
-                        case WhichAppIsRunning.IsWifiEagle:
+                            goto case WhichAppIsRunning.AirHORN;
+                        case WhichAppIsRunning.WifiEagle:
                             if (DataGlobals.UsingNamedPipesIPC == false)
                             {
                                 IfxEagleEngine.ThisInstance.ExecInitializer();
-                                goto case WhichAppIsRunning.IsAirHORN;
+                                goto case WhichAppIsRunning.AirHORN;
                             }
                             else
                             {
                                 IpcEagle.Initializer();
-                                goto case WhichAppIsRunning.IsAirHORN;
+                                goto case WhichAppIsRunning.AirHORN;
                             }
-                        case WhichAppIsRunning.IsAirHORN:
-                        case WhichAppIsRunning.IsAirHornDbx:
-                        case WhichAppIsRunning.IsWifiCopper:
-                        case WhichAppIsRunning.IsWifiSleuth:
-                        case WhichAppIsRunning.IsVeraLinkDevice:
-                        case WhichAppIsRunning.IsVeraLinkLocator:
+                        case WhichAppIsRunning.AirHORN:
+                        case WhichAppIsRunning.AirHornDbx:
+                        case WhichAppIsRunning.WifiCopper:
+                        case WhichAppIsRunning.WifiSleuth:
+                        case WhichAppIsRunning.VeraLink:
+                        case WhichAppIsRunning.AirHORNCtrlDriver:
                             // The adapter dump runs only for the product apps; IsNone and the test
                             // apps skip it.
                             switch (CalvaTro.DataGlobals.ThisApp)
                             {   
-                                case WhichAppIsRunning.IsAirSleuthLite:
-                                case WhichAppIsRunning.IsAirSleuthPro:
-                                case WhichAppIsRunning.IsWifiSleuth:
-                                case WhichAppIsRunning.IsAirHORN:
-                                case WhichAppIsRunning.IsAirHornDbx:
-                                case WhichAppIsRunning.IsWifiCopper:
-                                case WhichAppIsRunning.IsWifiEagle:
-                                case WhichAppIsRunning.IsIMMITest:
-                                case WhichAppIsRunning.IsPacCapTransmitter:
-                                case WhichAppIsRunning.IsVeraLinkDevice:
-                                case WhichAppIsRunning.IsVeraLinkLocator:
+                                case WhichAppIsRunning.AirSleuthLite:
+                                case WhichAppIsRunning.AirSleuthPro:
+                                case WhichAppIsRunning.WifiSleuth:
+                                case WhichAppIsRunning.AirHORN:
+                                case WhichAppIsRunning.AirHornDbx:
+                                case WhichAppIsRunning.WifiCopper:
+                                case WhichAppIsRunning.WifiEagle:
+                                case WhichAppIsRunning.IMMITest:
+                                case WhichAppIsRunning.PacCapTransmitter:
+                                case WhichAppIsRunning.VeraLink:
+                                case WhichAppIsRunning.AirHORNCtrlDriver:
                                     IfxW32N55.ThisInstance.EnumInfo_Dump();
                                     break;
                             }
@@ -427,21 +427,21 @@ namespace EvvaVel
                             // into the static s_strMacAddr__PossibleDevice.
                             switch (CalvaTro.DataGlobals.ThisApp)
                             {
-                                case WhichAppIsRunning.IsAirHORN:
-                                case WhichAppIsRunning.IsWifiCopper:
-                                case WhichAppIsRunning.IsWifiEagle:
-                                case WhichAppIsRunning.IsAirHornDbx:
-                                case WhichAppIsRunning.IsPacCapTransmitter:
-                                case WhichAppIsRunning.IsVeraLinkDevice:
-                                case WhichAppIsRunning.IsVeraLinkLocator:
+                                case WhichAppIsRunning.AirHORN:
+                                case WhichAppIsRunning.WifiCopper:
+                                case WhichAppIsRunning.WifiEagle:
+                                case WhichAppIsRunning.AirHornDbx:
+                                case WhichAppIsRunning.PacCapTransmitter:
+                                case WhichAppIsRunning.VeraLink:
+                                case WhichAppIsRunning.AirHORNCtrlDriver:
                                     s_bFoundMacAddr = IfxW32N55.ThisInstance.EnumInfo_GetMacAddrZydasDevice(ref s_strMacAddr__PossibleDevice);
                                     break;
-                                case WhichAppIsRunning.IsIMMITest:
+                                case WhichAppIsRunning.IMMITest:
                                     s_bFoundMacAddr = IfxW32N55.ThisInstance.EnumInfo_GetMacAddr80211Device(ref s_strMacAddr__PossibleDevice);
                                     break;
-                                case WhichAppIsRunning.IsAirSleuthPro:
-                                case WhichAppIsRunning.IsAirSleuthLite:
-                                case WhichAppIsRunning.IsWifiSleuth:
+                                case WhichAppIsRunning.AirSleuthPro:
+                                case WhichAppIsRunning.AirSleuthLite:
+                                case WhichAppIsRunning.WifiSleuth:
                                     s_bFoundMacAddr = IfxW32N55.ThisInstance.EnumInfo_GetMacAddrHomeRFDevice(ref s_strMacAddr__PossibleDevice);
                                     break;
                             }
@@ -467,7 +467,7 @@ namespace EvvaVel
                                     {
                                         if (CalvaTro.DataGlobals.CurrentSplashForm != null)
                                         {
-                                            CalvaTro.DataGlobals.CurrentSplashForm.Visible = false;
+                                            ((Form)CalvaTro.DataGlobals.CurrentSplashForm).Visible = false;
                                         }
                                     }
 
@@ -482,8 +482,8 @@ namespace EvvaVel
                                     {
                                         if (CalvaTro.DataGlobals.CurrentSplashForm != null)
                                         {
-                                            CalvaTro.DataGlobals.CurrentSplashForm.Visible = true;
-                                            CalvaTro.DataGlobals.CurrentSplashForm.Refresh();
+                                            ((Form)CalvaTro.DataGlobals.CurrentSplashForm).Visible = true;
+                                            ((Form)CalvaTro.DataGlobals.CurrentSplashForm).Refresh();
                                         }
                                     }
 
@@ -499,14 +499,14 @@ namespace EvvaVel
                                         {
                                             // IsNone and the test apps have no engine demo switch
                                             // and complete directly.
-                                            case WhichAppIsRunning.IsNone:
+                                            case WhichAppIsRunning.Unknown:
                                             case WhichAppIsRunning.EvvaVelVstests:
                                             case WhichAppIsRunning.CalvaTroVstests:
                                             case WhichAppIsRunning.FirmwareTests:
                                             case WhichAppIsRunning.IfxW32N55Vstests:
-                                            case WhichAppIsRunning.IsPacCapReceiver:
+                                            case WhichAppIsRunning.PacCapReceiver:
                                                 break;
-                                            case WhichAppIsRunning.IsWifiEagle:
+                                            case WhichAppIsRunning.WifiEagle:
                                                 if (DataGlobals.UsingNamedPipesIPC == false)
                                                 {
                                                     IfxEagleEngine.EnableDemoMode(1);
@@ -516,9 +516,9 @@ namespace EvvaVel
                                                     IpcEagle.EnableDemoMode(1);
                                                 }
                                                 break;
-                                            case WhichAppIsRunning.IsWifiSleuth:
-                                            case WhichAppIsRunning.IsAirSleuthLite:
-                                            case WhichAppIsRunning.IsAirSleuthPro:
+                                            case WhichAppIsRunning.WifiSleuth:
+                                            case WhichAppIsRunning.AirSleuthLite:
+                                            case WhichAppIsRunning.AirSleuthPro:
                                                 if (DataGlobals.UsingNamedPipesIPC == false)
                                                 {
                                                     IfxSleuthEngine.EnableDemoMode(1);
@@ -556,22 +556,22 @@ namespace EvvaVel
                             {
                                 switch (CalvaTro.DataGlobals.ThisApp)
                                 {
-                                    case WhichAppIsRunning.IsNone:
+                                    case WhichAppIsRunning.Unknown:
                                     case WhichAppIsRunning.EvvaVelVstests:
                                     case WhichAppIsRunning.CalvaTroVstests:
                                     case WhichAppIsRunning.FirmwareTests:
                                     case WhichAppIsRunning.IfxW32N55Vstests:
-                                    case WhichAppIsRunning.IsAirSleuthLite:
-                                    case WhichAppIsRunning.IsAirSleuthPro:
-                                    case WhichAppIsRunning.IsWifiSleuth:
-                                    case WhichAppIsRunning.IsWifiEagle:
-                                    case WhichAppIsRunning.IsIMMITest:
-                                    case WhichAppIsRunning.IsPacCapTransmitter:
-                                    case WhichAppIsRunning.IsPacCapReceiver:
+                                    case WhichAppIsRunning.AirSleuthLite:
+                                    case WhichAppIsRunning.AirSleuthPro:
+                                    case WhichAppIsRunning.WifiSleuth:
+                                    case WhichAppIsRunning.WifiEagle:
+                                    case WhichAppIsRunning.IMMITest:
+                                    case WhichAppIsRunning.PacCapTransmitter:
+                                    case WhichAppIsRunning.PacCapReceiver:
                                         return CompleteSecurityCheck(Callback_InitializationStatus);
-                                    case WhichAppIsRunning.IsAirHORN:
-                                    case WhichAppIsRunning.IsWifiCopper:
-                                    case WhichAppIsRunning.IsAirHornDbx:
+                                    case WhichAppIsRunning.AirHORN:
+                                    case WhichAppIsRunning.WifiCopper:
+                                    case WhichAppIsRunning.AirHornDbx:
                                         frmNoWirelessDevice frmNoWirelessDevice_instance = new frmNoWirelessDevice();
 
                                         frmNoWirelessDevice_instance.ShowDialog();
@@ -580,8 +580,8 @@ namespace EvvaVel
                                             Callback_InitializationStatus(0);
                                         }
                                         return false;
-                                    case WhichAppIsRunning.IsVeraLinkDevice:
-                                    case WhichAppIsRunning.IsVeraLinkLocator:
+                                    case WhichAppIsRunning.VeraLink:
+                                    case WhichAppIsRunning.AirHORNCtrlDriver:
                                         frmNoWirelessDevice3 frmNoWirelessDevice3_instance = new frmNoWirelessDevice3();
 
                                         frmNoWirelessDevice3_instance.ShowDialog();
@@ -605,35 +605,35 @@ namespace EvvaVel
 
                             switch (CalvaTro.DataGlobals.ThisApp)
                             {
-                                case WhichAppIsRunning.IsNone:
-                                case WhichAppIsRunning.IsAirSleuthLite:
-                                case WhichAppIsRunning.IsWifiSleuth:
-                                case WhichAppIsRunning.IsAirSleuthPro:
-                                case WhichAppIsRunning.IsAirHORN:
-                                case WhichAppIsRunning.IsWifiEagle:
-                                case WhichAppIsRunning.IsWifiCopper:
-                                case WhichAppIsRunning.IsAirHornDbx:
+                                case WhichAppIsRunning.Unknown:
+                                case WhichAppIsRunning.AirSleuthLite:
+                                case WhichAppIsRunning.WifiSleuth:
+                                case WhichAppIsRunning.AirSleuthPro:
+                                case WhichAppIsRunning.AirHORN:
+                                case WhichAppIsRunning.WifiEagle:
+                                case WhichAppIsRunning.WifiCopper:
+                                case WhichAppIsRunning.AirHornDbx:
                                 case WhichAppIsRunning.EvvaVelVstests:
                                 case WhichAppIsRunning.CalvaTroVstests:
                                 case WhichAppIsRunning.FirmwareTests:
                                 case WhichAppIsRunning.IfxW32N55Vstests:
-                                case WhichAppIsRunning.IsPacCapReceiver:
+                                case WhichAppIsRunning.PacCapReceiver:
                                     MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     CheckForRegistrationCode(s_strMacAddr__PossibleDevice, Callback_InitializationStatus);
                                     break;
-                                case WhichAppIsRunning.IsVeraLinkDevice:
-                                case WhichAppIsRunning.IsVeraLinkLocator:
+                                case WhichAppIsRunning.VeraLink:
+                                case WhichAppIsRunning.AirHORNCtrlDriver:
                                     MyEncryption.Authorizor.Value = AuthorizationResult.Success;
                                     MyEncryption.Authorizor.TheMacAddressThatWorked = s_strMacAddr__PossibleDevice;
                                     MyEncryption.Authorizor.TheProductIdThatWorked = AuthorizorProductID.VeraLink;
                                     break;
-                                case WhichAppIsRunning.IsPacCapTransmitter:
+                                case WhichAppIsRunning.PacCapTransmitter:
                                     MyEncryption.Authorizor.Value = AuthorizationResult.Success;
                                     MyEncryption.Authorizor.TheMacAddressThatWorked = s_strMacAddr__PossibleDevice;
                                     MyEncryption.Authorizor.TheProductIdThatWorked = AuthorizorProductID.PacCapTransmitter;
 
                                     break;
-                                case WhichAppIsRunning.IsIMMITest:
+                                case WhichAppIsRunning.IMMITest:
                                     MyEncryption.Authorizor.Value = AuthorizationResult.Success;
                                     MyEncryption.Authorizor.TheMacAddressThatWorked = s_strMacAddr__PossibleDevice;
                                     MyEncryption.Authorizor.TheProductIdThatWorked = AuthorizorProductID.IMMITest;
@@ -652,14 +652,14 @@ namespace EvvaVel
                                 case AuthorizationResult.Success:
                                     switch (CalvaTro.DataGlobals.ThisApp)
                                     {
-                                        case WhichAppIsRunning.IsVeraLinkLocator:
-                                        case WhichAppIsRunning.IsAirHORN:
-                                        case WhichAppIsRunning.IsAirHornDbx:
-                                        case WhichAppIsRunning.IsWifiCopper:
-                                        case WhichAppIsRunning.IsWifiEagle:
-                                        case WhichAppIsRunning.IsIMMITest:
-                                        case WhichAppIsRunning.IsPacCapTransmitter:
-                                        case WhichAppIsRunning.IsVeraLinkDevice:
+                                        case WhichAppIsRunning.AirHORNCtrlDriver:
+                                        case WhichAppIsRunning.AirHORN:
+                                        case WhichAppIsRunning.AirHornDbx:
+                                        case WhichAppIsRunning.WifiCopper:
+                                        case WhichAppIsRunning.WifiEagle:
+                                        case WhichAppIsRunning.IMMITest:
+                                        case WhichAppIsRunning.PacCapTransmitter:
+                                        case WhichAppIsRunning.VeraLink:
                                             // Checks the licensed address against the physical
                                             // adapter. The named-pipe calls return an int, where 0
                                             // means not verified. IsNone and the test apps skip
@@ -682,9 +682,9 @@ namespace EvvaVel
                                                 }
                                             }
                                             break;
-                                        case WhichAppIsRunning.IsAirSleuthPro:
-                                        case WhichAppIsRunning.IsAirSleuthLite:
-                                        case WhichAppIsRunning.IsWifiSleuth:
+                                        case WhichAppIsRunning.AirSleuthPro:
+                                        case WhichAppIsRunning.AirSleuthLite:
+                                        case WhichAppIsRunning.WifiSleuth:
                                             if (DataGlobals.UsingNamedPipesIPC == false)
                                             {
                                                 bMacAddressVerified = IfxSleuthEngine.ThisInstance.VerifyPhysicalMacAddress(
@@ -702,12 +702,12 @@ namespace EvvaVel
                                                 }
                                             }
                                             break;
-                                        case WhichAppIsRunning.IsNone:
+                                        case WhichAppIsRunning.Unknown:
                                         case WhichAppIsRunning.EvvaVelVstests:
                                         case WhichAppIsRunning.CalvaTroVstests:
                                         case WhichAppIsRunning.FirmwareTests:
                                         case WhichAppIsRunning.IfxW32N55Vstests:
-                                        case WhichAppIsRunning.IsPacCapReceiver:
+                                        case WhichAppIsRunning.PacCapReceiver:
                                             break;
                                         default:
                                             Trace.Assert(false);
@@ -756,21 +756,21 @@ namespace EvvaVel
                                     // pass the service name to their engine.
                                     switch (CalvaTro.DataGlobals.ThisApp)
                                     {
-                                        case WhichAppIsRunning.IsNone:
+                                        case WhichAppIsRunning.Unknown:
                                         case WhichAppIsRunning.EvvaVelVstests:
                                         case WhichAppIsRunning.CalvaTroVstests:
                                         case WhichAppIsRunning.FirmwareTests:
                                         case WhichAppIsRunning.IfxW32N55Vstests:
-                                        case WhichAppIsRunning.IsPacCapReceiver:
+                                        case WhichAppIsRunning.PacCapReceiver:
                                             break;
-                                        case WhichAppIsRunning.IsVeraLinkLocator:
-                                        case WhichAppIsRunning.IsAirHORN:
-                                        case WhichAppIsRunning.IsAirHornDbx:
-                                        case WhichAppIsRunning.IsWifiCopper:
-                                        case WhichAppIsRunning.IsWifiEagle:
-                                        case WhichAppIsRunning.IsIMMITest:
-                                        case WhichAppIsRunning.IsPacCapTransmitter:
-                                        case WhichAppIsRunning.IsVeraLinkDevice:
+                                        case WhichAppIsRunning.AirHORNCtrlDriver:
+                                        case WhichAppIsRunning.AirHORN:
+                                        case WhichAppIsRunning.AirHornDbx:
+                                        case WhichAppIsRunning.WifiCopper:
+                                        case WhichAppIsRunning.WifiEagle:
+                                        case WhichAppIsRunning.IMMITest:
+                                        case WhichAppIsRunning.PacCapTransmitter:
+                                        case WhichAppIsRunning.VeraLink:
                                             IfxW32N55.ThisInstance.EnumInfo_GetDeviceNameAirHORNDevice(ActiveMACAddress, ref strDeviceName);
 
                                             ActiveDeviceName = strDeviceName;
@@ -808,9 +808,9 @@ namespace EvvaVel
                                             DebugLogger.WriteToLogEx(ThisAssembly.ModuleName, "PerformSecurityCheck: ActiveServiceName = " + ToggleWZCService.ActiveServiceName.ToString());
 
                                             break;
-                                        case WhichAppIsRunning.IsAirSleuthPro:
-                                        case WhichAppIsRunning.IsAirSleuthLite:
-                                        case WhichAppIsRunning.IsWifiSleuth:
+                                        case WhichAppIsRunning.AirSleuthPro:
+                                        case WhichAppIsRunning.AirSleuthLite:
+                                        case WhichAppIsRunning.WifiSleuth:
                                             if (DataGlobals.UsingNamedPipesIPC == false)
                                             {
                                                 IfxSleuthEngine.SetActiveServiceName(strServiceName);
@@ -848,14 +848,14 @@ namespace EvvaVel
                                     CalvaTro.ScannerControl.UserWishesToUseDemoMode = true;
                                     switch (CalvaTro.DataGlobals.ThisApp)
                                     {
-                                        case WhichAppIsRunning.IsNone:
+                                        case WhichAppIsRunning.Unknown:
                                         case WhichAppIsRunning.EvvaVelVstests:
                                         case WhichAppIsRunning.CalvaTroVstests:
                                         case WhichAppIsRunning.FirmwareTests:
                                         case WhichAppIsRunning.IfxW32N55Vstests:
-                                        case WhichAppIsRunning.IsPacCapReceiver:
+                                        case WhichAppIsRunning.PacCapReceiver:
                                             break;
-                                        case WhichAppIsRunning.IsWifiEagle:
+                                        case WhichAppIsRunning.WifiEagle:
                                             if (DataGlobals.UsingNamedPipesIPC == false)
                                             {
                                                 IfxEagleEngine.EnableDemoMode(1);
@@ -866,9 +866,9 @@ namespace EvvaVel
                                             }
                                             break;
 
-                                        case WhichAppIsRunning.IsWifiSleuth:
-                                        case WhichAppIsRunning.IsAirSleuthLite:
-                                        case WhichAppIsRunning.IsAirSleuthPro:
+                                        case WhichAppIsRunning.WifiSleuth:
+                                        case WhichAppIsRunning.AirSleuthLite:
+                                        case WhichAppIsRunning.AirSleuthPro:
                                             if (DataGlobals.UsingNamedPipesIPC == false)
                                             {
                                                 IfxSleuthEngine.EnableDemoMode(1);
@@ -917,35 +917,35 @@ namespace EvvaVel
                 switch (MyEncryption.Authorizor.TheProductIdThatWorked)
                 {
                     case AuthorizorProductID.AirHorn:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsAirHORN;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.AirHORN;
                         break;
                     // VeraLink maps to IsVeraLinkDevice even when IsVeraLinkLocator is running.
                     case AuthorizorProductID.VeraLink:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsVeraLinkDevice;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.VeraLink;
                         break;
                     case AuthorizorProductID.AirHornDbx:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsAirHornDbx;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.AirHornDbx;
                         break;
                     case AuthorizorProductID.WifiCopper:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsWifiCopper;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.WifiCopper;
                         break;
                     case AuthorizorProductID.WifiEagle:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsWifiEagle;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.WifiEagle;
                         break;
                     case AuthorizorProductID.IMMITest:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsIMMITest;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IMMITest;
                         break;
                     case AuthorizorProductID.PacCapTransmitter:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsPacCapTransmitter;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.PacCapTransmitter;
                         break;
                     case AuthorizorProductID.AirSleuthPro:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsAirSleuthPro;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.AirSleuthPro;
                         break;
                     case AuthorizorProductID.AirSleuthLite:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsAirSleuthLite;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.AirSleuthLite;
                         break;
                     case AuthorizorProductID.WifiSleuth:
-                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.IsWifiSleuth;
+                        MyEncryption.Authorizor.TheRunningApp = WhichAppIsRunning.WifiSleuth;
                         break;
                     default:
                         ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show("Invalid Registration Code -- the application will now exit...", "Invalid Registration Code", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -1087,10 +1087,10 @@ namespace EvvaVel
                                         {
                                             switch (CalvaTro.DataGlobals.ThisApp)
                                             {
-                                                case WhichAppIsRunning.IsAirHORN:
-                                                case WhichAppIsRunning.IsWifiEagle:
-                                                case WhichAppIsRunning.IsWifiCopper:
-                                                case WhichAppIsRunning.IsAirHornDbx:
+                                                case WhichAppIsRunning.AirHORN:
+                                                case WhichAppIsRunning.WifiEagle:
+                                                case WhichAppIsRunning.WifiCopper:
+                                                case WhichAppIsRunning.AirHornDbx:
                                                     if (DataGlobals.UsingNamedPipesIPC == false)
                                                     {
                                                         IfxEagleEngine.ThisInstance.CallSetComputedEncryptedCipher(strRetVal);
@@ -1106,9 +1106,9 @@ namespace EvvaVel
                                                         IpcEagle.SetUserRegistrationCode(strReg);
                                                     }
                                                     break;
-                                                case WhichAppIsRunning.IsAirSleuthLite:
-                                                case WhichAppIsRunning.IsAirSleuthPro:
-                                                case WhichAppIsRunning.IsWifiSleuth:
+                                                case WhichAppIsRunning.AirSleuthLite:
+                                                case WhichAppIsRunning.AirSleuthPro:
+                                                case WhichAppIsRunning.WifiSleuth:
                                                     if (DataGlobals.UsingNamedPipesIPC == false)
                                                     {
                                                         IfxSleuthEngine.ThisInstance.CallSetComputedEncryptedCipher(strRetVal);
@@ -1124,8 +1124,8 @@ namespace EvvaVel
                                                         IpcSleuth.SetUserRegistrationCode(strReg);
                                                     }
                                                     break;
-                                                case WhichAppIsRunning.IsVeraLinkLocator2:
-                                                case WhichAppIsRunning.IsVeraLinkDevice2:
+                                                case WhichAppIsRunning.AirHORNCtrlDriver:
+                                                case WhichAppIsRunning.VeraLink:
                                                 default:
                                                     Trace.Assert(false);
                                                     return false;
@@ -1157,34 +1157,34 @@ namespace EvvaVel
                         // after it closes.
                         switch (CalvaTro.DataGlobals.ThisApp)
                         {
-                            case WhichAppIsRunning.IsAirHORN:
+                            case WhichAppIsRunning.AirHORN:
                                 MyEncryption.frmMain_AirHORN frmMain_AirHorn_instance = new MyEncryption.frmMain_AirHORN(strMacAddr_PossibleDevice);
                                 frmMain_AirHorn_instance.ListOfSerialNumbers.AddRange(s_astrListOfSerialNumbers);
                                 frmMain_AirHorn_instance.ShowDialog();
                                 break;
-                            case WhichAppIsRunning.IsAirHornDbx:
+                            case WhichAppIsRunning.AirHornDbx:
                                 MyEncryption.frmMain_AirHornDbx frmMainAirHornDbx_instance = new MyEncryption.frmMain_AirHornDbx(strMacAddr_PossibleDevice);
                                 frmMainAirHornDbx_instance.ListOfSerialNumbers.AddRange(s_astrListOfSerialNumbers);
                                 frmMainAirHornDbx_instance.ShowDialog();
                                 break;
-                            case WhichAppIsRunning.IsWifiCopper:
+                            case WhichAppIsRunning.WifiCopper:
                                 MyEncryption.frmMain_WifiCopper frmMainWifiCopper_instance = new MyEncryption.frmMain_WifiCopper(strMacAddr_PossibleDevice);
                                 frmMainWifiCopper_instance.ListOfSerialNumbers.AddRange(s_astrListOfSerialNumbers);
                                 frmMainWifiCopper_instance.ShowDialog();
                                 break;
-                            case WhichAppIsRunning.IsWifiEagle:
+                            case WhichAppIsRunning.WifiEagle:
                                 MyEncryption.frmMain_WifiEagle frmMainWifiEagle_instance = new MyEncryption.frmMain_WifiEagle(strMacAddr_PossibleDevice);
                                 frmMainWifiEagle_instance.ListOfSerialNumbers.AddRange(s_astrListOfSerialNumbers);
                                 frmMainWifiEagle_instance.ShowDialog();
                                 break;
-                            case WhichAppIsRunning.IsIMMITest:
+                            case WhichAppIsRunning.IMMITest:
                                 MyEncryption.frmMain_IMMITest frmMainIMMITest_instance = new MyEncryption.frmMain_IMMITest(strMacAddr_PossibleDevice);
                                 frmMainIMMITest_instance.ListOfSerialNumbers.AddRange(s_astrListOfSerialNumbers);
                                 frmMainIMMITest_instance.ShowDialog();
                                 break;
-                            case WhichAppIsRunning.IsAirSleuthLite:
-                            case WhichAppIsRunning.IsAirSleuthPro:
-                            case WhichAppIsRunning.IsWifiSleuth:
+                            case WhichAppIsRunning.AirSleuthLite:
+                            case WhichAppIsRunning.AirSleuthPro:
+                            case WhichAppIsRunning.WifiSleuth:
                                 MyEncryption.frmMain_Sleuth frmMainSleuth_instance = new MyEncryption.frmMain_Sleuth(strMacAddr_PossibleDevice);
                                 frmMainSleuth_instance.ListOfSerialNumbers.AddRange(s_astrListOfSerialNumbers);
                                 frmMainSleuth_instance.ShowDialog();
@@ -1200,55 +1200,55 @@ namespace EvvaVel
                             // from the one for the running app.
                             switch (CalvaTro.DataGlobals.ThisApp)
                             {
-                                case WhichAppIsRunning.IsAirHORN:
+                                case WhichAppIsRunning.AirHORN:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.AirHorn)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     }
                                     break;
-                                case WhichAppIsRunning.IsAirHornDbx:
+                                case WhichAppIsRunning.AirHornDbx:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.AirHornDbx)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     }
                                     break;
-                                case WhichAppIsRunning.IsWifiCopper:
+                                case WhichAppIsRunning.WifiCopper:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.WifiCopper)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     }
                                     break;
-                                case WhichAppIsRunning.IsWifiEagle:
+                                case WhichAppIsRunning.WifiEagle:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.WifiEagle)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     }
                                     break;
-                                case WhichAppIsRunning.IsIMMITest:
+                                case WhichAppIsRunning.IMMITest:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.IMMITest)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     }
                                     break;
-                                case WhichAppIsRunning.IsPacCapTransmitter:
+                                case WhichAppIsRunning.PacCapTransmitter:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.PacCapTransmitter)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     }
                                     break;
-                                case WhichAppIsRunning.IsAirSleuthLite:
+                                case WhichAppIsRunning.AirSleuthLite:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.AirSleuthLite)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     }
                                     break;
-                                case WhichAppIsRunning.IsAirSleuthPro:
+                                case WhichAppIsRunning.AirSleuthPro:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.AirSleuthPro)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
                                     }
                                     break;
-                                case WhichAppIsRunning.IsWifiSleuth:
+                                case WhichAppIsRunning.WifiSleuth:
                                     if (MyEncryption.Authorizor.TheProductIdThatWorked != AuthorizorProductID.WifiSleuth)
                                     {
                                         MyEncryption.Authorizor.Value = AuthorizationResult.Failed;
@@ -1287,10 +1287,10 @@ namespace EvvaVel
 
                                 switch (CalvaTro.DataGlobals.ThisApp)
                                 {
-                                    case WhichAppIsRunning.IsAirHORN:
-                                    case WhichAppIsRunning.IsWifiEagle:
-                                    case WhichAppIsRunning.IsWifiCopper:
-                                    case WhichAppIsRunning.IsAirHornDbx:
+                                    case WhichAppIsRunning.AirHORN:
+                                    case WhichAppIsRunning.WifiEagle:
+                                    case WhichAppIsRunning.WifiCopper:
+                                    case WhichAppIsRunning.AirHornDbx:
                                         if (DataGlobals.UsingNamedPipesIPC == false)
                                         {
                                             // This path gives the engine
@@ -1305,9 +1305,9 @@ namespace EvvaVel
                                             IpcEagle.SetComputedEncryptedCipher(strComputedRegistrationCodeWithDashes);
                                         }
                                         break;
-                                    case WhichAppIsRunning.IsAirSleuthLite:
-                                    case WhichAppIsRunning.IsAirSleuthPro:
-                                    case WhichAppIsRunning.IsWifiSleuth:
+                                    case WhichAppIsRunning.AirSleuthLite:
+                                    case WhichAppIsRunning.AirSleuthPro:
+                                    case WhichAppIsRunning.WifiSleuth:
                                         if (DataGlobals.UsingNamedPipesIPC == false)
                                         {
                                             IfxSleuthEngine.ThisInstance.CallSetUserRegistrationCode(plainText_ActualRegistrationCode);

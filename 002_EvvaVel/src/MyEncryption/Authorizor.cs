@@ -26,7 +26,7 @@ namespace MyEncryption
         private static string s_strComputedRegistrationCodeWithHyphens = "";
         private static ArrayList m_astrListOfProductNames = null;
         private static AuthorizorProductID m_eProductID = AuthorizorProductID.None;
-        private static WhichAppIsRunning m_eWhichAppIsRunning = WhichAppIsRunning.NONE;
+        private static WhichAppIsRunning m_eWhichAppIsRunning = WhichAppIsRunning.Unknown;
 
         # region Properties
         public static WhichAppIsRunning TheRunningApp
@@ -162,50 +162,50 @@ namespace MyEncryption
             // Product IDs must match GetProductIdFromWhichAppIsRunning code in KeyGenTool
             switch (eRunningApp)
             {
-                case WhichAppIsRunning.AIRHORN: 
+                case WhichAppIsRunning.AirHORN: 
                     return AuthorizorProductID.AirHorn;
-                case WhichAppIsRunning.AIRHORN_DBX:
+                case WhichAppIsRunning.AirHornDbx:
                     return AuthorizorProductID.AirHornDbx;
-                case WhichAppIsRunning.RF_EXPLORER_WIN_LITE:
+                case WhichAppIsRunning.AirSleuthLite:
                     return AuthorizorProductID.AirSleuthLite;
-                case WhichAppIsRunning.RF_EXPLORER_WIN_PRO:
+                case WhichAppIsRunning.AirSleuthPro:
                     return AuthorizorProductID.AirSleuthPro;
-                case WhichAppIsRunning.RF_EXPLORER_WIN_NORMAL:
+                case WhichAppIsRunning.TestRFExplorer:
                     return AuthorizorProductID.None;
-                case WhichAppIsRunning.WIFI_EAGLE:
+                case WhichAppIsRunning.WifiEagle:
                     return AuthorizorProductID.WifiCopper;
-                case WhichAppIsRunning.WIFI_GAUGE:
+                case WhichAppIsRunning.WifiGauge:
                     return AuthorizorProductID.WifiGauge;
-                case WhichAppIsRunning.WIFI_COPPER:
+                case WhichAppIsRunning.WifiCopper:
                     return AuthorizorProductID.WifiEagle;
-                case WhichAppIsRunning.IMMITEST:
+                case WhichAppIsRunning.IMMITest:
                     return AuthorizorProductID.IMMITest;
-                case WhichAppIsRunning.GENERIC_APP:
+                case WhichAppIsRunning.GenericApp:
                     return AuthorizorProductID.GenericApp;
-                case WhichAppIsRunning.AIRQT:
+                case WhichAppIsRunning.AirQT:
                     return AuthorizorProductID.AirQT;
-                case WhichAppIsRunning.WIFI_NORMAL:
+                case WhichAppIsRunning.WifiExplorer:
                     return AuthorizorProductID.None;
-                case WhichAppIsRunning.RF_EXPLORER_WIN_SCT4:
+                case WhichAppIsRunning.WifiSleuth:
                     return AuthorizorProductID.WifiSleuth;
-                case WhichAppIsRunning.PACKET_CAPTURE_TRANSMITTER:
+                case WhichAppIsRunning.PacCapTransmitter:
                     return AuthorizorProductID.PacCapTransmitter;
-                case WhichAppIsRunning.VERALINK:
+                case WhichAppIsRunning.VeraLink:
                     return AuthorizorProductID.VeraLink;   
                 case WhichAppIsRunning.PAWS4400:
                     return AuthorizorProductID.PAWS4400;   
-                case WhichAppIsRunning.TOUCHSTONE:
+                case WhichAppIsRunning.Touchstone:
                     return AuthorizorProductID.Touchstone;   
-                case WhichAppIsRunning.TOUCHSTONEPRO:
+                case WhichAppIsRunning.TouchstonePro:
                     return AuthorizorProductID.TouchstonePro;   
-                case WhichAppIsRunning.WIFI_SURVEYOR:
+                case WhichAppIsRunning.WifiSurveyor:
                     return AuthorizorProductID.WifiSurveyor;   
-                case WhichAppIsRunning.CLEARWAVES:
+                case WhichAppIsRunning.ClearWaves:
                     return AuthorizorProductID.ClearWaves;   
                 
-                case WhichAppIsRunning.WIFI_PROFILER:
+                case WhichAppIsRunning.WifiProfiler:
                     return AuthorizorProductID.WifiProfiler;   
-                case WhichAppIsRunning.WIFI_SCOPE:
+                case WhichAppIsRunning.WifiScope:
                     return AuthorizorProductID.WifiScope;
 
                 default:

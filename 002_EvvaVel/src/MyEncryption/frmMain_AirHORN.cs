@@ -1,0 +1,9 @@
+namespace MyEncryption
+{
+    public class frmMain_AirHORN : frmRegistration
+    {
+        public frmMain_AirHORN(string strMacAddr) : base("AirHORN", strMacAddr)
+        {
+        }
+    }
+}

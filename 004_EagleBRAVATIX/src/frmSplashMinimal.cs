@@ -1,0 +1,9 @@
+namespace EagleBRAVATIX
+{
+    public class frmSplashMinimal : SplashForm<frmSplashMinimal>
+    {
+        public frmSplashMinimal() : base("Initializing...")
+        {
+        }
+    }
+}
