@@ -268,14 +268,14 @@ namespace WifiBRAVATIX
                         {
                             // Cancelling the choice ends the whole process rather than returning
                             // to the caller.
-                            ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show("Failed to select a valid BindingName");
+                            EvvaVel.MachineInfo.InternalErrorMB("Failed to select a valid BindingName");
                             Environment.Exit(1);
                             return false;
                         }
                     }
                     else
                     {
-                        ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show("*** ERROR: Internal Error -- Failed to select a valid BindingName");
+                        EvvaVel.MachineInfo.InternalErrorMB("*** ERROR: Internal Error -- Failed to select a valid BindingName");
                         Environment.Exit(1);
                         return false;
                     }
@@ -455,7 +455,7 @@ namespace WifiBRAVATIX
                 }
                 else
                 {
-                    ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show("*** ERROR: Internal Error -- Neither NDIS nor Native WiFi is available");
+                    EvvaVel.MachineInfo.InternalErrorMB("*** ERROR: Internal Error -- Neither NDIS nor Native WiFi is available");
                     return false;//must bail out because we will crash next
                 }
             }
