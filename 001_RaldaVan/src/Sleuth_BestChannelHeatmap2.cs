@@ -121,10 +121,9 @@ namespace RaldaVan
             {
                 float[] NewDataArray = new float[MAX_FREQUENCIES];
 
-                // The result count comes from the chart's point count divided by
-                // POINTS_PER_CHANNEL, so BestChannelResults must hold at least that many entries.
+                // The chart's point count holds NCHANNELS + 1 channels; read no more results than there are.
                 int NResults = this.PeData.Points;
-                for (int iResult = 0; iResult < NResults / POINTS_PER_CHANNEL; iResult++)
+                for (int iResult = 0; iResult < Math.Min(NResults / POINTS_PER_CHANNEL, DataGlobals.BestChannelResults.Length); iResult++)
                 {
                     int nRelativeScore = DataGlobals.BestChannelResults[iResult].RelativeScore;
                     int iChannel = DataGlobals.BestChannelResults[iResult].ChannelId;

@@ -8,10 +8,13 @@ using System.Threading;
 using System.Windows.Forms;
 using CalvaTro.Charts;
 using ComponentFactory.Krypton.Toolkit;
+using EagleBRAVATIX;
+using EvvaVel;
 using OtherForms;
 using PelmeTec;
 using RaldaVan;
 using WifiBRAVATIX;
+using WifiGauge;
 
 namespace CalvaTro
 {
@@ -26,6 +29,10 @@ namespace CalvaTro
         {
             { WhichAppIsRunning.NetSurveyor, () => new Control[] { new SurveyGridCtrl(), new Scanner_ChannelHeatmap(), new Scanner_ChannelSpectrogram(),
                 new Scanner_ChannelTimecourse(), new Scanner_ChannelUsage(), new Scanner_DifferentialBssids(), new Scanner_BssidParabolas(), new Scanner_BssidTimecourses() } },
+            { WhichAppIsRunning.WifiEagle, () => new Control[] { new EaglePlaybackGridCtrl(), new Eagle24x_ChannelHeatmap(ChartingMode.WifiEagle), new Eagle24x_ChannelSpectrogram2(),
+                new Eagle24x_ChannelTimecourse2(), new Eagle24x_DifferentialChannels2(), new Eagle24x_HiLoClose(), new Eagle24x_TopographicChannels2() } },
+            { WhichAppIsRunning.WifiGauge, () => new Control[] { new GaugeGridCtrl(), new WifiGauge_ChannelHeatmap(ChartingMode.WifiGauge), new WifiGauge_ChannelSpectrogram2(),
+                new WifiGauge_ChannelTimecourse2(), new WifiGauge_DifferentialChannels2(), new WifiGauge_HiLoClose(), new WifiGauge_ChannelConnectionDrops() } },
         };
 
         private readonly WhichAppIsRunning m_eApp;
@@ -39,6 +46,9 @@ namespace CalvaTro
             m_eApp = eApp;
             DataGlobals.ThisApp = eApp;
             DataGlobals.MainForm = this;
+            // The charts post redraws to it from their constructors.
+            DataGlobals.OurMainUiContext = SynchronizationContext.Current as WindowsFormsSynchronizationContext
+                ?? new WindowsFormsSynchronizationContext();
 
             m_MenuStrip = new MenuStrip();
             ToolStripMenuItem oHelpMenu = new ToolStripMenuItem("Help");
@@ -74,6 +84,7 @@ namespace CalvaTro
             Controls.Add(oStatusStrip);
             Controls.Add(m_MenuStrip);
             MainMenuStrip = m_MenuStrip;
+            InitEagleApp_I();
 
             Text = eApp.ToString();
             Size = new Size(1024, 720);
@@ -106,6 +117,7 @@ namespace CalvaTro
             {
                 StartWifiScan();
             }
+            OpenEagleEngine_I();
         }
 
         /// <summary>
@@ -194,8 +206,193 @@ namespace CalvaTro
                 WifiInfo.IsScanningEnabled = false;
                 WifiInfo.Instance.TerminateBssidThread();
             }
+            CloseEagleEngine_I();
             base.OnFormClosing(e);
         }
+
+        #region Eagle engine apps
+
+        private EagleDBx m_Eagle;
+        private volatile bool m_bDaqStarting;
+        private readonly Dictionary<InteropDataType, int[]> m_aoGaugeRound = new Dictionary<InteropDataType, int[]>();
+
+        /// <summary>
+        /// WifiEagle and WifiGauge host the Eagle engine's control; the gauge gets its four settings dialogs.
+        /// </summary>
+        private void InitEagleApp_I()
+        {
+            if (m_eApp != WhichAppIsRunning.WifiEagle && m_eApp != WhichAppIsRunning.WifiGauge)
+            {
+                return;
+            }
+            m_Eagle = new EagleDBx { Visible = false };
+            Controls.Add(m_Eagle);
+            EagleDBx.Callback_InitializationStatus = delegate (int iStatus) { if (iStatus == 0) { Callback_ExitApp(); } };
+            DataGlobals.UpdateGui_FromWorkerThread = OnEngineMessage_I;
+            MyTimer.AddHandler(timerEagle_Tick);
+            ((CommonGrid)m_Grid).Callback_CellClick = (sender, e) => SelectChannel_I(e.RowIndex);
+            if (m_eApp == WhichAppIsRunning.WifiGauge)
+            {
+                ToolStripMenuItem oSettingsMenu = new ToolStripMenuItem("Settings");
+                oSettingsMenu.DropDownItems.Add("Optimal Rate (Mbps)", null, delegate { ShowDialog_I(new frmOptimalRateMbps()); });
+                oSettingsMenu.DropDownItems.Add("Packet Size", null, delegate { ShowDialog_I(new frmPingPacketSize()); });
+                oSettingsMenu.DropDownItems.Add("Max Ping Delay (Msec)", null, delegate { ShowDialog_I(new frmMaxPingDelay()); });
+                oSettingsMenu.DropDownItems.Add("Gateway IP Addresses", null, delegate { ShowDialog_I(new frmGatewayIPAddresses()); });
+                m_MenuStrip.Items.Insert(0, oSettingsMenu);
+            }
+        }
+
+        private void ShowDialog_I(Form frm)
+        {
+            using (frm)
+            {
+                frm.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Opens the engine (licence check, demo mode allowed, splash, initialisation); the timer starts the DAQ.
+        /// </summary>
+        private void OpenEagleEngine_I()
+        {
+            if (m_Eagle == null)
+            {
+                return;
+            }
+            MyTimer.IsIMMIInitializationCompleted = false;
+            MyTimer.IsGaugeInitializationCompleted = false;
+            Globals.IsAirhornInitCompleted = false;
+            m_Eagle.Open_ThreadSafe(m_eApp, true, this);
+        }
+
+        private void timerEagle_Tick(object source, EventArgs e)
+        {
+            bool bInitCompleted = (m_eApp == WhichAppIsRunning.WifiEagle) ? MyTimer.IsIMMIInitializationCompleted : MyTimer.IsGaugeInitializationCompleted;
+            if (bInitCompleted && !m_bDaqStarting && IsHandleCreated && !IsDisposed)
+            {
+                m_bDaqStarting = true;
+                BeginInvoke(new MethodInvoker(StartDaq_I));
+            }
+        }
+
+        /// <summary>
+        /// Initialisation completed: the splash goes and the DAQ starts; the gauge, finding no 802.11 adapter,
+        /// first offers demo mode.
+        /// </summary>
+        private void StartDaq_I()
+        {
+            if (IsDisposed)
+            {
+                return;
+            }
+            if (m_eApp == WhichAppIsRunning.WifiEagle)
+            {
+                frmSplash3.HideSplash();
+            }
+            else
+            {
+                frmSplash4.HideSplash();
+                if (DataGlobals.Count_80211Adapters == 0)
+                {
+                    if (new frmDemoMode().ShowDialog(this) != DialogResult.Yes)
+                    {
+                        Close();
+                        return;
+                    }
+                    IfxEagleEngine.EnableDemoMode(1);
+                }
+            }
+            m_Eagle.StartDaq();
+        }
+
+        private void CloseEagleEngine_I()
+        {
+            if (m_Eagle != null)
+            {
+                m_Eagle.StopDaq();
+                m_Eagle.Close();
+            }
+        }
+
+        /// <summary>
+        /// The engine's message, object[] { InteropDataType, int[] or int }, to the WM_COPYDATA callbacks.
+        /// </summary>
+        private void OnEngineMessage_I(object oMessage)
+        {
+            object[] aoMessage = (object[])oMessage;
+            int[] aiValues = aoMessage[1] as int[];
+            if (aiValues != null)
+            {
+                Callback_WmCopyData2((InteropDataType)aoMessage[0], aiValues, aiValues.Length);
+            }
+            else
+            {
+                Callback_WmCopyData3((InteropDataType)aoMessage[0], (int)aoMessage[1]);
+            }
+        }
+
+        private void OnEagleScan_I(int[] aiChannelValues, int iNElems)
+        {
+            if (IsDisposed)
+            {
+                return;
+            }
+            DataGlobals.EagleScanResults.AddScan(aiChannelValues, iNElems);
+            DataGlobals.EagleScanResults_Charts = ScanResults.DeepCopy<ScanResults>(DataGlobals.EagleScanResults);
+            if (DataGlobals.EagleScanResults_Snapshot == null)
+            {
+                DataGlobals.EagleScanResults_Snapshot = ScanResults.DeepCopy<ScanResults>(DataGlobals.EagleScanResults);
+            }
+            AddSpectrogramRow_I(aiChannelValues.Take(iNElems).Select(i => (float)i).ToArray());
+            UpdatePages(DataGlobals.EagleScanResults_Charts, this);
+        }
+
+        private void OnGaugeRound_I()
+        {
+            Func<InteropDataType, int[]> fnRound = eType => m_aoGaugeRound.ContainsKey(eType) ? m_aoGaugeRound[eType] : null;
+            int[] aiRaw = fnRound(InteropDataType.DataType_GetAdapterPingData);
+            if (IsDisposed || aiRaw == null)
+            {
+                return;
+            }
+            PingResults oResults = DataGlobals.GaugePingResults;
+            oResults.AddSample(aiRaw, fnRound(InteropDataType.DataType_GetAdapterConnectionStatusData), fnRound(InteropDataType.DataType_GetAdapterConnectionDropData),
+                null, fnRound(InteropDataType.DataType_GetAdapterConnectionChannelIdData), fnRound(InteropDataType.DataType_GetAdapterConnectionRssiData));
+            DataGlobals.GaugePingResults_Charts = PingResults.DeepCopy(oResults);
+            if (DataGlobals.GaugePingResults_Snapshot == null)
+            {
+                DataGlobals.GaugePingResults_Snapshot = PingResults.DeepCopy(oResults);
+            }
+            AddSpectrogramRow_I(aiRaw.Select(i => (float)i).ToArray());
+            UpdatePages(DataGlobals.GaugePingResults_Charts);
+        }
+
+        // The spectrogram plots the rows of its CircQData, which only its caller adds.
+        private void AddSpectrogramRow_I(float[] afRow)
+        {
+            foreach (BasicChannelSpectrogram oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<BasicChannelSpectrogram>())
+            {
+                oChart.CircQData.Add(afRow);
+            }
+        }
+
+        /// <summary>
+        /// A grid row click selects that channel (device) and the timecourses highlight it.
+        /// </summary>
+        private void SelectChannel_I(int iRow)
+        {
+            if (iRow < 0)
+            {
+                return;
+            }
+            DataGlobals.CurrentEagleSelectedChannel = iRow;
+            foreach (TabPage oPage in m_TabControl.TabPages)
+            {
+                Call_I(oPage.Controls[0], "UpdateLineStyles", new object[] { iRow });
+            }
+        }
+
+        #endregion
 
         #region IScannerCallbacks
 
@@ -214,10 +411,27 @@ namespace CalvaTro
 
         public void Callback_WmCopyData2(InteropDataType eInteropDataType, int[] aiChannelValues, int iNElems)
         {
+            if (eInteropDataType == InteropDataType.DataType_BestChannelResults)
+            {
+                OnEagleScan_I(aiChannelValues, iNElems);
+            }
+            else
+            {
+                m_aoGaugeRound[eInteropDataType] = aiChannelValues.Take(iNElems).ToArray();
+            }
         }
 
         public void Callback_WmCopyData3(InteropDataType eInteropDataType, int iValue)
         {
+            if (eInteropDataType == InteropDataType.DataType_BestChannelElapsedTime)
+            {
+                DataGlobals.BestChannelElapsedTimeMSecs = (uint)iValue;
+                EaglePlaybackGridCtrl.ElapsedTimeInSecs = iValue / 1000;
+            }
+            else if (eInteropDataType == InteropDataType.DataType_NEW_PING_DATA_IS_READY)
+            {
+                OnGaugeRound_I();
+            }
         }
 
         public void Callback_WmCopyData4(InteropDataType eInteropDataType, BestChannelResults[] aoBestChannelResults, int iNElems)

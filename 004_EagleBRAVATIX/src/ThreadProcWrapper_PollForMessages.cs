@@ -8,8 +8,7 @@ namespace EagleBRAVATIX
 {
     /// <summary>
     /// The Eagle control's message thread: fetches the engine's messages and acts on them. Init
-    /// completed sets Globals.IsAirhornInitCompleted, close-splash hides the current splash, and scan
-    /// results go to the main window's Callback_WmCopyData2 on the UI thread.
+    /// completed sets Globals.IsAirhornInitCompleted and close-splash hides the current splash.
     /// </summary>
     public class ThreadProcWrapper_PollForMessages
     {
@@ -62,14 +61,6 @@ namespace EagleBRAVATIX
                     if (oSplash != null && oSplash.IsHandleCreated)
                     {
                         oSplash.BeginInvoke(new MethodInvoker(oSplash.Hide));
-                    }
-                    break;
-
-                case InteropDataType.DataType_AIRHORN_SCAN_RESULTS:
-                    IScannerCallbacks oClient = DataGlobals.MainForm as IScannerCallbacks;
-                    if (oClient != null && DataGlobals.OurMainUiContext != null)
-                    {
-                        DataGlobals.OurMainUiContext.Post(delegate { oClient.Callback_WmCopyData2(eType, aiData, aiData.Length); }, null);
                     }
                     break;
             }

@@ -1,7 +1,9 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using CalvaTro;
+using CalvaTro.Charts;
 
 namespace PelmeTec
 {
@@ -91,6 +93,72 @@ namespace PelmeTec
             //-----Callback Invocation-----
             if (this.Callback_CellClick != null)
                 Callback_CellClick.Invoke(sender, e);
+        }
+
+        /// <summary>
+        /// One row per device: rates in Mbps, the elapsed time since the first fill. Like the Eagle
+        /// grid, refreshes within one second of the DateTime in Tag are dropped and the selection
+        /// is kept by row.
+        /// </summary>
+        public void UpdateDataView(PingResults pr)
+        {
+            if (this.IsDisposed || pr == null)
+                return;
+
+            if (OurDataView.Tag != null && DateTime.Now.Subtract((DateTime)OurDataView.Tag).TotalSeconds < 1.0)
+                return;
+
+            if (m_dtFirstFill == DateTime.MinValue)
+                m_dtFirstFill = DateTime.Now;
+
+            try
+            {
+                ReFillView_I(pr);
+                OurDataView.Invalidate();
+                OurDataView.Refresh();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private DateTime m_dtFirstFill = DateTime.MinValue;
+
+        protected void ReFillView_I(PingResults pr)
+        {
+            bool[] abSelectedRows = new bool[pr.NumberOfConnections];
+            foreach (DataGridViewRow dgvr in OurDataView.Rows)
+            {
+                if (dgvr.Index < abSelectedRows.Length)
+                    abSelectedRows[dgvr.Index] = dgvr.Selected;
+            }
+
+            OurDataView.ClearSelection();
+            ClearTable();
+
+            string strElapsed = ((int)DateTime.Now.Subtract(m_dtFirstFill).TotalSeconds).ToString() + " secs";
+            for (int i = 0; i < pr.NumberOfConnections; i++)
+            {
+                // bytes/s to Mbps
+                double dToMbps = 8 / DataGlobals.TRANS_CONVERT_Mbps;
+                string strStdDev = string.Format("{0:###.##}", pr.StandardDeviation_Raw(i) * dToMbps);
+
+                OurDataTable.Rows.Add(
+                    (i + 1).ToString(),
+                    DataGlobals.ConnectionNamesOf80211Adapters[i],
+                    pr.Current_ChannelId(i).ToString(),
+                    pr.Current_ConnectionSsids(i),
+                    pr.Current_Rssi(i).ToString(),
+                    (pr.Current_Raw(i) * dToMbps).ToString("0.00"),
+                    (pr.Average_Raw(i) * dToMbps).ToString("0.00"),
+                    (pr.Highest_Raw(i) * dToMbps).ToString("0.00"),
+                    (pr.Lowest_Raw(i) * dToMbps).ToString("0.00"),
+                    (strStdDev.Length < 1) ? "0.00" : strStdDev,
+                    strElapsed);
+
+                OurDataView.Rows[i].Selected = abSelectedRows[i];
+            }
+            OurDataView.Refresh();
         }
 
         protected override void Dispose(bool disposing)

@@ -1,10 +1,11 @@
 // Stand-in for IfxEagleEngine, the wrapper of the native Eagle (AirHORN) engine that measures the
 // per-channel transmission performance of the licensed adapter. There is no Eagle adapter here, so
 // the device paths report failure. In demo mode the engine simulates: initialisation completes at
-// once and the simulator acquisition produces, once a second, a percent value per channel (a bounded
-// random walk). Like the native engine, it hands its results on as messages
-// (DataType_INITIALIZATION_COMPLETED_SUCCESSFULLY, DataType_CLOSE_SPLASH,
-// DataType_AIRHORN_SCAN_RESULTS), which the client's message poll thread fetches with GetNextMessage.
+// once (DataType_INITIALIZATION_COMPLETED_SUCCESSFULLY, DataType_CLOSE_SPLASH, which the client's
+// message poll thread fetches with GetNextMessage), and once a second the simulator acquisition
+// (bounded random walks: a percent per channel; the gauge's five connections) posts its readings to
+// the UI thread through DataGlobals.OurMainUiContext and DataGlobals.UpdateGui_FromWorkerThread, each
+// as object[] { InteropDataType, int[] or int }, where the native engine sends WM_COPYDATA.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -20,6 +21,12 @@ namespace EvvaVel
         private static readonly Random s_oRandom = new Random();
         private static Timer s_oSimulator = null;
         private static int[] s_aiSimulated = new int[0];
+        private static int[] s_aiStatuses = new int[0];
+        private static int[] s_aiDrops = new int[0];
+        private static int[] s_aiChannelIds = new int[0];
+        private static int[] s_aiRssis = new int[0];
+        private static bool s_bGauge = false;
+        private static DateTime s_dtStarted = DateTime.Now;
         private static bool s_bDemoMode = false;
         private static bool s_bInitialized = false;
         private static bool s_bIsAppClosing = false;
@@ -216,18 +223,22 @@ namespace EvvaVel
         {
         }
 
+        /// <summary>
+        /// Measures the gauge's connections; only the simulator (demo mode) can here.
+        /// </summary>
         public static void RunWifiGaugeMode()
         {
+            StartSimulator(DataGlobals.MAX_WIFIGAUGE_DEVICES, true);
         }
 
         public static void RunDataAcquisitionSimulatorMode_24x(int iStartChannel)
         {
-            StartSimulator(IsmBand.MAX_WIFICHANNELS_24X);
+            StartSimulator(DataGlobals.MAX_EAGLE24x_CHANNELS, false);
         }
 
         public static void RunDataAcquisitionSimulatorMode_5x(int iStartChannel)
         {
-            StartSimulator(IsmBand.MAX_WIFICHANNELS_5X);
+            StartSimulator(DataGlobals.MAX_EAGLE5x_CHANNELS, false);
         }
 
         public static void PauseEagleEngineDAQ(int iUnused)
@@ -235,7 +246,12 @@ namespace EvvaVel
             StopSimulator();
         }
 
-        private static void StartSimulator(int iChannels)
+        public static int GetMaxPingDelayMsec()
+        {
+            return s_iMaxPingDelayMsec;
+        }
+
+        private static void StartSimulator(int iCount, bool bGauge)
         {
             lock (s_aoMessages)
             {
@@ -244,10 +260,18 @@ namespace EvvaVel
                     return;
                 }
                 StopSimulator();
-                s_aiSimulated = new int[iChannels];
-                for (int i = 0; i < iChannels; i++)
+                s_bGauge = bGauge;
+                s_dtStarted = DateTime.Now;
+                s_aiSimulated = new int[iCount];
+                s_aiStatuses = new int[iCount];
+                s_aiDrops = new int[iCount];
+                s_aiChannelIds = new int[iCount];
+                s_aiRssis = new int[iCount];
+                for (int i = 0; i < iCount; i++)
                 {
                     s_aiSimulated[i] = s_oRandom.Next(20, 81);
+                    s_aiChannelIds[i] = s_oRandom.Next(1, 12);
+                    s_aiRssis[i] = s_oRandom.Next(-80, -39);
                 }
                 s_oSimulator = new Timer(SimulatorTick, null, 0, 1000);
             }
@@ -266,7 +290,11 @@ namespace EvvaVel
         }
 
         /// <summary>
-        /// Each channel moves up to 5 percent either way, kept within 0..100.
+        /// Each value moves up to 5 percent either way, kept within 0..100. The Eagle posts the channel
+        /// elapsed time and the channel percents; the gauge, per connection, the throughput (the percent of a
+        /// little over the optimal ping rate, in bytes/s; 0 while the connection is in error), the
+        /// status (an error now and then, counted as a drop), the channel and the RSSI, then that the
+        /// round is ready.
         /// </summary>
         private static void SimulatorTick(object oState)
         {
@@ -276,11 +304,47 @@ namespace EvvaVel
                 {
                     return;
                 }
-                for (int i = 0; i < s_aiSimulated.Length; i++)
+                int iCount = s_aiSimulated.Length;
+                for (int i = 0; i < iCount; i++)
                 {
                     s_aiSimulated[i] = Math.Max(0, Math.Min(100, s_aiSimulated[i] + s_oRandom.Next(-5, 6)));
                 }
-                PostMessage(InteropDataType.DataType_AIRHORN_SCAN_RESULTS, (int[])s_aiSimulated.Clone());
+                if (!s_bGauge)
+                {
+                    PostToUi(InteropDataType.DataType_BestChannelElapsedTime, (int)(DateTime.Now - s_dtStarted).TotalMilliseconds);
+                    PostToUi(InteropDataType.DataType_BestChannelResults, s_aiSimulated.Clone());
+                    return;
+                }
+                int[] aiRaw = new int[iCount];
+                for (int i = 0; i < iCount; i++)
+                {
+                    bool bError = (s_aiStatuses[i] == (int)BravatixConnectionStatusCode.CONNECTION_ERROR);
+                    bool bNowError = bError ? (s_oRandom.Next(3) > 0) : (s_oRandom.Next(40) == 0);
+                    if (bNowError && !bError)
+                    {
+                        s_aiDrops[i]++;
+                    }
+                    s_aiStatuses[i] = bNowError ? (int)BravatixConnectionStatusCode.CONNECTION_ERROR : 0;
+                    aiRaw[i] = bNowError ? 0 : (int)(s_aiSimulated[i] * 0.011 * DataGlobals.OptimalPingRateBytesPerSec);
+                    s_aiChannelIds[i] = (s_oRandom.Next(60) == 0) ? s_oRandom.Next(1, 12) : s_aiChannelIds[i];
+                    s_aiRssis[i] = Math.Max(-95, Math.Min(-30, s_aiRssis[i] + s_oRandom.Next(-2, 3)));
+                }
+                PostToUi(InteropDataType.DataType_GetAdapterPingData, aiRaw);
+                PostToUi(InteropDataType.DataType_GetAdapterConnectionDropData, s_aiDrops.Clone());
+                PostToUi(InteropDataType.DataType_GetAdapterConnectionStatusData, s_aiStatuses.Clone());
+                PostToUi(InteropDataType.DataType_GetAdapterConnectionChannelIdData, s_aiChannelIds.Clone());
+                PostToUi(InteropDataType.DataType_GetAdapterConnectionRssiData, s_aiRssis.Clone());
+                PostToUi(InteropDataType.DataType_NEW_PING_DATA_IS_READY, iCount);
+            }
+        }
+
+        private static void PostToUi(InteropDataType eType, object oValue)
+        {
+            SynchronizationContext oUiContext = DataGlobals.OurMainUiContext;
+            SendOrPostCallback oUpdateGui = DataGlobals.UpdateGui_FromWorkerThread;
+            if (oUiContext != null && oUpdateGui != null)
+            {
+                oUiContext.Post(oUpdateGui, new object[] { eType, oValue });
             }
         }
 

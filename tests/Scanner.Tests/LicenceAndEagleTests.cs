@@ -64,6 +64,7 @@ namespace Scanner.Tests
         public void InitINI_SetsPerformanceValues()
         {
             string strIni = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "WIFIEAGLE.INI");
+            string strShipped = File.Exists(strIni) ? File.ReadAllText(strIni) : null;
             File.WriteAllText(strIni, "[Version]\nMajor=2\nMinor=1\nBuild=300\n[Performance]\nOptimalRateBytesPerSec=500000\n" +
                 "PacketSizePerIteration=16384\nLoopsPerIteration=70000\nMaxPingDelayMsec=250\n");
             uint uiLoops = DataGlobals.LoopsPerIteration;
@@ -83,7 +84,7 @@ namespace Scanner.Tests
             finally
             {
                 EagleDBx.IsFormClosing = false;
-                File.Delete(strIni);
+                if (strShipped != null) File.WriteAllText(strIni, strShipped); else File.Delete(strIni);
             }
         }
 
