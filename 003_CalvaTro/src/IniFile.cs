@@ -41,5 +41,22 @@ namespace CalvaTro
             }
             return "";
         }
+
+        /// <summary>
+        /// Reads the access-point apps' Tx rate limits from [MaxTxBitsPerSec] (keys AirHORN24X, AirHORN5X,
+        /// WifiPROBE24X, WifiPROBE5X) into MiriLor.OpenwrtGlobals; a missing or non-positive value keeps the default.
+        /// </summary>
+        public void GetMaxTxBitsPerSec()
+        {
+            int iValue;
+            if (int.TryParse(IniReadValue("MaxTxBitsPerSec", "AirHORN24X"), out iValue) && iValue > 0)
+                MiriLor.OpenwrtGlobals.AirHORN24X_MaxTxBitsPerSec = iValue;
+            if (int.TryParse(IniReadValue("MaxTxBitsPerSec", "AirHORN5X"), out iValue) && iValue > 0)
+                MiriLor.OpenwrtGlobals.AirHORN5X_MaxTxBitsPerSec = iValue;
+            if (int.TryParse(IniReadValue("MaxTxBitsPerSec", "WifiPROBE24X"), out iValue) && iValue > 0)
+                MiriLor.OpenwrtGlobals.WifiPROBE24X_MaxTxBitsPerSec = iValue;
+            if (int.TryParse(IniReadValue("MaxTxBitsPerSec", "WifiPROBE5X"), out iValue) && iValue > 0)
+                MiriLor.OpenwrtGlobals.WifiPROBE5X_MaxTxBitsPerSec = iValue;
+        }
     }
 }

@@ -309,7 +309,7 @@ namespace MiriLor
         {
             switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
             {
-                case CalvaTro.IsmMode.Ism2464MHz:
+                case CalvaTro.IsmMode.ISM_24X:
                 {
                     switch(iWhichChannel)
                     {
@@ -332,7 +332,7 @@ namespace MiriLor
                     break;
                 }
 
-                case CalvaTro.IsmMode.Ism5GHz:
+                case CalvaTro.IsmMode.ISM_5X:
                 {
                     switch(iWhichChannel)
                     {

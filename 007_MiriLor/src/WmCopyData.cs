@@ -35,7 +35,7 @@ namespace MiriLor
                 uint iOurFlags = 2; // SMTO_ABORTIFHUNG
 
                 if (1 == WIN32.IsWindow(handle))
-                    iResult = WIN32.SendMessageTimeout(handle, WIN32.WM_COPYDATA, (IntPtr)0, ref COPYDATA, (WIN32.SendMessageTimeoutFlags)iOurFlags, 2000, out pResult);
+                    iResult = WIN32.SendMessageTimeout(handle, DataGlobals.WM_COPYDATA, (IntPtr)0, ref COPYDATA, (WIN32.SendMessageTimeoutFlags)iOurFlags, 2000, out pResult);
 
                 Marshal.FreeHGlobal(pData);
             }
@@ -68,7 +68,7 @@ namespace MiriLor
                 uint iOurFlags = 2; // SMTO_ABORTIFHUNG
 
                 if (1 == WIN32.IsWindow(handle))
-                    iResult = WIN32.SendMessageTimeout(handle, WIN32.WM_COPYDATA, (IntPtr)0, ref COPYDATA, (WIN32.SendMessageTimeoutFlags)iOurFlags, 2000, out pResult);
+                    iResult = WIN32.SendMessageTimeout(handle, DataGlobals.WM_COPYDATA, (IntPtr)0, ref COPYDATA, (WIN32.SendMessageTimeoutFlags)iOurFlags, 2000, out pResult);
 
                 Marshal.FreeHGlobal(pData);
             }
@@ -110,7 +110,7 @@ namespace MiriLor
                 uint iF = 2; // SMTO_ABORTIFHUNG
 
                 if (1 == WIN32.IsWindow(handle))
-                    WIN32.SendMessageTimeout(handle, WIN32.WM_COPYDATA, (IntPtr)0, ref COPYDATA, (WIN32.SendMessageTimeoutFlags)iF, 2000, out pResult);
+                    WIN32.SendMessageTimeout(handle, DataGlobals.WM_COPYDATA, (IntPtr)0, ref COPYDATA, (WIN32.SendMessageTimeoutFlags)iF, 2000, out pResult);
 
                 Marshal.FreeCoTaskMem(COPYDATA.lpData);
                 Marshal.FreeCoTaskMem(pFinalCopyData);
@@ -147,7 +147,7 @@ namespace MiriLor
                 uint iF = 2; // SMTO_ABORTIFHUNG
 
                 if (1 == WIN32.IsWindow(OpenwrtGlobals.HwndGuiWndProc))
-                    WIN32.SendMessageTimeout(OpenwrtGlobals.HwndGuiWndProc, WIN32.WM_COPYDATA, (IntPtr)0, ref COPYDATA,
+                    WIN32.SendMessageTimeout(OpenwrtGlobals.HwndGuiWndProc, DataGlobals.WM_COPYDATA, (IntPtr)0, ref COPYDATA,
                         (WIN32.SendMessageTimeoutFlags)iF, 2000, out pResult);
             }
             catch (Exception)

@@ -10,6 +10,7 @@ using ComponentFactory.Krypton.Toolkit;
 using ControlsBRAVATIX;
 using PelmeTec;
 using NetFwTypeLib;
+using raltatec;
 
 namespace MiriLor
 {
@@ -738,7 +739,7 @@ namespace MiriLor
             this.ctrlGrid.Location = new System.Drawing.Point(27, 25);
             this.ctrlGrid.Margin = new System.Windows.Forms.Padding(5);
             this.ctrlGrid.Name = "ctrlGrid";
-            this.ctrlGrid.OurGridType = PelmeTec.TelraLia.SelectLocalInterface;
+            this.ctrlGrid.OurGridType = PelmeTec.TelraLia.NetStress;
             this.ctrlGrid.Size = new System.Drawing.Size(735, 65);
             this.ctrlGrid.TabIndex = 6;
             this.ctrlGrid.WhichRowWasSelected = -1;

@@ -22,6 +22,7 @@ using Microsoft.Win32;
 
 using CalvaTro;
 using PelmeTec;
+using raltatec;
 using ControlsBRAVATIX;
 using System.Runtime.InteropServices;
 
@@ -255,7 +256,7 @@ namespace MiriLor
                 msg_response.length = (ushort)socklib.ntohs((short)msg_response.length);
                 msg_response.status = (int)socklib.ntohl(msg_response.status);
                 msg_response.data_length = (int)socklib.ntohl(msg_response.data_length);
-                msg_response.resp_type = (ushort)socklib.ntohl((short)msg_response.resp_type);
+                msg_response.resp_type = (ushort)socklib.ntohs((short)msg_response.resp_type);
                 msg_response.resp_counter = (int)socklib.ntohl(msg_response.resp_counter);
                 msg_response.magic_rand = (int)socklib.ntohl(msg_response.magic_rand);
 
@@ -288,8 +289,10 @@ namespace MiriLor
                         if (bReceiveRetCode == false ||
                                 iNBytesReceived < msg_response.data_length)
                         {
-                            string.Format("*** ERROR: SmartTcpReceive: Expected {0} bytes, only {1} were received...",
+                            string strMsg = string.Format("*** ERROR: SmartTcpReceive: Expected {0} bytes, only {1} were received...",
                                             msg_response.data_length, iNBytesReceived);
+                            ComponentFactory.Krypton.Toolkit.KryptonMessageBox.Show(strMsg, "Network Error",
+                                    MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                     else

@@ -5,12 +5,20 @@ using System.Windows.Forms;
 namespace ControlsBRAVATIX
 {
     /// <summary>
-    /// A panel with rounded corners (Curvature, in pixels) and an optional border (BorderWidth).
+    /// A panel with rounded corners (Curvature, in pixels), an optional border (BorderWidth) and a vertical
+    /// gradient from BackColor to BackColor2 (when set).
     /// </summary>
     public class CustomPanel : Panel
     {
         private int m_iCurvature;
         private int m_iBorderWidth = 1;
+        private Color m_clrBackColor2 = Color.Empty;
+
+        public Color BackColor2
+        {
+            get { return m_clrBackColor2; }
+            set { m_clrBackColor2 = value; Invalidate(); }
+        }
 
         public int Curvature
         {
@@ -22,6 +30,19 @@ namespace ControlsBRAVATIX
         {
             get { return m_iBorderWidth; }
             set { m_iBorderWidth = value; Invalidate(); }
+        }
+
+        protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            if (m_clrBackColor2.IsEmpty || Width <= 0 || Height <= 0)
+            {
+                base.OnPaintBackground(e);
+                return;
+            }
+            using (LinearGradientBrush brush = new LinearGradientBrush(ClientRectangle, BackColor, m_clrBackColor2, LinearGradientMode.Vertical))
+            {
+                e.Graphics.FillRectangle(brush, ClientRectangle);
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)

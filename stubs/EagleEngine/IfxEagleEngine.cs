@@ -5,8 +5,12 @@
 // random walk). Like the native engine, it hands its results on as messages
 // (DataType_INITIALIZATION_COMPLETED_SUCCESSFULLY, DataType_CLOSE_SPLASH,
 // DataType_AIRHORN_SCAN_RESULTS), which the client's message poll thread fetches with GetNextMessage.
+// The 802.11 local and gateway addresses are those of this machine's Wi-Fi interfaces (none here).
 using System;
 using System.Collections.Generic;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using CalvaTro;
 
@@ -281,6 +285,83 @@ namespace EvvaVel
                     s_aiSimulated[i] = Math.Max(0, Math.Min(100, s_aiSimulated[i] + s_oRandom.Next(-5, 6)));
                 }
                 PostMessage(InteropDataType.DataType_AIRHORN_SCAN_RESULTS, (int[])s_aiSimulated.Clone());
+            }
+        }
+
+        #endregion
+
+        #region 802.11 addresses
+
+        private static readonly Dictionary<int, string> s_astrGatewaySet = new Dictionary<int, string>();
+
+        public static int GetCountLocalIPAddress_80211()
+        {
+            return LocalAdapters.Wireless().Count;
+        }
+
+        /// <summary>
+        /// The IPv4 address of this machine's 802.11 interface iIndex into sbAddress (replacing its text).
+        /// </summary>
+        public static bool GetLocalIPAddress_80211(int iIndex, StringBuilder sbAddress)
+        {
+            List<NetworkInterface> aoNics = LocalAdapters.Wireless();
+            sbAddress.Clear();
+            if (iIndex < 0 || iIndex >= aoNics.Count)
+            {
+                return false;
+            }
+            foreach (UnicastIPAddressInformation oAddr in aoNics[iIndex].GetIPProperties().UnicastAddresses)
+            {
+                if (oAddr.Address.AddressFamily == AddressFamily.InterNetwork)
+                {
+                    sbAddress.Append(oAddr.Address.ToString());
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public static int GetCountGatewayIPAddress_80211()
+        {
+            return LocalAdapters.Wireless().Count;
+        }
+
+        /// <summary>
+        /// The gateway set for device iIndex, else the gateway of its 802.11 interface, into sbAddress.
+        /// </summary>
+        public static bool GetGatewayIPAddress_80211(int iIndex, StringBuilder sbAddress)
+        {
+            List<NetworkInterface> aoNics = LocalAdapters.Wireless();
+            sbAddress.Clear();
+            if (iIndex < 0 || iIndex >= aoNics.Count)
+            {
+                return false;
+            }
+            string strSet;
+            lock (s_astrGatewaySet)
+            {
+                if (s_astrGatewaySet.TryGetValue(iIndex, out strSet))
+                {
+                    sbAddress.Append(strSet);
+                    return true;
+                }
+            }
+            foreach (GatewayIPAddressInformation oGateway in aoNics[iIndex].GetIPProperties().GatewayAddresses)
+            {
+                if (oGateway.Address.AddressFamily == AddressFamily.InterNetwork)
+                {
+                    sbAddress.Append(oGateway.Address.ToString());
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public static void SetGatewayIPAddress_80211(int iIndex, string strAddress)
+        {
+            lock (s_astrGatewaySet)
+            {
+                s_astrGatewaySet[iIndex] = strAddress;
             }
         }
 

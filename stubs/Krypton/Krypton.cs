@@ -61,9 +61,18 @@ namespace ComponentFactory.Krypton.Toolkit
         public PaletteMode PaletteMode { get; set; }
     }
 
-    public class KryptonPanel : Panel
+    public class KryptonPanel : Panel, ISupportInitialize
     {
         public PaletteBackStyle PanelBackStyle { get; set; }
+
+        // The designer brackets its settings with these; the panel defers nothing
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
+        }
     }
 
     public class KryptonLabel : Label
