@@ -6,8 +6,12 @@
 // (bounded random walks: a percent per channel; the gauge's five connections) posts its readings to
 // the UI thread through DataGlobals.OurMainUiContext and DataGlobals.UpdateGui_FromWorkerThread, each
 // as object[] { InteropDataType, int[] or int }, where the native engine sends WM_COPYDATA.
+// The 802.11 local and gateway addresses are those of this machine's Wi-Fi interfaces (none here).
 using System;
 using System.Collections.Generic;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using CalvaTro;
 
@@ -345,6 +349,83 @@ namespace EvvaVel
             if (oUiContext != null && oUpdateGui != null)
             {
                 oUiContext.Post(oUpdateGui, new object[] { eType, oValue });
+            }
+        }
+
+        #endregion
+
+        #region 802.11 addresses
+
+        private static readonly Dictionary<int, string> s_astrGatewaySet = new Dictionary<int, string>();
+
+        public static int GetCountLocalIPAddress_80211()
+        {
+            return LocalAdapters.Wireless().Count;
+        }
+
+        /// <summary>
+        /// The IPv4 address of this machine's 802.11 interface iIndex into sbAddress (replacing its text).
+        /// </summary>
+        public static bool GetLocalIPAddress_80211(int iIndex, StringBuilder sbAddress)
+        {
+            List<NetworkInterface> aoNics = LocalAdapters.Wireless();
+            sbAddress.Clear();
+            if (iIndex < 0 || iIndex >= aoNics.Count)
+            {
+                return false;
+            }
+            foreach (UnicastIPAddressInformation oAddr in aoNics[iIndex].GetIPProperties().UnicastAddresses)
+            {
+                if (oAddr.Address.AddressFamily == AddressFamily.InterNetwork)
+                {
+                    sbAddress.Append(oAddr.Address.ToString());
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public static int GetCountGatewayIPAddress_80211()
+        {
+            return LocalAdapters.Wireless().Count;
+        }
+
+        /// <summary>
+        /// The gateway set for device iIndex, else the gateway of its 802.11 interface, into sbAddress.
+        /// </summary>
+        public static bool GetGatewayIPAddress_80211(int iIndex, StringBuilder sbAddress)
+        {
+            List<NetworkInterface> aoNics = LocalAdapters.Wireless();
+            sbAddress.Clear();
+            if (iIndex < 0 || iIndex >= aoNics.Count)
+            {
+                return false;
+            }
+            string strSet;
+            lock (s_astrGatewaySet)
+            {
+                if (s_astrGatewaySet.TryGetValue(iIndex, out strSet))
+                {
+                    sbAddress.Append(strSet);
+                    return true;
+                }
+            }
+            foreach (GatewayIPAddressInformation oGateway in aoNics[iIndex].GetIPProperties().GatewayAddresses)
+            {
+                if (oGateway.Address.AddressFamily == AddressFamily.InterNetwork)
+                {
+                    sbAddress.Append(oGateway.Address.ToString());
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public static void SetGatewayIPAddress_80211(int iIndex, string strAddress)
+        {
+            lock (s_astrGatewaySet)
+            {
+                s_astrGatewaySet[iIndex] = strAddress;
             }
         }
 
