@@ -385,9 +385,10 @@ namespace EvvaVel
             return false;
         }
 
+        // In demo mode, the simulated gauge connections
         public static int GetCountGatewayIPAddress_80211()
         {
-            return LocalAdapters.Wireless().Count;
+            return s_bDemoMode ? DataGlobals.MAX_WIFIGAUGE_DEVICES : LocalAdapters.Wireless().Count;
         }
 
         /// <summary>
@@ -397,10 +398,6 @@ namespace EvvaVel
         {
             List<NetworkInterface> aoNics = LocalAdapters.Wireless();
             sbAddress.Clear();
-            if (iIndex < 0 || iIndex >= aoNics.Count)
-            {
-                return false;
-            }
             string strSet;
             lock (s_astrGatewaySet)
             {
@@ -409,6 +406,10 @@ namespace EvvaVel
                     sbAddress.Append(strSet);
                     return true;
                 }
+            }
+            if (iIndex < 0 || iIndex >= aoNics.Count)
+            {
+                return false;
             }
             foreach (GatewayIPAddressInformation oGateway in aoNics[iIndex].GetIPProperties().GatewayAddresses)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -29,9 +30,16 @@ namespace Scanner.Tests
             return fnDone();
         }
 
-        // Shows the app's window in demo mode, waits for three new readings of the holder, checks, closes
-        private static void RunDemo(WhichAppIsRunning eApp, Func<int> fnSamples, Action<ScannerForm> check)
+        // Shows the app's window in demo mode, waits for three new readings of the holder, checks, closes.
+        // InitINI reads the INI file beside Application.ExecutablePath, here the test host: it is put there.
+        private static void RunDemo(WhichAppIsRunning eApp, string strIni, Func<int> fnSamples, Action<ScannerForm> check)
         {
+            string strHostIni = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), strIni);
+            bool bCopied = !File.Exists(strHostIni);
+            if (bCopied)
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strIni), strHostIni);
+            }
             DataGlobals.UsingNamedPipesIPC = false;
             frmDemoMode.PresetAnswer = DialogResult.Yes;
             try
@@ -52,6 +60,10 @@ namespace Scanner.Tests
                 ScannerControl.UserWishesToUseDemoMode = false;
                 IfxEagleEngine.EnableDemoMode(0);
                 EagleDBx.IsFormClosing = false;
+                if (bCopied)
+                {
+                    File.Delete(strHostIni);
+                }
             }
         }
 
@@ -69,7 +81,7 @@ namespace Scanner.Tests
         public void WifiEagle_DemoRun_ChannelStatistics_HiLoCloseAndGrid()
         {
             DataGlobals.EagleScanResults_Charts = null;
-            RunDemo(WhichAppIsRunning.WifiEagle, () => DataGlobals.EagleScanResults_Charts?.TotalSamples ?? 0, frm =>
+            RunDemo(WhichAppIsRunning.WifiEagle, "WIFIEAGLE.INI", () => DataGlobals.EagleScanResults_Charts?.TotalSamples ?? 0, frm =>
             {
                 ScanResults sr = DataGlobals.EagleScanResults_Charts;
                 Assert.Equal(13, sr.NumberOfChannels);
@@ -92,7 +104,7 @@ namespace Scanner.Tests
         public void WifiGauge_DemoRun_FiveConnections_TimecourseInMbps_FewerConnectionsRefused()
         {
             DataGlobals.GaugePingResults_Charts = null;
-            RunDemo(WhichAppIsRunning.WifiGauge, () => DataGlobals.GaugePingResults_Charts?.TotalSamples ?? 0, frm =>
+            RunDemo(WhichAppIsRunning.WifiGauge, "NETSURVEYORPRO.INI", () => DataGlobals.GaugePingResults_Charts?.TotalSamples ?? 0, frm =>
             {
                 PingResults pr = DataGlobals.GaugePingResults_Charts;
                 Assert.Equal(5, pr.NumberOfConnections);
