@@ -26,16 +26,16 @@ namespace RaldaVan
 
             switch (IsmBand.Instance.CurrentIsmMode)
             {
-                case IsmMode.ANTMODE_WIFI_24X:
+                case IsmMode.ISM_24X:
                     iPointsPerChannel = 10;
                     break;
-                case IsmMode.ANTMODE_WIFI_5X:
+                case IsmMode.ISM_5X:
                     iPointsPerChannel = 10;
                     break;
                 default:
                     // An unknown band is forced back to 2.4 GHz, so later code that reads
                     // CurrentIsmMode sees that band from this point on.
-                    IsmBand.Instance.CurrentIsmMode = IsmMode.ANTMODE_WIFI_24X;
+                    IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_24X;
                     iPointsPerChannel = 10;
                     break;
             }
@@ -49,7 +49,7 @@ namespace RaldaVan
 
         private void Constructor_I()
         {
-            ThisChartingMode = ChartingMode.PE3DOscope;
+            ThisChartingMode = ChartingMode.ThreeD;
 
             base.PeString.MainTitle = BRAVATIX_ChartTitle = "Channel Waterfall View";
             base.PeString.SubTitle = BRAVATIX_ChartSubtitle = "Signal Strength";
@@ -74,7 +74,7 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.BPSKOscope)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }
@@ -169,14 +169,14 @@ namespace RaldaVan
                 {
                     switch (IsmBand.Instance.CurrentIsmMode)
                     {
-                        case IsmMode.ANTMODE_WIFI_24X:
+                        case IsmMode.ISM_24X:
                             // ChannelMaxima is indexed by channel number and not by position, so
                             // the band's channel table maps position ii to the channel it stands
                             // for.
                             fftMaxVal = (int)IsmBand.ChannelMaxima[IsmBand.AvailableChannels24X[ii]];
                             break;
 
-                        case IsmMode.ANTMODE_WIFI_5X:
+                        case IsmMode.ISM_5X:
                             fftMaxVal = (int)IsmBand.ChannelMaxima[IsmBand.AvailableChannels5X[ii]];
                             break;
                     }
@@ -317,10 +317,10 @@ namespace RaldaVan
 
                 switch (IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.ANTMODE_WIFI_24X:
+                    case IsmMode.ISM_24X:
                         base.PeAnnotation.Graph.Text[ii] = IsmBand.AvailableChannels24X[ii].ToString();
                         break;
-                    case IsmMode.ANTMODE_WIFI_5X:
+                    case IsmMode.ISM_5X:
                         base.PeAnnotation.Graph.Text[ii] = IsmBand.AvailableChannels5X[ii].ToString();
                         break;
                     default:

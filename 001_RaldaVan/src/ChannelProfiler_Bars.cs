@@ -38,10 +38,10 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Undefined)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 ThisChartingMode = props.PropChartingMode;
 
-            if (props.PropChartingMode != ChartingMode.Undefined)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 ThisChartingMode = props.PropChartingMode;
 
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
@@ -69,12 +69,12 @@ namespace RaldaVan
                 // PointLabels empty after the Clear above.
                 switch (IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.IsmBand_24G:
+                    case IsmMode.ISM_24X:
                         for (int i = 0; i < PeData.Points; i++)
                             PointLabels.Add(IsmBand.AvailableChannels24X[i].ToString());
 
                         break;
-                    case IsmMode.IsmBand_5G:
+                    case IsmMode.ISM_5X:
                         for (int i = 0; i < PeData.Points; i++)
                             PointLabels.Add(IsmBand.AvailableChannels5X[i].ToString());
 
@@ -207,10 +207,10 @@ namespace RaldaVan
                     {
                         switch (IsmBand.Instance.CurrentIsmMode)
                         {
-                            case IsmMode.IsmBand_24G:
+                            case IsmMode.ISM_24X:
                                 nChannel = IsmBand.AvailableChannels24X[nPoint];
                                 break;
-                            case IsmMode.IsmBand_5G:
+                            case IsmMode.ISM_5X:
                                 nChannel = IsmBand.AvailableChannels5X[nPoint];
                                 break;
                             default:
@@ -286,10 +286,10 @@ namespace RaldaVan
                     {
                         switch (IsmBand.Instance.CurrentIsmMode)
                         {
-                            case IsmMode.IsmBand_24G:
+                            case IsmMode.ISM_24X:
                                 nChannel = IsmBand.AvailableChannels24X[nPoint];
                                 break;
-                            case IsmMode.IsmBand_5G:
+                            case IsmMode.ISM_5X:
                                 nChannel = IsmBand.AvailableChannels5X[nPoint];
                                 break;
                             default:
@@ -367,10 +367,10 @@ namespace RaldaVan
 
                         switch (IsmBand.Instance.CurrentIsmMode)
                         {
-                            case IsmMode.IsmBand_24G:
+                            case IsmMode.ISM_24X:
                                 nChannel = IsmBand.AvailableChannels24X[nPoint];
                                 break;
-                            case IsmMode.IsmBand_5G:
+                            case IsmMode.ISM_5X:
                                 nChannel = IsmBand.AvailableChannels5X[nPoint];
                                 break;
                             default:
@@ -404,7 +404,7 @@ namespace RaldaVan
                         // ImmiChannelPercentages is indexed by channel number, not by point
                         // position. Its length must exceed the highest channel number in the
                         // table.
-                        fValue = (float)MiriLor.OpenwrtGlobals.ImmiChannelPercentages[nChannel];
+                        fValue = (float)MiriLor.OpenwrtGlobals.BelridexChannelPercentages[nChannel];
 
                         MyYData[nSubsetIndex + nPoint] = fValue;
                     }

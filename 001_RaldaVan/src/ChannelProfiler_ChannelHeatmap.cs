@@ -24,8 +24,8 @@ namespace RaldaVan
 			int nPointsPerChannel = 0;
 			switch (IsmBand.Instance.CurrentIsmMode)
 			{
-				case IsmMode.FREQUENCY_24X: nPointsPerChannel = 10; break;
-				case IsmMode.FREQUENCY_5X: nPointsPerChannel = 8; break;
+				case IsmMode.ISM_24X: nPointsPerChannel = 10; break;
+				case IsmMode.ISM_5X: nPointsPerChannel = 8; break;
 			} // switch
 
 			// Any other band mode yields 0, which leaves MAX_FREQUENCIES at 0 and produces empty
@@ -39,7 +39,7 @@ namespace RaldaVan
 		public ChannelProfiler_ChannelHeatmap()
 			: base()
 		{
-			Constructor_I(ChartingMode.WFALL_WIFI_SPECTRUM_VIEW);
+			Constructor_I(ChartingMode.Waterfall);
 		}
 
 		public ChannelProfiler_ChannelHeatmap(ChartingMode eChartingMode)
@@ -85,7 +85,7 @@ namespace RaldaVan
 		public virtual	void Recreate(InitialProperties props)
 		{
 			// title strings.
-			if (props.PropChartingMode != ChartingMode.A_DEFAULT)
+			if (props.PropChartingMode != ChartingMode.NoChange)
 			{
 				ThisChartingMode = props.PropChartingMode;
 			}
@@ -323,10 +323,10 @@ namespace RaldaVan
 			IsmMode eMode = IsmBand.Instance.CurrentIsmMode;
 			switch (eMode)
 			{
-				case IsmMode.FREQUENCY_24X: break; // presets.
+				case IsmMode.ISM_24X: break; // presets.
 				// In 5 GHz mode the start offset is cut to 65% to line the labels up with the
 				// narrower 8-point channel slices.
-				case IsmMode.FREQUENCY_5X: xOffset = (int) ((double)(xOffset) * 0.650); break; // modified.
+				case IsmMode.ISM_5X: xOffset = (int) ((double)(xOffset) * 0.650); break; // modified.
 			} // switch
 
 			// ann - erase channel annotations.
@@ -353,14 +353,14 @@ namespace RaldaVan
 				eMode = IsmBand.Instance.CurrentIsmMode;
 				switch (eMode)
 				{
-					case IsmMode.FREQUENCY_24X:
+					case IsmMode.ISM_24X:
 					{
 						// Assumes AvailableChannels24X has at least iNChannels entries; the
 						// default case also falls back to the 2.4 GHz list.
 						PeAnnotation.Graph.Text[i] = IsmBand.AvailableChannels24X[i].ToString();
 						break;
 					}
-					case IsmMode.FREQUENCY_5X:
+					case IsmMode.ISM_5X:
 					{
 						PeAnnotation.Graph.Text[i] = IsmBand.AvailableChannels5X[i].ToString();
 						break;

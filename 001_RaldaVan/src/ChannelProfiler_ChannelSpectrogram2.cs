@@ -44,7 +44,7 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-			if( props.PropChartingMode != ChartingMode.ModeNotSpecified )
+			if( props.PropChartingMode != ChartingMode.NoChange )
 				ThisChartingMode = props.PropChartingMode;
             if( !props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase) )
                 BRAVATIX_ChartTitle = props.PropChartTitle;
@@ -71,12 +71,12 @@ namespace RaldaVan
 				IsmMode mode = IsmBand.Instance.CurrentIsmMode;
 				switch( mode)
 				{
-					case IsmMode.Mode24X:
+					case IsmMode.ISM_24X:
 						for(int ii=0; ii<BRAVATIX_NSubsets; ii++)
 							SubsetLabels.Add(IsmBand.AvailableChannels24X[ii].ToString());
 						break;
 
-					case IsmMode.Mode5X:
+					case IsmMode.ISM_5X:
 						for(int ii=0; ii<BRAVATIX_NSubsets; ii++)
 							SubsetLabels.Add(IsmBand.AvailableChannels5X[ii].ToString());
 						break;

@@ -36,7 +36,7 @@ namespace RaldaVan
 
 		public virtual void Recreate(InitialProperties props)
 		{
-			if( props.PropChartingMode != ChartingMode.ModeNotSpecified )
+			if( props.PropChartingMode != ChartingMode.NoChange )
 				ThisChartingMode = props.PropChartingMode;
 			if( !props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase) )
 				BRAVATIX_ChartTitle = props.PropChartTitle;
@@ -57,12 +57,12 @@ namespace RaldaVan
 				
 				switch(IsmBand.Instance.CurrentIsmMode)
 				{
-					case IsmMode.Mode24X:
+					case IsmMode.ISM_24X:
 						for(int ii=0; ii<PeData.Subsets; ii++)
 							PeString.SubsetLabels[ii] = "Ch " + IsmBand.AvailableChannels24X[ii].ToString();
 						break;
 	
-					case IsmMode.Mode5X:
+					case IsmMode.ISM_5X:
 						for(int ii=0; ii<PeData.Subsets; ii++)
 							PeString.SubsetLabels[ii] = "Ch " + IsmBand.AvailableChannels5X[ii].ToString();
 						break;

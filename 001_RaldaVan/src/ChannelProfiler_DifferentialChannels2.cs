@@ -40,10 +40,10 @@ namespace RaldaVan
 			{
 				switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
 				{
-					case IsmMode.ISM_2_4:
+					case IsmMode.ISM_24X:
 						this.PointLabels.Add("" + CalvaTro.IsmBand.AvailableChannels24X[i]);
 						break;
-					case IsmMode.ISM_5:
+					case IsmMode.ISM_5X:
 						this.PointLabels.Add("" + CalvaTro.IsmBand.AvailableChannels5X[i]);
 						break;
 					default:
@@ -57,7 +57,7 @@ namespace RaldaVan
 
 		public virtual void Recreate(InitialProperties props)
 		{
-			if (props.PropChartingMode != ChartingMode.MODE_NONEXISTENT)
+			if (props.PropChartingMode != ChartingMode.NoChange)
 			{
 				this.ThisChartingMode = props.PropChartingMode;
 			}
@@ -97,10 +97,10 @@ namespace RaldaVan
 				{
 					switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
 					{
-						case IsmMode.ISM_2_4:
+						case IsmMode.ISM_24X:
 							this.PointLabels.Add("" + CalvaTro.IsmBand.AvailableChannels24X[i]);
 							break;
-						case IsmMode.ISM_5:
+						case IsmMode.ISM_5X:
 							this.PointLabels.Add("" + CalvaTro.IsmBand.AvailableChannels5X[i]);
 							break;
 					}

@@ -55,9 +55,9 @@ namespace RaldaVan
 		/// </summary>
 		public virtual void Recreate(InitialProperties props)
 		{
-			if( props.PropChartingMode != ChartingMode.ModeNotSpecified )
+			if( props.PropChartingMode != ChartingMode.NoChange )
 				ThisChartingMode = props.PropChartingMode;
-			if( props.PropChartingMode != ChartingMode.ModeNotSpecified )
+			if( props.PropChartingMode != ChartingMode.NoChange )
 				ThisChartingMode = props.PropChartingMode;
 			if( !props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase) )
 				BRAVATIX_ChartTitle = props.PropChartTitle;
@@ -77,12 +77,12 @@ namespace RaldaVan
 				// Any other band mode leaves the label list empty.
 				switch(IsmBand.Instance.CurrentIsmMode)
 				{
-					case IsmMode.Mode24X:
+					case IsmMode.ISM_24X:
 						for(int ii=0; ii<PeData.Points; ii++)
 							PointLabels.Add( IsmBand.AvailableChannels24X[ii].ToString() );
 						break;
 
-					case IsmMode.Mode5X:
+					case IsmMode.ISM_5X:
 						for(int ii=0; ii<PeData.Points; ii++)
 							PointLabels.Add( IsmBand.AvailableChannels5X[ii].ToString() );
 						break;

@@ -22,20 +22,20 @@ namespace RaldaVan
 			int nRet = 0;
 			switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
 			{
-				case IsmMode.ISM_2_4:
+				case IsmMode.ISM_24X:
 					// 13 channels times 7 bins plus 1 spacer bin gives 104; the left spacing then
 					// makes 109 columns.
 					nRet = 104;
 					nRet += LHS_SPACING;
 					break;
-				case IsmMode.ISM_5:
+				case IsmMode.ISM_5X:
 					nRet = 104;
 					nRet += LHS_SPACING;
 					break;
 				// Resets an unknown band to 2.4 GHz as a side effect, so later band switches see
 				// ISM_2_4.
 				default:
-					CalvaTro.IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_2_4;
+					CalvaTro.IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_24X;
 					nRet = 104;
 					nRet += LHS_SPACING;
 					break;
@@ -230,11 +230,11 @@ namespace RaldaVan
 			IsmMode curmode = CalvaTro.IsmBand.Instance.CurrentIsmMode;
 			switch (curmode)
 			{
-				case IsmMode.ISM_2_4:
+				case IsmMode.ISM_24X:
 					aiBarMultiplier_Csharp = new int[] { 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7};
 					iSpacingBinsCount = 1;
 					break;
-				case IsmMode.ISM_5:
+				case IsmMode.ISM_5X:
 					aiBarMultiplier_Csharp = new int[] { 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7 };
 					iSpacingBinsCount = 1;
 					break;
@@ -369,14 +369,14 @@ namespace RaldaVan
                 this.PeAnnotation.Graph.Color[ii] = Color.FromArgb(0xff, 0xFF, 0xFF);
                 switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.ISM_2_4:
+                    case IsmMode.ISM_24X:
                         this.PeAnnotation.Graph.Text[ii] = IsmBand.AvailableChannels24X[ii].ToString();
                         break;
-                    case IsmMode.ISM_5:
+                    case IsmMode.ISM_5X:
                         this.PeAnnotation.Graph.Text[ii] = IsmBand.AvailableChannels5X[ii].ToString();
                         break;
                     default:
-                        CalvaTro.IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_2_4;
+                        CalvaTro.IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_24X;
                         this.PeAnnotation.Graph.Text[ii] = IsmBand.AvailableChannels24X[ii].ToString();
                         break;
                 }

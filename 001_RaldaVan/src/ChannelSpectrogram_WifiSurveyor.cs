@@ -30,7 +30,7 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.BPSKOscope)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }
@@ -82,13 +82,13 @@ namespace RaldaVan
 
                 switch (mode)
                 {
-                    case IsmMode.ANTMODE_WIFI_24X:
+                    case IsmMode.ISM_24X:
                         for (int ii = 0; ii < BRAVATIX_NSubsets; ii++)
                         {
                             SubsetLabels.Add(IsmBand.AvailableChannels24X[ii].ToString());
                         }
                         break;
-                    case IsmMode.ANTMODE_WIFI_5X:
+                    case IsmMode.ISM_5X:
                         for (int ii = 0; ii < BRAVATIX_NSubsets; ii++)
                         {
                             SubsetLabels.Add(IsmBand.AvailableChannels5X[ii].ToString());
@@ -97,7 +97,7 @@ namespace RaldaVan
                     default:
                         // An unknown band is forced to 2.4 GHz before labelling, and this change
                         // stays for the rest of the program.
-                        IsmBand.Instance.CurrentIsmMode = IsmMode.ANTMODE_WIFI_24X;
+                        IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_24X;
                         for (int ii = 0; ii < BRAVATIX_NSubsets; ii++)
                         {
                             SubsetLabels.Add(IsmBand.AvailableChannels24X[ii].ToString());
@@ -155,11 +155,11 @@ namespace RaldaVan
                 {
                     switch (IsmBand.Instance.CurrentIsmMode)
                     {
-                        case IsmMode.ANTMODE_WIFI_24X:
+                        case IsmMode.ISM_24X:
                             fftMaxVal = (int)IsmBand.ChannelMaxima[IsmBand.AvailableChannels24X[ii]];
                             break;
 
-                        case IsmMode.ANTMODE_WIFI_5X:
+                        case IsmMode.ISM_5X:
                             fftMaxVal = (int)IsmBand.ChannelMaxima[IsmBand.AvailableChannels5X[ii]];
                             break;
                     }

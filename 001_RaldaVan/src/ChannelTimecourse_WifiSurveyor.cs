@@ -37,9 +37,9 @@ namespace RaldaVan
         #region Recreate
         public virtual void Recreate(InitialProperties props)
         {
-            // ChartingMode.BRAVATIX_ and the strings "<empty>" and -99 act as "leave unchanged"
+            // ChartingMode.NoChange and the strings "<empty>" and -99 act as "leave unchanged"
             // markers, so a caller can override only some properties.
-            if (props.PropChartingMode != ChartingMode.BRAVATIX_) ThisChartingMode = props.PropChartingMode;
+            if (props.PropChartingMode != ChartingMode.NoChange) ThisChartingMode = props.PropChartingMode;
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartTitle = props.PropChartTitle;
             if (!props.PropChartSubtitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartSubtitle = props.PropChartSubtitle;
             if (!props.PropXAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_XAxisLabel = props.PropXAxisLabel;
@@ -53,13 +53,13 @@ namespace RaldaVan
                 PeData.Subsets = BRAVATIX_NSubsets = props.PropNSubsets;
                 switch (IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.WiFi_2_4GHz:
+                    case IsmMode.ISM_24X:
                         for (int i = 0; i < PeData.Subsets; i++)
                         {
                             PeString.SubsetLabels[i] = "Ch " + IsmBand.AvailableChannels24X[i];
                         }
                         break;
-                    case IsmMode.WiFi_5GHz:
+                    case IsmMode.ISM_5X:
                         for (int i = 0; i < PeData.Subsets; i++)
                         {
                             PeString.SubsetLabels[i] = "Ch " + IsmBand.AvailableChannels5X[i];
@@ -161,12 +161,12 @@ namespace RaldaVan
                 {
                     switch (IsmBand.Instance.CurrentIsmMode)
                     {
-                        case IsmMode.WiFi_2_4GHz:
+                        case IsmMode.ISM_24X:
                             // ChannelMaxima is indexed by channel number, not by position, so
                             // position i is first mapped to its channel through the band table.
                             fVals[i] = IsmBand.ChannelMaxima[IsmBand.AvailableChannels24X[i]];
                             break;
-                        case IsmMode.WiFi_5GHz:
+                        case IsmMode.ISM_5X:
                             fVals[i] = IsmBand.ChannelMaxima[IsmBand.AvailableChannels5X[i]];
                             break;
                         default:

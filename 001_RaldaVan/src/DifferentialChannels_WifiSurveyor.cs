@@ -30,10 +30,10 @@ namespace RaldaVan
             {
                 switch (IsmBand.Instance.CurrentIsmMode)
                 {
-                    case IsmMode.WiFi_2_4GHz:
+                    case IsmMode.ISM_24X:
                         PointLabels.Add(IsmBand.AvailableChannels24X[i] + "");
                         break;
-                    case IsmMode.WiFi_5GHz:
+                    case IsmMode.ISM_5X:
                         PointLabels.Add(IsmBand.AvailableChannels5X[i] + "");
                         break;
                     // In any other mode the labels fall back to the 2.4 GHz channel numbers.
@@ -48,7 +48,7 @@ namespace RaldaVan
         #region Recreate
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.BRAVATIX_) ThisChartingMode = props.PropChartingMode;
+            if (props.PropChartingMode != ChartingMode.NoChange) ThisChartingMode = props.PropChartingMode;
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartTitle = props.PropChartTitle;
             if (!props.PropChartSubtitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartSubtitle = props.PropChartSubtitle;
             if (!props.PropXAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_XAxisLabel = props.PropXAxisLabel;
@@ -63,10 +63,10 @@ namespace RaldaVan
                 {
                     switch (IsmBand.Instance.CurrentIsmMode)
                     {
-                        case IsmMode.WiFi_2_4GHz:
+                        case IsmMode.ISM_24X:
                             PointLabels.Add(IsmBand.AvailableChannels24X[i] + "");
                             break;
-                        case IsmMode.WiFi_5GHz:
+                        case IsmMode.ISM_5X:
                             PointLabels.Add(IsmBand.AvailableChannels5X[i] + "");
                             break;
                         // In any other mode no labels are added, so PointLabels stays empty.
@@ -150,10 +150,10 @@ namespace RaldaVan
                 {
                     switch (IsmBand.Instance.CurrentIsmMode)
                     {
-                        case IsmMode.WiFi_2_4GHz:
+                        case IsmMode.ISM_24X:
                             afDelta_dBm[i] = IsmBand.ChannelDeltas[IsmBand.AvailableChannels24X[i]];
                             break;
-                        case IsmMode.WiFi_5GHz:
+                        case IsmMode.ISM_5X:
                             afDelta_dBm[i] = IsmBand.ChannelDeltas[IsmBand.AvailableChannels5X[i]];
                             break;
                         // In any other mode all deltas stay 0, so every channel gets the fixed

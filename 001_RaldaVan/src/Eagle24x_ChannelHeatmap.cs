@@ -53,7 +53,7 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != CalvaTro.ChartingMode.BasicPointsOnly_3D)
+            if (props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
@@ -85,14 +85,14 @@ namespace RaldaVan
             {
                 switch(CalvaTro.DataGlobals.CurrentRadioMode)
                 {
-                    case CalvaTro.RadioMode.EAGLE_24X:
+                    case CalvaTro.RadioMode.Radio24x:
                     {
                         // Any radio mode other than these two keeps the current
                         // POINTS_PER_CHANNEL.
                         POINTS_PER_CHANNEL = 10;
                     }
                     break;
-                    case CalvaTro.RadioMode.EAGLE_5X:
+                    case CalvaTro.RadioMode.Radio5x:
                     {
                         POINTS_PER_CHANNEL = 8;
                     }
@@ -273,7 +273,7 @@ namespace RaldaVan
 
        
 
-            if (CalvaTro.DataGlobals.CurrentRadioMode == CalvaTro.RadioMode.EAGLE_5X)
+            if (CalvaTro.DataGlobals.CurrentRadioMode == CalvaTro.RadioMode.Radio5x)
             {
                 dXAxisStart = (int)(dXAxisStart * 0.8);
             }
@@ -302,7 +302,7 @@ namespace RaldaVan
                 PeAnnotation.Graph.Type[i] = Convert.ToInt32(GraphAnnotationType.NoSymbol);
                 PeAnnotation.Graph.Color[i] = Color.FromArgb(255, 255, 255);
 
-                if (CalvaTro.DataGlobals.CurrentRadioMode == CalvaTro.RadioMode.EAGLE_5X)
+                if (CalvaTro.DataGlobals.CurrentRadioMode == CalvaTro.RadioMode.Radio5x)
                 {
                     // 5x mode labels come from the table of available channels, so iNChannels must
                     // not exceed its length.

@@ -81,7 +81,7 @@ namespace RaldaVan
                 BRAVATIX_NSubsets = props.PropNSubsets;
                 // Subset labels are rebuilt only when the new count matches the channel count.
                 // Otherwise the existing labels stay as they are.
-                if (BRAVATIX_NSubsets == IsmBand.COUNT_WIFICHANNELS_24X_5X)
+                if (BRAVATIX_NSubsets == IsmBand.COUNT_WIFICHANNELS_24X_5X && DataGlobals.CurrentRadioMode != RadioMode.Radio5x)
                 {
                     SubsetLabels.Clear();
                     for (int i = 0; i < BRAVATIX_NSubsets; ++i)

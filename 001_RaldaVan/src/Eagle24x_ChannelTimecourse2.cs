@@ -64,7 +64,7 @@ namespace RaldaVan
                 // The control's subset count is changed here too, before the labels are written,
                 // so the label indexes stay within range.
                 PeData.Subsets = BRAVATIX_NSubsets = props.PropNSubsets;
-                if (BRAVATIX_NSubsets == IsmBand.COUNT_WIFICHANNELS_24X_5X)
+                if (BRAVATIX_NSubsets == IsmBand.COUNT_WIFICHANNELS_24X_5X && DataGlobals.CurrentRadioMode != RadioMode.Radio5x)
                 {
                     for (int i = 0; i < PeData.Subsets; ++i)
                     {

@@ -66,7 +66,7 @@ namespace RaldaVan
                 // The control's point count is updated before the labels are written, so label
                 // indexes stay within range.
                 PeData.Points = BRAVATIX_NDataPoints = props.PropNDataPoints;
-                if (BRAVATIX_NDataPoints == IsmBand.COUNT_WIFICHANNELS_24X_5X)
+                if (BRAVATIX_NDataPoints == IsmBand.COUNT_WIFICHANNELS_24X_5X && DataGlobals.CurrentRadioMode != RadioMode.Radio5x)
                 {
                     for (int i = 0; i < BRAVATIX_NDataPoints; ++i)
                     {

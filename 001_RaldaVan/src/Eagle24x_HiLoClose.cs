@@ -55,7 +55,7 @@
             /// </summary>
             public virtual void Recreate(InitialProperties props) // one or more of the following vars may be uninitialized (=-99)
             {
-                if (props.PropChartingMode != ChartingMode.Unspecified)
+                if (props.PropChartingMode != ChartingMode.NoChange)
                     this.ThisChartingMode = props.PropChartingMode;
 
                 if (!props.PropChartTitle.Equals("<empty>",

@@ -32,7 +32,7 @@
             /// </summary>
             public virtual void Recreate(InitialProperties props) // one or more of the following vars may be uninitialized (=-99)
             {
-                if (props.PropChartingMode != ChartingMode.Unspecified)
+                if (props.PropChartingMode != ChartingMode.NoChange)
                     this.ThisChartingMode = props.PropChartingMode;
                 
                 if (!props.PropChartTitle.Equals("<empty>",
@@ -195,7 +195,7 @@
                 int interval = (int)((maxx - minx) / (iNChannels * 1.0475));
 
                 // In this radio mode the first label moves left to 80% of the computed start.
-                if (DataGlobals.CurrentRadioMode == RadioModes.LinksysWAG200G5x)
+                if (DataGlobals.CurrentRadioMode == RadioMode.Radio5x)
                     start = (int)(start*0.8);
 
                 // The 11-channel layout uses its own offset and spacing factors, matching the
@@ -226,7 +226,7 @@
                     this.PeAnnotation.Graph.Y[i] = -8.0f;
                     this.PeAnnotation.Graph.Type[i] = Convert.ToInt32(GraphAnnotationType.NoSymbol);
                     this.PeAnnotation.Graph.Color[i] = System.Drawing.Color.FromArgb(255, 255, 255);
-                    if (DataGlobals.CurrentRadioMode == RadioModes.LinksysWAG200G5x)
+                    if (DataGlobals.CurrentRadioMode == RadioMode.Radio5x)
                         this.PeAnnotation.Graph.Text[i] = s_aiAvailabelChannels_5x[i].ToString();
                     else
                         this.PeAnnotation.Graph.Text[i] = (i + 1).ToString();

@@ -2,9 +2,8 @@ using System;
 using Gigasoft.ProEssentials;
 using Gigasoft.ProEssentials.Enums;
 
-using PeCommon;
+using static RaldaVan.PeCommon;
 
-using NetStress_Globals_BRAVATIX;
 using CalvaTro;
 
 namespace RaldaVan
@@ -44,7 +43,7 @@ namespace RaldaVan
         //---------------------------------------------------------------------
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Unassigned)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
@@ -192,10 +191,10 @@ namespace RaldaVan
                 // AppendWithNoUpdate is set so the label and data appends below both land before
                 // any redraw.
                 this.PeSpecial.AppendWithNoUpdate = true;
-                Api.PEvset(this.PeSpecial.HObject, EADO.PEP_szaAPPENDPOINTLABELDATA, sCurrentTimeCourse, 1);
+                Api.PEvset(this.PeSpecial.HObject, Api.EnumSetDataOption.AppendPointLabelData, sCurrentTimeCourse, 1);
 
 				// The time label must be appended before the data so the two stay aligned.
-				Api.PEvset(this.PeSpecial.HObject, EADO.PEP_faAPPENDDATA, aData, 1);
+				Api.PEvset(this.PeSpecial.HObject, Api.EnumSetDataOption.AppendYData, aData, 1);
                 // (1.9.10) Instead of an always-updating axis, it has to be smoothly adjustible and somewhat stablized
 
                 if (fMaxObservedYValue > 10)

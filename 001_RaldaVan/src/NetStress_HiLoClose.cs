@@ -3,9 +3,8 @@ using System.Drawing;
 using Gigasoft.ProEssentials;
 using Gigasoft.ProEssentials.Enums;
 
-using PeCommon;
+using static RaldaVan.PeCommon;
 
-using NetStress_Globals_BRAVATIX;
 using CalvaTro;
 
 namespace RaldaVan
@@ -50,14 +49,14 @@ namespace RaldaVan
         //---------------------------------------------------------------------
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Unassigned)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
 
 
             // This repeats the check above and has the same effect.
-            if (props.PropChartingMode != ChartingMode.Unassigned)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
@@ -135,8 +134,8 @@ namespace RaldaVan
                     }
                 }
 
-                Api.PEvset(this.PeSpecial.HObject, EADO.PEP_faXDATA, this.MyXData, this.PeData.Subsets * this.PeData.Points);
-                Api.PEvset(this.PeSpecial.HObject, EADO.PEP_faDATA, this.MyYData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, Api.EnumSetDataOption.XDataEvery, this.MyXData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, Api.EnumSetDataOption.YDataEvery, this.MyYData, this.PeData.Subsets * this.PeData.Points);
             } // try               
             catch (Exception oException)
             {
@@ -167,8 +166,8 @@ namespace RaldaVan
                     }
                 }
 
-                Api.PEvset(this.PeSpecial.HObject, EADO.PEP_faXDATA, this.MyXData, this.PeData.Subsets * this.PeData.Points);
-                Api.PEvset(this.PeSpecial.HObject, EADO.PEP_faDATA, this.MyYData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, Api.EnumSetDataOption.XDataEvery, this.MyXData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, Api.EnumSetDataOption.YDataEvery, this.MyYData, this.PeData.Subsets * this.PeData.Points);
             } // try               
             catch (Exception oException)
             {
@@ -290,8 +289,8 @@ namespace RaldaVan
                 // axis of 0-80.
                 this.PeGrid.Configure.ManualMaxY = (double)(fMaxObservedYValue + fMaxObservedYValue);
 
-                Api.PEvset(this.PeSpecial.HObject, EADO.PEP_faXDATA, this.MyXData, this.PeData.Subsets * this.PeData.Points);
-                Api.PEvset(this.PeSpecial.HObject, EADO.PEP_faDATA, this.MyYData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, Api.EnumSetDataOption.XDataEvery, this.MyXData, this.PeData.Subsets * this.PeData.Points);
+                Api.PEvset(this.PeSpecial.HObject, Api.EnumSetDataOption.YDataEvery, this.MyYData, this.PeData.Subsets * this.PeData.Points);
             } // try               
             catch (Exception oException)
             {

@@ -22,7 +22,7 @@ namespace RaldaVan
             PointLabels.Clear();
             switch (IsmBand.Instance.CurrentIsmMode)
             {
-                case IsmMode.WiFi_2_4GHz:
+                case IsmMode.ISM_24X:
                     // Both bands use 13 hard-coded labels; the data update writes 13 fixed 5 GHz
                     // slots, so the point counts must agree with these lists.
                     BRAVATIX_NDataPoints = IsmBand.MAX_WIFICHANNELS_24X;
@@ -40,7 +40,7 @@ namespace RaldaVan
                     PointLabels.Add("Ch_12");
                     PointLabels.Add("Ch_13");
                     break;
-                case IsmMode.WiFi_5GHz:
+                case IsmMode.ISM_5X:
                     BRAVATIX_NDataPoints = IsmBand.MAX_WIFICHANNELS_5X;
                     PointLabels.Add("Ch_36");
                     PointLabels.Add("Ch_40");
@@ -59,7 +59,7 @@ namespace RaldaVan
                 default:
                     // Any other mode is changed to 2.4 GHz for the whole program, because
                     // IsmBand.Instance is shared, and not only for this chart.
-                    IsmBand.Instance.CurrentIsmMode = IsmMode.WiFi_2_4GHz; // default
+                    IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_24X; // default
                     BRAVATIX_NDataPoints = IsmBand.MAX_WIFICHANNELS_24X;
                     PointLabels.Add("Ch_1");
                     PointLabels.Add("Ch_2");
@@ -83,7 +83,7 @@ namespace RaldaVan
         #region Recreate
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.BRAVATIX_) ThisChartingMode = props.PropChartingMode;
+            if (props.PropChartingMode != ChartingMode.NoChange) ThisChartingMode = props.PropChartingMode;
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartTitle = props.PropChartTitle;
             if (!props.PropChartSubtitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartSubtitle = props.PropChartSubtitle;
             // The value set here is always replaced by the band-specific count in the switch
@@ -92,7 +92,7 @@ namespace RaldaVan
             PointLabels.Clear();
             switch (IsmBand.Instance.CurrentIsmMode)
             {
-                case IsmMode.WiFi_2_4GHz:
+                case IsmMode.ISM_24X:
                     BRAVATIX_NDataPoints = IsmBand.MAX_WIFICHANNELS_24X;
                     PointLabels.Add("Ch_1");
                     PointLabels.Add("Ch_2");
@@ -108,7 +108,7 @@ namespace RaldaVan
                     PointLabels.Add("Ch_12");
                     PointLabels.Add("Ch_13");
                     break;
-                case IsmMode.WiFi_5GHz:
+                case IsmMode.ISM_5X:
                     BRAVATIX_NDataPoints = IsmBand.MAX_WIFICHANNELS_5X;
                     PointLabels.Add("Ch_36");
                     PointLabels.Add("Ch_40");
@@ -127,7 +127,7 @@ namespace RaldaVan
                 default:
                     // As in the constructor, an unknown mode is forced to 2.4 GHz for every user
                     // of the shared IsmBand instance.
-                    IsmBand.Instance.CurrentIsmMode = IsmMode.WiFi_2_4GHz;
+                    IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_24X;
                     BRAVATIX_NDataPoints = IsmBand.MAX_WIFICHANNELS_24X;
                     PointLabels.Add("Ch_1");
                     PointLabels.Add("Ch_2");
@@ -160,7 +160,7 @@ namespace RaldaVan
                 {
                     switch(IsmBand.Instance.CurrentIsmMode)
                     {
-                        case IsmMode.WiFi_2_4GHz:
+                        case IsmMode.ISM_24X:
                             for (int j = 0; j < PeData.Points; j++)
                             {
                                 // In 2.4 GHz mode ChannelPiechartSignalStrengths is indexed by
@@ -169,7 +169,7 @@ namespace RaldaVan
                                 MyXData[(i * PeData.Points) + j] = IsmBand.ChannelPiechartSignalStrengths[(j + 1)];
                             }
                             break; 
-                        case IsmMode.WiFi_5GHz:
+                        case IsmMode.ISM_5X:
                             // In 5 GHz mode the slots are fixed at 13 entries, so the point count
                             // must be at least 13 or the buffer writes run past the end.
                             MyXData[(i * PeData.Points) + 0] = IsmBand.ChannelPiechartSignalStrengths[36];

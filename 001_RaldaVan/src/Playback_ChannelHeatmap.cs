@@ -119,7 +119,7 @@ namespace RaldaVan
         /// </summary>
         public override void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != CalvaTro.ChartingMode.eUnknown)
+            if (props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }

@@ -134,7 +134,7 @@ namespace RaldaVan
         /// </summary>
         public override void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.UNDEFINED)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 ThisChartingMode = props.PropChartingMode;
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 BRAVATIX_ChartTitle = props.PropChartTitle;

@@ -24,7 +24,7 @@ namespace RaldaVan
       public Profiler24x_ChannelHeatmap()
       {
           // Without an argument the chart is built in 2D mode.
-          Constructor_I ( ChartingMode.CHARTING_2D ) ;
+          Constructor_I ( ChartingMode.SpecialTwoD ) ;
       }
 
       // *************************************************
@@ -64,7 +64,7 @@ namespace RaldaVan
       // *************************************************
       virtual public void Recreate(InitialProperties props)
       {
-          if ( props.PropChartingMode  != ChartingMode.CHARTING_UNKNOWN )
+          if ( props.PropChartingMode  != ChartingMode.NoChange )
           {
               ThisChartingMode  = props.PropChartingMode ;
           }
@@ -107,10 +107,10 @@ namespace RaldaVan
               // set before MAX_FREQUENCIES and the point count are derived from it.
               switch ( DataGlobals.CurrentRadioMode )
               {
-                  case CalvaTro.RadioMode.YXA_02_MODE :
+                  case CalvaTro.RadioMode.Radio24x :
                       POINTS_PER_CHANNEL = 10 ;
                       break ;
-                  case CalvaTro.RadioMode.YXA_04_MODE :
+                  case CalvaTro.RadioMode.Radio5x :
                       POINTS_PER_CHANNEL = 8 ;
                       break ;
               }
@@ -267,7 +267,7 @@ namespace RaldaVan
           // label sits.
           int nSegmentSize    = (int) ((dMaxX-dMinX) / ( (iNChannels) * 0.98)) ;
 
-          if ( RadioMode.YXA_04_MODE == DataGlobals.CurrentRadioMode )
+          if ( RadioMode.Radio5x == DataGlobals.CurrentRadioMode )
           {
               nLeftOffset = (int) ( nLeftOffset * 0.8 ) ;
           }
@@ -297,7 +297,7 @@ namespace RaldaVan
               PeAnnotation.Graph.Y[p]       = (double) ( -8 ) ;  // Bottom
               PeAnnotation.Graph.Type[p]    = Convert.ToInt32(GraphAnnotationType.NoSymbol)    ;
               PeAnnotation.Graph.Color[p]   = Color.FromArgb ( 255, 255, 255)  ; // WHITE
-              if ( RadioMode.YXA_04_MODE == DataGlobals.CurrentRadioMode )
+              if ( RadioMode.Radio5x == DataGlobals.CurrentRadioMode )
               {
                   // In 5x mode the label is the channel number from the table, so iNChannels must
                   // not exceed the table length.

@@ -47,7 +47,7 @@ namespace RaldaVan {
       //***********************************************
       virtual public void Recreate(InitialProperties props)
       {
-          if ( props.PropChartingMode != ChartingMode.CHARTING_UNKNOWN )
+          if ( props.PropChartingMode != ChartingMode.NoChange )
           {
               ThisChartingMode = props.PropChartingMode ;
           }
@@ -81,7 +81,7 @@ namespace RaldaVan {
           {
               BRAVATIX_NSubsets = props.PropNSubsets ;
 
-              if ( BRAVATIX_NSubsets == CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X )
+              if ( BRAVATIX_NSubsets == CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X && DataGlobals.CurrentRadioMode != RadioMode.Radio5x )
               {
                   SubsetLabels.Clear () ;
                   for ( int i=0 ; i<BRAVATIX_NSubsets ; i++ )

@@ -53,12 +53,12 @@ namespace RaldaVan
       // *************************************************
       virtual public void Recreate(InitialProperties props)
       {
-          if ( props.PropChartingMode  != ChartingMode.CHARTING_UNKNOWN )
+          if ( props.PropChartingMode  != ChartingMode.NoChange )
           {
               ThisChartingMode  = props.PropChartingMode ;
           }
 
-          if ( props.PropChartingMode  != ChartingMode.CHARTING_UNKNOWN )
+          if ( props.PropChartingMode  != ChartingMode.NoChange )
           {
               ThisChartingMode  = props.PropChartingMode ;
           }
@@ -88,7 +88,7 @@ namespace RaldaVan
               // PeData.Points is updated here too, because the label loops below run over it.
               BRAVATIX_NDataPoints = PeData.Points = props.PropNDataPoints ;
 
-              if ( BRAVATIX_NDataPoints == CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X )
+              if ( BRAVATIX_NDataPoints == CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X && DataGlobals.CurrentRadioMode != RadioMode.Radio5x )
               {
                   PointLabels.Clear () ;
                   // Labels are 1-based channel numbers.

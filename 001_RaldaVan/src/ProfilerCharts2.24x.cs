@@ -36,7 +36,7 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
             {
-            if (props.PropChartingMode != ChartingMode.Invalid)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 ThisChartingMode = props.PropChartingMode;
 
             // The literal "<empty>", compared case-insensitively, means "leave unchanged", and -99
@@ -230,7 +230,7 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
             {
-            if (props.PropChartingMode != ChartingMode.Invalid)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 ThisChartingMode = props.PropChartingMode;
 
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
@@ -376,7 +376,7 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
             {
-            if (props.PropChartingMode != ChartingMode.Invalid)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 ThisChartingMode = props.PropChartingMode;
 
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
@@ -557,7 +557,7 @@ namespace RaldaVan
             // range the labels start at (int)(108 * 0.07137) = 7.
             int iLeftPosition           = (int) (dManualMinX + ( dManualMaxX - dManualMinX )  * 0.07137 );
             int iSpacing                = (int) ( (dManualMaxX - dManualMinX) / (iNChannels * 1.0475) );
-            if (DataGlobals.CurrentRadioMode == RFApps.Wifi24x)
+            if (DataGlobals.CurrentRadioMode == RadioMode.Radio5x)
                 iLeftPosition           = (int) (iLeftPosition * 0.80);
 
             if (iNChannels == 11)
@@ -584,7 +584,7 @@ namespace RaldaVan
                PeAnnotation.Graph.Y[h]       = (-8);
                PeAnnotation.Graph.Type[h]    = Convert.ToInt32(GraphAnnotationType.NoSymbol);
                PeAnnotation.Graph.Color[h]   = Color.FromArgb(255, 255, 255);
-               if (DataGlobals.CurrentRadioMode == RFApps.Wifi24x)
+               if (DataGlobals.CurrentRadioMode == RadioMode.Radio5x)
                    PeAnnotation.Graph.Text[h]    = Profiler24x_TopographicChannels2.s_aiAvailabelChannels_5x[h].ToString();
                else
                    PeAnnotation.Graph.Text[h]    = ( h + 1 ).ToString();

@@ -36,7 +36,7 @@ namespace RaldaVan
     public virtual void Recreate (InitialProperties props)
     {
       //let MODE be changed dynamically
-      if ((CalvaTro.ChartingMode) CalvaTro.ChartingMode.Do_Not_Change != props.PropChartingMode) ThisChartingMode = props.PropChartingMode;
+      if ((CalvaTro.ChartingMode) CalvaTro.ChartingMode.NoChange != props.PropChartingMode) ThisChartingMode = props.PropChartingMode;
 
       if (!props.PropChartTitle.Equals(DataGlobals.NOT_SET, System.StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartTitle = props.PropChartTitle;
       if (!props.PropChartSubtitle.Equals(DataGlobals.NOT_SET, System.StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartSubtitle = props.PropChartSubtitle;

@@ -31,7 +31,7 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.UNDEFINED)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 ThisChartingMode = props.PropChartingMode;
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 BRAVATIX_ChartTitle = props.PropChartTitle;

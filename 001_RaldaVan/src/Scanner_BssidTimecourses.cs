@@ -35,7 +35,7 @@ namespace RaldaVan
     public virtual void Recreate (InitialProperties props)
     {
       //let MODE be changed dynamically
-      if ((CalvaTro.ChartingMode) CalvaTro.ChartingMode.Do_Not_Change != props.PropChartingMode) ThisChartingMode = props.PropChartingMode;
+      if ((CalvaTro.ChartingMode) CalvaTro.ChartingMode.NoChange != props.PropChartingMode) ThisChartingMode = props.PropChartingMode;
 
       // Text properties equal to NOT_SET, in any letter case, leave the current text unchanged.
       if (!props.PropChartTitle.Equals(DataGlobals.NOT_SET, System.StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartTitle = props.PropChartTitle;

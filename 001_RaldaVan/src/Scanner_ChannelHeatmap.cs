@@ -60,7 +60,7 @@ namespace RaldaVan
 
                 case CalvaTro.ChartingMode.OneD:
                 case CalvaTro.ChartingMode.ThreeD:
-                case CalvaTro.ChartingMode.Error:
+                case CalvaTro.ChartingMode.NoChange:
                 default:
                     {
                         PeString.MainTitle = BRAVATIX_ChartTitle =
@@ -86,7 +86,7 @@ namespace RaldaVan
                 case CalvaTro.ChartingMode.SpecialTwoD:
                 case CalvaTro.ChartingMode.OneD:
                 case CalvaTro.ChartingMode.ThreeD:
-                case CalvaTro.ChartingMode.Error:
+                case CalvaTro.ChartingMode.NoChange:
                 default:
                     break;
             }
@@ -108,7 +108,7 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Error)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }
@@ -388,13 +388,13 @@ namespace RaldaVan
                 PeAnnotation.Graph.Color[ii] = Color.FromArgb(255, 255, 255);
                 switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
                 {
-                    case CalvaTro.IsmMode.Band24G:
+                    case CalvaTro.IsmMode.ISM_24X:
                         {
                             PeAnnotation.Graph.Text[ii] =
                                 CalvaTro.IsmBand.AvailableChannels24X[ii].ToString();
                         }
                         break;
-                    case CalvaTro.IsmMode.Band5G:
+                    case CalvaTro.IsmMode.ISM_5X:
                         {
                             PeAnnotation.Graph.Text[ii] =
                                 CalvaTro.IsmBand.AvailableChannels5X[ii].ToString();

@@ -45,7 +45,7 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Error)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }
@@ -253,7 +253,7 @@ namespace RaldaVan
 
             switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
             {
-                case CalvaTro.IsmMode.Band24G:
+                case CalvaTro.IsmMode.ISM_24X:
                     {
                         for (Int32 ii = 0;
                             ii < CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X;
@@ -264,7 +264,7 @@ namespace RaldaVan
                         }
                     }
                     break;
-                case CalvaTro.IsmMode.Band5G:
+                case CalvaTro.IsmMode.ISM_5X:
                     {
                         for (Int32 ii = 0;
                             ii < CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X;

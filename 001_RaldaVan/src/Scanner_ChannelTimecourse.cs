@@ -50,7 +50,7 @@ namespace RaldaVan
         {
             // Each property carries a sentinel meaning "keep the current value": Invalid for the
             // mode, "<empty>" (any case) for text, -99 for counts.
-            if (   props.PropChartingMode != CalvaTro.ChartingMode.Invalid)
+            if (   props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
@@ -214,14 +214,14 @@ namespace RaldaVan
             IsmMode mode = IsmBand.Instance.CurrentIsmMode;
             switch (mode)
             {
-                case IsmMode.Select24Ghz:
+                case IsmMode.ISM_24X:
                     for (int ii = 0; ii < IsmBand.COUNT_WIFICHANNELS_24X_5X; ii++)
                     {
                         int channel = IsmBand.AvailableChannels24X[ii];
                         SubsetLabels.Add(channel.ToString());
                     }
                     break;
-                case IsmMode.Select5Ghz:
+                case IsmMode.ISM_5X:
                     for (int ii = 0; ii < IsmBand.COUNT_WIFICHANNELS_24X_5X; ii++)
                     {
                         int channel = IsmBand.AvailableChannels5X[ii];

@@ -50,7 +50,7 @@ namespace RaldaVan
         /// <param name="props">InitialProperties holding the values to apply</param>
         public virtual void Recreate( InitialProperties props )
         {
-            if (   props.PropChartingMode != CalvaTro.ChartingMode.Invalid)
+            if (   props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
@@ -206,14 +206,14 @@ namespace RaldaVan
             IsmMode mode = IsmBand.Instance.CurrentIsmMode;
             switch (mode)
             {
-                case IsmMode.Select24Ghz:
+                case IsmMode.ISM_24X:
                     for (int ii = 0; ii < IsmBand.COUNT_WIFICHANNELS_24X_5X; ii++)
                     {
                         int channel = IsmBand.AvailableChannels24X[ii];
                         PointLabels.Add(channel.ToString());
                     }
                     break;
-                case IsmMode.Select5Ghz:
+                case IsmMode.ISM_5X:
                     for (int ii = 0; ii < IsmBand.COUNT_WIFICHANNELS_24X_5X; ii++)
                     {
                         int channel = IsmBand.AvailableChannels5X[ii];

@@ -67,7 +67,7 @@ namespace RaldaVan
         
         public virtual void Recreate( InitialProperties props )
         {
-            if (   props.PropChartingMode != CalvaTro.ChartingMode.Invalid)
+            if (   props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }

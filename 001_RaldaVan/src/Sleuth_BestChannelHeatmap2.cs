@@ -20,7 +20,7 @@ namespace RaldaVan
         public Sleuth_BestChannelHeatmap2()
             : base()
         {
-            Constructor_I(CalvaTro.ChartingMode.Undefined);
+            Constructor_I(CalvaTro.ChartingMode.NoChange);
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace RaldaVan
         {
             // QualitativeWiFiScanner in the props is treated as "leave the current mode
             // unchanged", not as a mode to switch to.
-            if (props.PropChartingMode != CalvaTro.ChartingMode.QualitativeWiFiScanner)
+            if (props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
                 this.ThisChartingMode = props.PropChartingMode;
 
             // The text "<empty>" (any case) means "keep the current value"; a null PropChartTitle

@@ -35,7 +35,7 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != CalvaTro.ChartingMode.QualitativeWiFiScanner)
+            if (props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
                 this.ThisChartingMode = props.PropChartingMode;
 
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))

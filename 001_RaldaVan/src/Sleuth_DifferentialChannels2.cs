@@ -61,7 +61,7 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Normal)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 this.ThisChartingMode = props.PropChartingMode;
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 this.BRAVATIX_ChartTitle = props.PropChartTitle;

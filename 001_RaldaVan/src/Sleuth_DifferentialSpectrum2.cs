@@ -28,7 +28,7 @@ namespace RaldaVan
         }
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Normal)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 this.ThisChartingMode = props.PropChartingMode;
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 this.BRAVATIX_ChartTitle = props.PropChartTitle;
@@ -64,11 +64,11 @@ namespace RaldaVan
 
                 for (int i = 0; i < PeData.Points; i++)
                 {
-                    // The "snapshot" array takes RawSignalStrengths and "current" takes
-                    // SnapshotSignalStrengths; subset 0 therefore shows the snapshot data.
-                    afSnapshot[i] = DataGlobals.RawSignalStrengths[i];
+                    // "snapshot" takes SnapshotSignalStrengths and "current" takes
+                    // RawSignalStrengths, as in Sleuth_DifferentialChannels2.
+                    afSnapshot[i] = DataGlobals.SnapshotSignalStrengths[i];
                     afDeltaSS[i] = DataGlobals.DeltaSignalStrengths[i];
-                    afCurrent[i] = DataGlobals.SnapshotSignalStrengths[i];
+                    afCurrent[i] = DataGlobals.RawSignalStrengths[i];
                 }
 
                 for (int i = 0; i < PeData.Points; i++)

@@ -44,7 +44,7 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Normal)
+            if (props.PropChartingMode != ChartingMode.NoChange)
                 this.ThisChartingMode = props.PropChartingMode;
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 this.BRAVATIX_ChartTitle = props.PropChartTitle;
@@ -70,7 +70,7 @@ namespace RaldaVan
                     {
                         // Every subset gets the same channel values; the flat index is
                         // subset*Points+point, the layout PEvset expects.
-                        MyXData[iSS * this.PeData.Points + i] = CalvaTro.IsmBand.ChannelPiechartSignalStrengths[i];
+                        MyXData[iSS * this.PeData.Points + i] = CalvaTro.IsmBand.ChannelPiechartSignalStrengths[i + 1];
                     }
                 }
 

@@ -18,7 +18,7 @@ namespace RaldaVan
         {
             // The parameterless form always starts in Continuous mode and does not pass a mode to
             // the base constructor.
-            Constructor_I(ChartingMode.Continuous);
+            Constructor_I(ChartingMode.Heatmap);
         }
 
         public Sleuth_SpectrumHeatmap2(ChartingMode eChartingMode)
@@ -39,7 +39,7 @@ namespace RaldaVan
             // The slider scale depends on the home device type: 3.0 for the 802.15.4 chipset and
             // 1.44 for every other device.
             HeatmapSliderScalingFactor = 1.44f;
-            if ((DataGlobals.TypeOfHomeRFDevice == TypeOfWirelessDevice.Chipset_Q_IEEE802_15_4) == true)
+            if ((DataGlobals.TypeOfHomeRFDevice == TypeOfWirelessDevice.WavePlus) == true)
             {
                 HeatmapSliderScalingFactor = 3.0f;
             }
@@ -53,8 +53,8 @@ namespace RaldaVan
         /// </summary>
         public virtual void Recreate(InitialProperties props)
         {
-            // ChartingMode.Error means no mode was given, so the current mode is kept.
-            if (props.PropChartingMode != ChartingMode.Error)
+            // ChartingMode.NoChange means no mode was given, so the current mode is kept.
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
@@ -172,9 +172,9 @@ namespace RaldaVan
 
                 // The Y and Z arrays are handed over swapped on purpose: row numbers go to faYData
                 // and strength values to faZData, matching the loop above.
-                Api.PEvset(PeSpecial.HObject, (int)EnhSetGetParameterType.PEP_faXData, MyXData, PeData.Subsets * PeData.Points);
-                Api.PEvset(PeSpecial.HObject, (int)EnhSetGetParameterType.PEP_faZData, MyYData, PeData.Subsets * PeData.Points);
-                Api.PEvset(PeSpecial.HObject, (int)EnhSetGetParameterType.PEP_faYData, MyZData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, MyXData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.ZDataEvery, MyYData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.YDataEvery, MyZData, PeData.Subsets * PeData.Points);
             }
             catch (Exception ex)
             {

@@ -39,8 +39,8 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
         {
-            // ChartingMode.Error means keep the current mode.
-            if (props.PropChartingMode != ChartingMode.Error)
+            // ChartingMode.NoChange means keep the current mode.
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }

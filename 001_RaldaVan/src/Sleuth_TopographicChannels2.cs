@@ -29,7 +29,7 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Error)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
@@ -169,7 +169,7 @@ namespace RaldaVan
                     }
                 }
 
-                Api.PEvset(PeSpecial.HObject, (int)EnhSetGetParameterType.PEP_faYData, MyYData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.YDataEvery, MyYData, PeData.Subsets * PeData.Points);
             }
             catch (Exception ex)
             {

@@ -25,7 +25,7 @@ namespace RaldaVan
 
         public virtual void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != ChartingMode.Error)
+            if (props.PropChartingMode != ChartingMode.NoChange)
             {
                 this.ThisChartingMode = props.PropChartingMode;
             }
@@ -134,8 +134,8 @@ namespace RaldaVan
                     }
                 }
 
-                Api.PEvset(PeSpecial.HObject, (int)EnhSetGetParameterType.PEP_faXData, MyXData, PeData.Subsets * PeData.Points);
-                Api.PEvset(PeSpecial.HObject, (int)EnhSetGetParameterType.PEP_faYData, MyYData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.XDataEvery, MyXData, PeData.Subsets * PeData.Points);
+                Api.PEvset(PeSpecial.HObject, (int)Api.EnumSetDataOption.YDataEvery, MyYData, PeData.Subsets * PeData.Points);
 
                 Annotations anno = new Annotations(this);
                 // Channel lines are redrawn after every data push so they stay over the new

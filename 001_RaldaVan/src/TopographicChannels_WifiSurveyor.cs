@@ -1,11 +1,9 @@
 using System;
 using CalvaTro;
-using PelmeTec.Configure.SubPanels;
 using Gigasoft.ProEssentials;
 using Gigasoft.ProEssentials.Enums;
 using System.Drawing;
 using System.Windows.Forms;
-using Gigasoft.ProEssentials.CustomAttributes;
 
 namespace RaldaVan
 {
@@ -31,13 +29,13 @@ namespace RaldaVan
             int nColumns = 0;
             switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
             {
-                case CalvaTro.IsmMode.wlan_2X:
+                case CalvaTro.IsmMode.ISM_24X:
                     {
                         nColumns = 104;
                         nColumns += LHS_SPACING;
                     }
                     break;
-                case CalvaTro.IsmMode.wlan_5X:
+                case CalvaTro.IsmMode.ISM_5X:
                     {
                         nColumns = 104;
                         nColumns += LHS_SPACING;
@@ -45,7 +43,7 @@ namespace RaldaVan
                     break;
                 default:
                     {
-                        CalvaTro.IsmBand.Instance.CurrentIsmMode = CalvaTro.IsmMode.wlan_2X;
+                        CalvaTro.IsmBand.Instance.CurrentIsmMode = CalvaTro.IsmMode.ISM_24X;
                         nColumns = 104;
                         nColumns += LHS_SPACING;
                     }
@@ -307,11 +305,11 @@ namespace RaldaVan
             // turns that into a false return.
             switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
             {
-                case CalvaTro.IsmMode.wlan_2X:
+                case CalvaTro.IsmMode.ISM_24X:
                     aBins = new int[] { 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7 };
                     iWhitespaceBins = 1;
                     break;
-                case CalvaTro.IsmMode.wlan_5X:
+                case CalvaTro.IsmMode.ISM_5X:
                     aBins = new int[] { 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7, 7 };
                     iWhitespaceBins = 1;
                     break;
@@ -329,12 +327,12 @@ namespace RaldaVan
                         int iX = -115;
                         switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
                         {
-                            case CalvaTro.IsmMode.wlan_2X:
+                            case CalvaTro.IsmMode.ISM_24X:
                                 {
                                     iX = CalvaTro.IsmBand.ChannelMaxima[CalvaTro.IsmBand.AvailableChannels24X[i]];
                                 }
                                 break;
-                            case CalvaTro.IsmMode.wlan_5X:
+                            case CalvaTro.IsmMode.ISM_5X:
                                 {
                                     iX = CalvaTro.IsmBand.ChannelMaxima[CalvaTro.IsmBand.AvailableChannels5X[i]];
                                 }
@@ -466,14 +464,14 @@ namespace RaldaVan
 
             switch (CalvaTro.IsmBand.Instance.CurrentIsmMode)
             {
-                case CalvaTro.IsmMode.wlan_2X:
+                case CalvaTro.IsmMode.ISM_24X:
                     PeAnnotation.Graph.Text[i] = CalvaTro.IsmBand.AvailableChannels24X[i].ToString();
                     break;
-                case CalvaTro.IsmMode.wlan_5X:
+                case CalvaTro.IsmMode.ISM_5X:
                     PeAnnotation.Graph.Text[i] = CalvaTro.IsmBand.AvailableChannels5X[i].ToString();
                     break;
                 default:
-                    CalvaTro.IsmBand.Instance.CurrentIsmMode = CalvaTro.IsmMode.wlan_2X;
+                    CalvaTro.IsmBand.Instance.CurrentIsmMode = CalvaTro.IsmMode.ISM_24X;
                     PeAnnotation.Graph.Text[i] = CalvaTro.IsmBand.AvailableChannels24X[i].ToString();
                     break;
             }

@@ -2,8 +2,7 @@ using System;
 using Gigasoft.ProEssentials;
 using Gigasoft.ProEssentials.Enums;
 using CalvaTro;
-using PeCommon;
-using NANAPIGlobals;
+using static RaldaVan.PeCommon;
 
 namespace RaldaVan
 {
@@ -26,7 +25,7 @@ namespace RaldaVan
         public virtual void Recreate(InitialProperties props)
         {
             // An Unknown charting mode leaves the existing mode in place.
-            if (props.PropChartingMode != ChartingMode.Unknown){ ThisChartingMode = props.PropChartingMode; }
+            if (props.PropChartingMode != ChartingMode.NoChange){ ThisChartingMode = props.PropChartingMode; }
             // The literal "<empty>" in any case means keep the current text.
             if (!props.PropChartTitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)){ BRAVATIX_ChartTitle = props.PropChartTitle; }
             if (!props.PropChartSubtitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) { BRAVATIX_ChartSubtitle = props.PropChartSubtitle; }

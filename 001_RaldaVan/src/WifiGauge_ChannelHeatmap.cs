@@ -38,7 +38,7 @@ namespace RaldaVan
 		public virtual void Recreate(InitialProperties props)
 		{
 			// call the Plot's properties to re-define the plot
-			if (props.PropChartingMode != ChartingMode.UNDEFINED_NOT_SET)
+			if (props.PropChartingMode != ChartingMode.NoChange)
 			{
 				ThisChartingMode = props.PropChartingMode;
 			}
@@ -74,12 +74,12 @@ namespace RaldaVan
 				// the value already set. This must run before MAX_FREQUENCIES is recomputed below.
 				switch (DataGlobals.CurrentRadioMode)
 				{
-					case RadioMode.IN_FIVE_GHZ_802_11A:
+					case RadioMode.Radio24x:
 					{
 						POINTS_PER_CHANNEL = 10;
 						break;
 					}
-					case RadioMode.IN_FIVE_GHZ_802_11AX:
+					case RadioMode.Radio5x:
 					{
 						POINTS_PER_CHANNEL = 8;
 						break;
@@ -249,7 +249,7 @@ namespace RaldaVan
 			// little toward the right.
 			int dStepX = (int)((dGraphMaxX - dGraphMinX) / (iNChannels* 0.98));
 
-			if (DataGlobals.CurrentRadioMode == RadioMode.IN_FIVE_GHZ_802_11AX)
+			if (DataGlobals.CurrentRadioMode == RadioMode.Radio5x)
 			{
 				// In 802.11ax mode the first label moves to 80% of its offset.
 				nMidX = (int)(nMidX * 0.8);
@@ -280,7 +280,7 @@ namespace RaldaVan
 				PeAnnotation.Graph.Y[ich] = -6;
 				PeAnnotation.Graph.Type[ich] = Convert.ToInt32(Gigasoft.ProEssentials.Enums.GraphAnnotationType.NoSymbol);
 				PeAnnotation.Graph.Color[ich] = Color.FromArgb(255, 255, 255);
-				if (DataGlobals.CurrentRadioMode == RadioMode.IN_FIVE_GHZ_802_11AX)
+				if (DataGlobals.CurrentRadioMode == RadioMode.Radio5x)
 				{
 					// In 802.11ax mode labels are the listed 5 GHz channel numbers, so iNChannels
 					// must not exceed that list's length.

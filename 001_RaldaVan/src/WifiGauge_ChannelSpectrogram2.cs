@@ -50,7 +50,7 @@ namespace RaldaVan
         /// </summary>
         virtual public void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != CalvaTro.ChartingMode.theDefaultMode)
+            if (props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }

@@ -41,7 +41,7 @@ namespace RaldaVan
 
         virtual public void Recreate(InitialProperties props)
         {
-            if (props.PropChartingMode != CalvaTro.ChartingMode.theDefaultMode)
+            if (props.PropChartingMode != CalvaTro.ChartingMode.NoChange)
             {
                 ThisChartingMode = props.PropChartingMode;
             }

@@ -40,12 +40,12 @@ namespace RaldaVan
 		public virtual void Recreate(InitialProperties props)
 		{
 			// call the Plot's properties to re-define the plot
-			if (props.PropChartingMode != ChartingMode.UNDEFINED_NOT_SET)
+			if (props.PropChartingMode != ChartingMode.NoChange)
 			{
 				ThisChartingMode = props.PropChartingMode;
 			}
 
-			if (props.PropChartingMode != ChartingMode.UNDEFINED_NOT_SET)
+			if (props.PropChartingMode != ChartingMode.NoChange)
 			{
 				ThisChartingMode = props.PropChartingMode;
 			}

@@ -98,6 +98,13 @@ namespace CalvaTro
     #endregion
 
 
+    #region enum BravatixConnectionStatusCode
+    public enum BravatixConnectionStatusCode
+    {
+        CONNECTION_ERROR = 1,   // PingResults.Current_ConnectionStatuses of a failed connection (0: none reported)
+    }
+    #endregion
+
     #region enum DeviceType
     public enum DeviceType
     {

@@ -57,6 +57,12 @@ namespace CalvaTro
         public const int SPECTRUM_DENSITY_MAX_DOTS = 100 * 100 + 100;
         public const int MAX_TRANSMITTERS = 24;
 
+        // App charts: InitialProperties' "not specified" values and the bits per Mbps divisor
+        public const string DEFAULT_EMPTY = "<empty>";
+        public const string NOT_SET = DEFAULT_EMPTY;
+        public const int PROP_NOT_SPECIFIED_INTEGER = -99;
+        public const float TRANS_CONVERT_Mbps = 1000000f;
+
         /// <summary>
         /// WM_COPYDATA is the standard Win32 message number, and WM_USER marks the start of the
         /// private message range, so the two derived messages are 0x0401 and 0x0402. Sender and

@@ -207,6 +207,22 @@ namespace CalvaTro
 
         #region App chart helpers
 
+        // Splits a millisecond count into whole hours, minutes and seconds
+        public static void ConvertMSecs_To_HoursMinsSecs(uint uiMSecs, ref uint uiHours, ref uint uiMins, ref uint uiSecs)
+        {
+            uint uiTotalSecs = uiMSecs / 1000;
+            uiHours = uiTotalSecs / 3600;
+            uiMins = (uiTotalSecs % 3600) / 60;
+            uiSecs = uiTotalSecs % 60;
+        }
+
+        // Hz of a bin of the full spectrum trace (the same scale as BinToWifiChannels)
+        public static long SleuthBinToHz(int iBin)
+        {
+            return (long)DataGlobals.SpectrumTrace_StartFrequency + (long)iBin *
+                ((long)DataGlobals.SpectrumTrace_EndFrequency - (long)DataGlobals.SpectrumTrace_StartFrequency) / Math.Max(1, DataGlobals.FullPointsPerScan);
+        }
+
         #endregion
     }
 }
