@@ -93,7 +93,7 @@ namespace RaldaVan
             // (NCHANNELS + 1) * POINTS_PER_CHANNEL.
             this.NCHANNELS = CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X;
             //-----------------------------
-            if (CalvaTro.DataGlobals.ThisApp == CalvaTro.WhichAppIsRunning.eAdapterViewer)
+            if (CalvaTro.DataGlobals.ThisApp == CalvaTro.WhichAppIsRunning.WifiGauge)
             {
                 this.BRAVATIX_ChartTitle = "802.11 Adapter Heatmap View";
                 this.BRAVATIX_ChartSubtitle = "% Optimal Throughput";
@@ -508,7 +508,7 @@ namespace RaldaVan
                     // adapter view scales to 100, for percent throughput; the scanner view scales
                     // to 255.
                     float[] testScanRow = (float[])MyScanRowData.Clone();
-                    if (CalvaTro.DataGlobals.ThisApp ==  WhichAppIsRunning.eAdapterViewer)
+                    if (CalvaTro.DataGlobals.ThisApp ==  WhichAppIsRunning.WifiGauge)
                     {
                         PeCommon.RescaleScanRowForHeatmapChartF((ChartingMode)ThisChartingMode,
                             HeatmapSliderScalingFactor,

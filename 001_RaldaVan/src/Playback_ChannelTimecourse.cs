@@ -80,7 +80,7 @@ namespace RaldaVan
             BRAVATIX_NSubsets = IsmBand.COUNT_WIFICHANNELS_24X_5X;
             BRAVATIX_NDataPoints = 200;
             this.SubsetLabels.Clear();
-            if (DataGlobals.ThisApp == WhichAppIsRunning.TP2WIN32_WIFISCANNER)
+            if (DataGlobals.ThisApp == WhichAppIsRunning.WifiGauge)
             {
                 BRAVATIX_ChartTitle = "802.11 Adapter Timecourse View";
                 BRAVATIX_ChartSubtitle = "% Optimal Throughput";
@@ -92,7 +92,7 @@ namespace RaldaVan
                     this.SubsetLabels.Add("Device" + (i + 1).ToString());
                 }
             }
-            else if (DataGlobals.ThisApp == WhichAppIsRunning.TP2WIN32_SPECTRANAN)
+            else if (DataGlobals.ThisApp == WhichAppIsRunning.DataPlayer)
             {
                 BRAVATIX_ChartTitle = "Channel Timecourse View";
                 BRAVATIX_ChartSubtitle = " Maximal Bandwidth";
@@ -104,7 +104,7 @@ namespace RaldaVan
                     this.SubsetLabels.Add("Ch" + (i + 1).ToString());
                 }
             }
-            else if (DataGlobals.ThisApp == WhichAppIsRunning.TP2WIN32_NETSTUMBLER)
+            else if (DataGlobals.ThisApp == WhichAppIsRunning.NetPlayer)
             {
                 BRAVATIX_ChartTitle = "Channel Timecourse View";
                 BRAVATIX_ChartSubtitle = " Maximal Bandwidth";

@@ -148,7 +148,7 @@ namespace RaldaVan
              SurveyGridCtrl gl,
              ArrayList aoBssidInfos)
         {
-            DataView DataView01 = gl.OurDataView;
+            ComponentFactory.Krypton.Toolkit.KryptonDataGridView DataView01 = gl.OurDataView;
             DataTable DataTable01 = gl.OurDataTable;
             try
             {

@@ -64,11 +64,11 @@ namespace RaldaVan
 
                 for (int i = 0; i < PeData.Points; i++)
                 {
-                    // "snapshot" takes SnapshotSignalStrengths and "current" takes
-                    // RawSignalStrengths, as in Sleuth_DifferentialChannels2.
-                    afSnapshot[i] = DataGlobals.SnapshotSignalStrengths[i];
+                    // The "snapshot" array takes RawSignalStrengths and "current" takes
+                    // SnapshotSignalStrengths; subset 0 therefore shows the snapshot data.
+                    afSnapshot[i] = DataGlobals.RawSignalStrengths[i];
                     afDeltaSS[i] = DataGlobals.DeltaSignalStrengths[i];
-                    afCurrent[i] = DataGlobals.RawSignalStrengths[i];
+                    afCurrent[i] = DataGlobals.SnapshotSignalStrengths[i];
                 }
 
                 for (int i = 0; i < PeData.Points; i++)

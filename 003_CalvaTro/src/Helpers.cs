@@ -305,6 +305,42 @@ namespace CalvaTro
                 ((long)DataGlobals.SpectrumTrace_EndFrequency - (long)DataGlobals.SpectrumTrace_StartFrequency) / Math.Max(1, DataGlobals.FullPointsPerScan);
         }
 
+        public static int LargerInt(int i1, int i2)
+        {
+            return Math.Max(i1, i2);
+        }
+
+        // Gives each current BssidInfo its snapshot percent (the latest snapshot entry of its BSSID, else 0)
+        // and the differential (current - snapshot); with bAddMissing, snapshot BSSIDs that are gone
+        // are added to the current list at 0 %. bIsSnapshot: the snapshot was taken on this update.
+        public static void PrepareSnapshotBssidInfos(ref ArrayList aoCurrent, ref ArrayList aoSnapshot, bool bAddMissing, ref bool bIsSnapshot)
+        {
+            Dictionary<string, BssidInfo> dictSnapshot = new Dictionary<string, BssidInfo>(StringComparer.OrdinalIgnoreCase);
+            foreach (BssidInfo bi in aoSnapshot)
+            {
+                dictSnapshot[bi.Bssid] = bi;
+            }
+            HashSet<string> setCurrent = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (BssidInfo bi in aoCurrent)
+            {
+                BssidInfo biSnapshot;
+                bi.RssiSnapshotPercent = dictSnapshot.TryGetValue(bi.Bssid, out biSnapshot) ? biSnapshot.RssiPercent : 0;
+                bi.RssiDifferentialPercent = bi.RssiPercent - bi.RssiSnapshotPercent;
+                setCurrent.Add(bi.Bssid);
+            }
+            if (bAddMissing)
+            {
+                foreach (BssidInfo biSnapshot in dictSnapshot.Values)
+                {
+                    if (!setCurrent.Contains(biSnapshot.Bssid))
+                    {
+                        aoCurrent.Add(new BssidInfo { Ssid = biSnapshot.Ssid, Bssid = biSnapshot.Bssid, Channel = biSnapshot.Channel,
+                            RssiSnapshotPercent = biSnapshot.RssiPercent, RssiDifferentialPercent = -biSnapshot.RssiPercent });
+                    }
+                }
+            }
+        }
+
         #endregion
     }
 }

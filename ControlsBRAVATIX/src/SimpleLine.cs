@@ -8,7 +8,7 @@ namespace ControlsBRAVATIX
     /// </summary>
     public class SimpleLine : Control
     {
-        private int m_iLineWidth = 1;
+        private float m_fLineWidth = 1;
 
         public SimpleLine()
         {
@@ -17,20 +17,20 @@ namespace ControlsBRAVATIX
             ForeColor = Color.Red;
         }
 
-        public int LineWidth
+        public float LineWidth
         {
-            get { return m_iLineWidth; }
-            set { m_iLineWidth = value; Invalidate(); }
+            get { return m_fLineWidth; }
+            set { m_fLineWidth = value; Invalidate(); }
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (m_iLineWidth <= 0)
+            if (m_fLineWidth <= 0)
             {
                 return;
             }
-            using (Pen pen = new Pen(Enabled ? ForeColor : SystemColors.GrayText, m_iLineWidth))
+            using (Pen pen = new Pen(Enabled ? ForeColor : SystemColors.GrayText, m_fLineWidth))
             {
                 if (Width >= Height)
                 {
