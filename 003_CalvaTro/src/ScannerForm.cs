@@ -39,6 +39,11 @@ namespace CalvaTro
             m_eApp = eApp;
             DataGlobals.ThisApp = eApp;
             DataGlobals.MainForm = this;
+            // The Wi-Fi apps chart the 2.4 GHz channels; the charts read the band when they are built.
+            IsmBand.Instance.CurrentIsmMode = IsmMode.ISM_24X;
+            // The charts post redraws to the UI context while they are built.
+            DataGlobals.OurMainUiContext = SynchronizationContext.Current as WindowsFormsSynchronizationContext
+                ?? new WindowsFormsSynchronizationContext();
 
             m_MenuStrip = new MenuStrip();
             ToolStripMenuItem oHelpMenu = new ToolStripMenuItem("Help");
@@ -55,10 +60,11 @@ namespace CalvaTro
                 Control[] aoPages = fnPages();
                 m_Grid = aoPages[0];
                 m_Grid.Dock = DockStyle.Fill;
-                SplitContainer oSplit = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, SplitterDistance = 200 };
+                SplitContainer oSplit = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel1 };
                 oSplit.Panel1.Controls.Add(m_Grid);
                 oSplit.Panel2.Controls.Add(m_TabControl);
                 Controls.Add(oSplit);
+                Load += delegate { oSplit.SplitterDistance = 200; };
                 foreach (Control oChart in aoPages.Skip(1))
                 {
                     TabPage oPage = new TabPage(oChart.GetType().Name);
@@ -177,13 +183,6 @@ namespace CalvaTro
                 }
             }
             oBest?.Invoke(oTarget, aoBest);
-        }
-
-        protected override void OnHandleCreated(EventArgs e)
-        {
-            base.OnHandleCreated(e);
-            DataGlobals.OurMainUiContext = SynchronizationContext.Current as WindowsFormsSynchronizationContext
-                ?? new WindowsFormsSynchronizationContext();
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

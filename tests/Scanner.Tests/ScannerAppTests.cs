@@ -1,0 +1,106 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using CalvaTro;
+using PelmeTec;
+using RaldaVan;
+using WifiBRAVATIX;
+using Xunit;
+
+namespace Scanner.Tests
+{
+    public class ScannerAppTests
+    {
+        private static T Find<T>(Control oParent) where T : Control
+        {
+            return oParent as T ?? oParent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
+        }
+
+        // The channel timecourse's newest point per channel: the summed RssiPercent of the ticked BSSIDs there.
+        private static void AssertChannelSums(Scanner_ChannelTimecourse oChart, ArrayList aoBssidInfos, string strUnticked)
+        {
+            int iLast = oChart.PeData.Points - 1;
+            for (int iIndex = 0; iIndex < oChart.PeData.Subsets; iIndex++)
+            {
+                int iExpected = aoBssidInfos.Cast<BssidInfo>()
+                    .Where(bi => bi.Bssid != strUnticked && IsmBand.Instance.GetChannelIndex(int.Parse(bi.Channel)) == iIndex)
+                    .Sum(bi => bi.RssiPercent);
+                Assert.Equal(iExpected, oChart.PeData.Y[iIndex, iLast]);
+            }
+        }
+
+        private int m_iUpdates;
+
+        // Shows the form, which starts the (simulated) scan, and counts the page updates it makes.
+        private ScannerForm Start()
+        {
+            WifiInfo.UseSimulationMode = true;
+            ScannerForm frm = new ScannerForm(WhichAppIsRunning.NetSurveyor);
+            frm.Show();
+            SendOrPostCallback fnUpdate = DataGlobals.UpdateGui_WifiScanCompleted;
+            DataGlobals.UpdateGui_WifiScanCompleted = o => { fnUpdate(o); m_iUpdates++; };
+            return frm;
+        }
+
+        private void WaitForUpdates(int iCount)
+        {
+            DateTime dtEnd = DateTime.Now.AddSeconds(30);
+            while (m_iUpdates < iCount && DateTime.Now < dtEnd)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.Equal(iCount, m_iUpdates);
+        }
+
+        [Fact]
+        public void NetSurveyor_GridAndChartsFollowTheSimulatedScans()
+        {
+            using (ScannerForm frm = Start())
+            {
+                SurveyGridCtrl oGrid = Find<SurveyGridCtrl>(frm);
+                Scanner_ChannelTimecourse oChart = Find<Scanner_ChannelTimecourse>(frm);
+                Assert.Equal(7, frm.Pages.TabPages.Count);
+                for (int iScan = 1; iScan <= 2; iScan++)
+                {
+                    WaitForUpdates(iScan);
+
+                    ArrayList aoBssidInfos = WifiInfo.BssidInfos;
+                    Assert.True(aoBssidInfos.Count >= 5);
+                    Assert.Equal(aoBssidInfos.Count, oGrid.OurDataView.Rows.Count);
+                    foreach (DataGridViewRow oRow in oGrid.OurDataView.Rows)
+                    {
+                        BssidInfo bi = aoBssidInfos.Cast<BssidInfo>().Single(b => b.Bssid == oRow.Cells["BSSID (MAC)"].Value.ToString());
+                        Assert.Equal(bi.Signal_dBm, oRow.Cells["Signal (dBm)"].Value.ToString());
+                    }
+                    AssertChannelSums(oChart, aoBssidInfos, null);
+                }
+                frm.Close();
+                Assert.Null(WifiInfo.m_thdGetBssidInformation);
+            }
+        }
+
+        [Fact]
+        public void NetSurveyor_UntickedBssid_LeavesTheChartData()
+        {
+            using (ScannerForm frm = Start())
+            {
+                SurveyGridCtrl oGrid = Find<SurveyGridCtrl>(frm);
+                Scanner_ChannelTimecourse oChart = Find<Scanner_ChannelTimecourse>(frm);
+                // The grid keeps tick states from the second scan on
+                WaitForUpdates(2);
+
+                // Unticking asks for a redraw of the same scan
+                string strBssid = oGrid.OurDataView.Rows[0].Cells["BSSID (MAC)"].Value.ToString();
+                oGrid.kryptonDataGridView1_CellClick(null, new DataGridViewCellEventArgs(0, 0));
+                WaitForUpdates(3);
+
+                Assert.False(SurveyGridCtrl.IsBssidChecked(strBssid, oGrid));
+                AssertChannelSums(oChart, WifiInfo.BssidInfos, strBssid);
+                frm.Close();
+            }
+        }
+    }
+}
