@@ -97,6 +97,8 @@ namespace Scanner.Tests
                 EaglePlaybackGridCtrl oGrid = Grid<EaglePlaybackGridCtrl>(frm);
                 Assert.Equal(13, oGrid.OurDataView.Rows.Count);
                 Assert.Equal(sr.Current(12) + "%", oGrid.OurDataTable.Rows[12]["Current"]);
+                uint uiSecs = DataGlobals.BestChannelElapsedTimeMSecs / 1000;
+                Assert.EndsWith(" mins, " + (uiSecs % 60) + " secs", frm.Text);    // the heatmap's title, from the elapsed time
             });
         }
 
