@@ -192,22 +192,27 @@ namespace CalvaTro
 
         #region BSSID helpers
 
-        // Colour per BSSID (upper case), given in the order the BSSIDs are first added
-        private static readonly Dictionary<string, Color> s_BssidColorTable = new Dictionary<string, Color>();
-        private static readonly Color[] s_aoBssidColors =
-        {
-            Color.Red, Color.Lime, Color.Blue, Color.Orange, Color.Magenta, Color.Cyan, Color.Yellow, Color.DeepPink,
-            Color.SpringGreen, Color.DodgerBlue, Color.Gold, Color.BlueViolet, Color.Chocolate, Color.Turquoise, Color.OliveDrab, Color.Salmon
-        };
+        // The colour table is DataGlobals' (BSSID in upper case -> colour), filled in the order the BSSIDs are first added
+        private static readonly object s_oColorTableLock = new object();
 
         public static void AddBssidToColorTable(BssidInfo oBssidInfo)
         {
             string strKey = oBssidInfo.Bssid.ToUpperInvariant();
-            lock (s_BssidColorTable)
+            lock (s_oColorTableLock)
             {
-                if (!s_BssidColorTable.ContainsKey(strKey))
+                if (DataGlobals.m_HashTable_BssidColors == null)
                 {
-                    s_BssidColorTable.Add(strKey, s_aoBssidColors[s_BssidColorTable.Count % s_aoBssidColors.Length]);
+                    DataGlobals.m_HashTable_BssidColors = new Hashtable();
+                    DataGlobals.m_aoAvailableColors = new Color[]
+                    {
+                        Color.Red, Color.Lime, Color.Blue, Color.Orange, Color.Magenta, Color.Cyan, Color.Yellow, Color.DeepPink,
+                        Color.SpringGreen, Color.DodgerBlue, Color.Gold, Color.BlueViolet, Color.Chocolate, Color.Turquoise, Color.OliveDrab, Color.Salmon
+                    };
+                }
+                if (!DataGlobals.m_HashTable_BssidColors.ContainsKey(strKey))
+                {
+                    DataGlobals.m_HashTable_BssidColors.Add(strKey,
+                        DataGlobals.m_aoAvailableColors[DataGlobals.m_HashTable_BssidColors.Count % DataGlobals.m_aoAvailableColors.Length]);
                 }
             }
         }
@@ -215,10 +220,10 @@ namespace CalvaTro
         // Gray for a BSSID not in the table
         public static Color GetColorAssociatedWithBssid(string strBssid)
         {
-            Color oColor;
-            lock (s_BssidColorTable)
+            lock (s_oColorTableLock)
             {
-                return s_BssidColorTable.TryGetValue(strBssid.ToUpperInvariant(), out oColor) ? oColor : Color.Gray;
+                object oColor = DataGlobals.m_HashTable_BssidColors?[strBssid.ToUpperInvariant()];
+                return oColor == null ? Color.Gray : (Color)oColor;
             }
         }
 

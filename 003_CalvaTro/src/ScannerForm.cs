@@ -94,16 +94,6 @@ namespace CalvaTro
             StartPosition = FormStartPosition.CenterScreen;
         }
 
-        public WhichAppIsRunning App
-        {
-            get { return m_eApp; }
-        }
-
-        public TabControl Pages
-        {
-            get { return m_TabControl; }
-        }
-
         private void menuCheckForNewVersion_Click(object sender, EventArgs e)
         {
             Version oInstalled = DataGlobals.CurrentApplicationVersion ?? new Version(DataGlobals.AppVersionString);

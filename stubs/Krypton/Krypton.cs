@@ -6,11 +6,11 @@ using System.Windows.Forms;
 
 namespace ComponentFactory.Krypton.Toolkit
 {
-    public enum PaletteMode { Global, Office2007Black, Office2010Black, SparkleOrange }
+    public enum PaletteMode { Office2010Black, SparkleOrange }
 
-    public enum PaletteModeManager { Office2007Blue, Office2007Black }
+    public enum PaletteModeManager { Office2007Black }
 
-    public enum PaletteBackStyle { PanelClient, FormMain }
+    public enum PaletteBackStyle { FormMain }
 
     // Content values of a label or button: Text is the control's text.
     public class KryptonContentValues
@@ -115,10 +115,6 @@ namespace ComponentFactory.Krypton.Toolkit
 
     public class KryptonManager : Component
     {
-        public KryptonManager()
-        {
-        }
-
         public KryptonManager(IContainer container)
         {
             container.Add(this);

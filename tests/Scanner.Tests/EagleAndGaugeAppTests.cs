@@ -10,7 +10,6 @@ using EvvaVel;
 using OtherForms;
 using PelmeTec;
 using RaldaVan;
-using WifiGauge;
 using Xunit;
 
 namespace Scanner.Tests
@@ -69,7 +68,7 @@ namespace Scanner.Tests
 
         private static T Chart<T>(ScannerForm frm)
         {
-            return frm.Pages.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<T>().Single();
+            return frm.Controls.OfType<SplitContainer>().Single().Panel2.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<T>().Single();
         }
 
         private static T Grid<T>(ScannerForm frm) where T : Control
@@ -129,29 +128,6 @@ namespace Scanner.Tests
                 Assert.False(Chart<WifiGauge_ChannelConnectionDrops>(frm).UpdateData_Real());
             });
             DataGlobals.GaugePingResults_Snapshot = null;
-        }
-
-        [Fact]
-        public void MaxPingDelay_Ok_StoresTheDelay_InDataGlobalsAndTheEngine()
-        {
-            uint uiSaved = DataGlobals.MaxPingDelayMsec;
-            try
-            {
-                DataGlobals.MaxPingDelayMsec = 1000;
-                using (frmMaxPingDelay frm = new frmMaxPingDelay())
-                {
-                    frm.Show();
-                    ((RadioButton)frm.Controls.Find("rdo2500Msec", true).Single()).Checked = true;
-                    ((Button)frm.Controls.Find("btnOK", true).Single()).PerformClick();
-                }
-                Assert.Equal(2500u, DataGlobals.MaxPingDelayMsec);
-                Assert.Equal(2500, IfxEagleEngine.GetMaxPingDelayMsec());
-            }
-            finally
-            {
-                DataGlobals.MaxPingDelayMsec = uiSaved;
-                IfxEagleEngine.SetMaxPingDelayMsec((int)uiSaved);
-            }
         }
     }
 }

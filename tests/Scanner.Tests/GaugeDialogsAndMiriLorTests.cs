@@ -80,6 +80,8 @@ namespace Scanner.Tests
         {
             ForEachDialog(d => d.uiStart, (d, frm) => Radio(frm, d.strPickRadio).Checked = true, true,
                 d => Assert.Equal(d.uiPicked, d.Get()));
+            // frmMaxPingDelay hands the delay to the engine too
+            Assert.Equal(4000, EvvaVel.IfxEagleEngine.GetMaxPingDelayMsec());
         }
 
         [Fact]
