@@ -399,7 +399,7 @@ namespace RaldaVan
 
                     for (int i = 0; i < PeData.Points; i++)
                     {
-                        int HzValToUse = Helpers.BinToHz_I(i, PeData.Points, (double)Playback.SpectrumTrace_StartFrequency, (double)Playback.SpectrumTrace_EndFrequency);
+                        long HzValToUse = Helpers.BinToHz_I(i, PeData.Points, (double)Playback.SpectrumTrace_StartFrequency, (double)Playback.SpectrumTrace_EndFrequency);
                         ind = LastScanPos * PeData.Points + i;
                         MyXData[ind] = (float)HzValToUse;
                         // This reduces to RawSigsInd + 1, the 1-based scan number for this row.

@@ -621,7 +621,7 @@ namespace RaldaVan
 				}
 			}
             // keep control oriented when we Redraw
-            SetScrollPos(msg.HWnd, 1, ViewingHeight, 0);
+            try { SetScrollPos(msg.HWnd, 1, ViewingHeight, 0); } catch (EntryPointNotFoundException) { }
 
 			// Finally, call appropriate base function
             try

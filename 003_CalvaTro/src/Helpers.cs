@@ -20,13 +20,13 @@ namespace CalvaTro
         private const int MAX_TARGET_COLS = 500;            // heatmap columns suggested at most
 
         // Hz of a bin when iNPoints bins evenly cover dStartHz..dEndHz
-        public static int BinToHz_I(int iBin, int iNPoints, double dStartHz, double dEndHz)
+        public static long BinToHz_I(int iBin, int iNPoints, double dStartHz, double dEndHz)
         {
             if (iNPoints <= 0)
             {
-                return (int)dStartHz;
+                return (long)dStartHz;
             }
-            return (int)Math.Round(dStartHz + iBin * (dEndHz - dStartHz) / iNPoints);
+            return (long)Math.Round(dStartHz + iBin * (dEndHz - dStartHz) / iNPoints);
         }
 
         // Flags (channel number, else 0) the Wi-Fi channel indexes covering a bin of the full spectrum trace; returns how many

@@ -62,9 +62,9 @@ namespace CalvaTro
             m_ProgressBar = new ToolStripProgressBar();
             oStatusStrip.Items.Add(m_ProgressBar);
             Func<Control[]> fnPages;
-            if (s_PageSets.TryGetValue(eApp, out fnPages))
+            Control[] aoPages = s_PageSets.TryGetValue(eApp, out fnPages) ? fnPages() : new Control[1];
+            if (aoPages[0] != null)
             {
-                Control[] aoPages = fnPages();
                 m_Grid = aoPages[0];
                 m_Grid.Dock = DockStyle.Fill;
                 SplitContainer oSplit = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel1 };
@@ -72,17 +72,18 @@ namespace CalvaTro
                 oSplit.Panel2.Controls.Add(m_TabControl);
                 Controls.Add(oSplit);
                 Load += delegate { oSplit.SplitterDistance = 200; };
-                foreach (Control oChart in aoPages.Skip(1))
-                {
-                    TabPage oPage = new TabPage(oChart.GetType().Name);
-                    oChart.Dock = DockStyle.Fill;
-                    oPage.Controls.Add(oChart);
-                    m_TabControl.TabPages.Add(oPage);
-                }
             }
             else
             {
+                // A page set without a grid: the tabs fill the window.
                 Controls.Add(m_TabControl);
+            }
+            foreach (Control oChart in aoPages.Skip(1))
+            {
+                TabPage oPage = new TabPage(oChart.GetType().Name);
+                oChart.Dock = DockStyle.Fill;
+                oPage.Controls.Add(oChart);
+                m_TabControl.TabPages.Add(oPage);
             }
             Controls.Add(oStatusStrip);
             Controls.Add(m_MenuStrip);
@@ -163,6 +164,10 @@ namespace CalvaTro
 
         private static void Call_I(Control oTarget, string strMethod, object[] aoArgs)
         {
+            if (oTarget == null)
+            {
+                return;
+            }
             double dOleDate = DateTime.Now.ToOADate();
             MethodInfo oBest = null;
             object[] aoBest = null;

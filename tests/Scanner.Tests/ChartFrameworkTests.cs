@@ -127,6 +127,23 @@ namespace Scanner.Tests
             Assert.Equal(new float[] { 12, 34 }, afKept);
         }
 
+        [Fact]
+        public void Pe3doChart_ProcessesScrollMessageOnAShownForm()
+        {
+            EnsureUiContext();
+            using (Form oForm = new Form())
+            {
+                Scanner_ChannelSpectrogram oChart = new Scanner_ChannelSpectrogram();
+                oForm.Controls.Add(oChart);
+                oForm.Show();
+                int iHeight = oChart.PeUserInterface.Scrollbar.ViewingHeight;
+                Message msg = Message.Create(oChart.Handle, 0x0115, (IntPtr)MyPe3do.SB_LINEDOWN, IntPtr.Zero);
+                typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(oChart, new object[] { msg });
+                Assert.Equal(Math.Min(iHeight + 1, 50), oChart.PeUserInterface.Scrollbar.ViewingHeight);
+            }
+        }
+
         private static float[] Row(PeFloatArray aY, int iSubset, int iPoints)
         {
             float[] af = new float[iPoints];
