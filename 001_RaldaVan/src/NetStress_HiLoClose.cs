@@ -212,25 +212,24 @@ namespace RaldaVan
                 if (oDataStreamResults.NumberOfDataStreams < DataGlobals.MAX_DATA_STREAMS) { return false; }
                 if (oDataStreamResults.TotalSamples < 1) { return false; }
 
-                // With three subsets, subset i is read as a stream index and point j selects the
-                // statistic: lowest, highest, average. Otherwise subset i selects the statistic
-                // and point j is the stream index.
+                // Subset i selects the statistic (lowest, highest, average, as the ctor's subset
+                // colors) and point j is the stream index; with three subsets the highest is tracked.
                 if (3 == this.PeData.Subsets)
                 {
                     for (int i = 0; i < this.PeData.Subsets; i++)
                     {
                         for (int j = 0; j < this.PeData.Points; j++)
                         {
-                            switch (j)
+                            switch (i)
                             {
                                 case 0:
                                     this.MyXData[(i * this.PeData.Points) + j] = j;
-                                    this.MyYData[(i * this.PeData.Points) + j] = oDataStreamResults.Lowest(i);
+                                    this.MyYData[(i * this.PeData.Points) + j] = oDataStreamResults.Lowest(j);
                                     break;
 
                                 case 1:
                                     this.MyXData[(i * this.PeData.Points) + j] = j;
-                                    this.MyYData[(i * this.PeData.Points) + j] = oDataStreamResults.Highest(i);
+                                    this.MyYData[(i * this.PeData.Points) + j] = oDataStreamResults.Highest(j);
 
                                     // Only this branch tracks the maximum. In the other branch it
                                     // stays 0, which fixes the Y axis at 0-0.
@@ -242,7 +241,7 @@ namespace RaldaVan
 
                                 case 2:
                                     this.MyXData[(i * this.PeData.Points) + j] = j;
-                                    this.MyYData[(i * this.PeData.Points) + j] = oDataStreamResults.Average(i);
+                                    this.MyYData[(i * this.PeData.Points) + j] = oDataStreamResults.Average(j);
                                     break;
                             }
                         }

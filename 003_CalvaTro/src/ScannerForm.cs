@@ -33,6 +33,8 @@ namespace CalvaTro
                 new Eagle24x_ChannelTimecourse2(), new Eagle24x_DifferentialChannels2(), new Eagle24x_HiLoClose(), new Eagle24x_TopographicChannels2() } },
             { WhichAppIsRunning.WifiGauge, () => new Control[] { new GaugeGridCtrl(), new WifiGauge_ChannelHeatmap(ChartingMode.WifiGauge), new WifiGauge_ChannelSpectrogram2(),
                 new WifiGauge_ChannelTimecourse2(), new WifiGauge_DifferentialChannels2(), new WifiGauge_HiLoClose(), new WifiGauge_ChannelConnectionDrops() } },
+            { WhichAppIsRunning.NetStress, () => new Control[] { new NetStressGridCtrl(), new NetStress_DataStreamTimecourse2(), new NetStress_HiLoClose(),
+                new NetStress_DataStreamTimecourse2(), new NetStress_HiLoClose() } },
         };
 
         private readonly WhichAppIsRunning m_eApp;
@@ -89,6 +91,7 @@ namespace CalvaTro
             Controls.Add(m_MenuStrip);
             MainMenuStrip = m_MenuStrip;
             InitEagleApp_I();
+            InitNetStressApp_I();
 
             Text = eApp.ToString();
             Size = new Size(1024, 720);
@@ -112,6 +115,7 @@ namespace CalvaTro
                 StartWifiScan();
             }
             OpenEagleEngine_I();
+            StartNetStress_I();
         }
 
         /// <summary>
@@ -198,6 +202,7 @@ namespace CalvaTro
                 WifiInfo.Instance.TerminateBssidThread();
             }
             CloseEagleEngine_I();
+            StopNetStress_I();
             base.OnFormClosing(e);
         }
 
@@ -380,6 +385,77 @@ namespace CalvaTro
             foreach (TabPage oPage in m_TabControl.TabPages)
             {
                 Call_I(oPage.Controls[0], "UpdateLineStyles", new object[] { iRow });
+            }
+        }
+
+        #endregion
+
+        #region NetStress app
+
+        private NetStress_Globals_BRAVATIX.DataStreams m_NetStress;
+        private System.Windows.Forms.Timer m_NetStressTimer;
+
+        /// <summary>
+        /// NetStress: the grid lists this machine's network adapters; the pages chart the client's total (sent) and
+        /// the server's total (received) rates per data stream.
+        /// </summary>
+        private void InitNetStressApp_I()
+        {
+            if (m_eApp != WhichAppIsRunning.NetStress)
+            {
+                return;
+            }
+            ArrayList aoAdapters = new ArrayList();
+            new MiriLor.AdapterMgr().GetListOfLocalAdapters_Version2(aoAdapters);
+            NetStressGridCtrl oGrid = (NetStressGridCtrl)m_Grid;
+            oGrid.ClearTable();
+            foreach (MiriLor.AdapterInfo info in aoAdapters)
+            {
+                oGrid.OurDataTable.Rows.Add(info.FriendlyName, info.Description, info.PhysicalAddress, info.IPAddress);
+            }
+            for (int i = 0; i < m_TabControl.TabPages.Count; i++)
+            {
+                m_TabControl.TabPages[i].Text = (i < 2 ? "Client " : "Server ") + m_TabControl.TabPages[i].Text;
+            }
+        }
+
+        // The streams run while the window is open (server address and ports: NETSTRESS.INI beside the exe).
+        private void StartNetStress_I()
+        {
+            if (m_eApp != WhichAppIsRunning.NetStress)
+            {
+                return;
+            }
+            m_NetStress = new NetStress_Globals_BRAVATIX.DataStreams();
+            m_NetStress.Start("NETSTRESS.INI");
+            m_NetStressTimer = new System.Windows.Forms.Timer { Interval = 1000 };
+            m_NetStressTimer.Tick += timerNetStress_Tick;
+            m_NetStressTimer.Start();
+        }
+
+        // Each second: each holder to its _Charts copy, then the charts draw the client's and the server's totals.
+        private void timerNetStress_Tick(object sender, EventArgs e)
+        {
+            DataGlobals.ClientTotalDataStreamResults_Charts = DataStreamResults_ThreadSafe.DeepCopy(DataGlobals.ClientTotalDataStreamResults);
+            DataGlobals.ClientTCPDataStreamResults_Charts = DataStreamResults_ThreadSafe.DeepCopy(DataGlobals.ClientTCPDataStreamResults);
+            DataGlobals.ClientUDPDataStreamResults_Charts = DataStreamResults_ThreadSafe.DeepCopy(DataGlobals.ClientUDPDataStreamResults);
+            DataGlobals.ServerTotalDataStreamResults_Charts = DataStreamResults_ThreadSafe.DeepCopy(DataGlobals.ServerTotalDataStreamResults);
+            DataGlobals.ServerTCPDataStreamResults_Charts = DataStreamResults_ThreadSafe.DeepCopy(DataGlobals.ServerTCPDataStreamResults);
+            DataGlobals.ServerUDPDataStreamResults_Charts = DataStreamResults_ThreadSafe.DeepCopy(DataGlobals.ServerUDPDataStreamResults);
+            for (int i = 0; i < m_TabControl.TabPages.Count; i++)
+            {
+                object oTotals = (i < 2) ? DataGlobals.ClientTotalDataStreamResults_Charts : DataGlobals.ServerTotalDataStreamResults_Charts;
+                Call_I(m_TabControl.TabPages[i].Controls[0], "UpdateData_Real", new object[] { oTotals });
+            }
+        }
+
+        private void StopNetStress_I()
+        {
+            if (m_NetStress != null)
+            {
+                m_NetStressTimer.Dispose();
+                m_NetStress.Stop();
+                m_NetStress = null;
             }
         }
 

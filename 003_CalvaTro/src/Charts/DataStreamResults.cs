@@ -66,6 +66,17 @@ namespace CalvaTro.Charts
             return HasData(iStream) ? (float)(m_adSum[iStream] / m_iTotalSamples) : 0.0f;
         }
 
+        // A copy with its own arrays
+        public static T DeepCopy<T>(T oSource) where T : DataStreamResults
+        {
+            DataStreamResults oCopy = (DataStreamResults)oSource.MemberwiseClone();
+            oCopy.m_afCurrent = (float[])oSource.m_afCurrent.Clone();
+            oCopy.m_afLowest = (float[])oSource.m_afLowest.Clone();
+            oCopy.m_afHighest = (float[])oSource.m_afHighest.Clone();
+            oCopy.m_adSum = (double[])oSource.m_adSum.Clone();
+            return (T)oCopy;
+        }
+
         private bool HasData(int iStream)
         {
             return (m_iTotalSamples > 0) && (iStream >= 0) && (iStream < m_afCurrent.Length);

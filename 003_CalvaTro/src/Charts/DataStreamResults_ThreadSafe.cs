@@ -11,6 +11,12 @@ namespace CalvaTro.Charts
         {
         }
 
+        // A copy taken under the lock (the copy shares the lock object)
+        public static DataStreamResults_ThreadSafe DeepCopy(DataStreamResults_ThreadSafe oSource)
+        {
+            lock (oSource.m_oLock) { return DeepCopy<DataStreamResults_ThreadSafe>(oSource); }
+        }
+
         public override int TotalSamples
         {
             get { lock (m_oLock) { return base.TotalSamples; } }
