@@ -28,7 +28,8 @@ namespace CalvaTro
         private static readonly Dictionary<WhichAppIsRunning, Func<Control[]>> s_PageSets = new Dictionary<WhichAppIsRunning, Func<Control[]>>
         {
             { WhichAppIsRunning.NetSurveyor, () => new Control[] { new SurveyGridCtrl(), new Scanner_ChannelHeatmap(), new Scanner_ChannelSpectrogram(),
-                new Scanner_ChannelTimecourse(), new Scanner_ChannelUsage(), new Scanner_DifferentialBssids(), new Scanner_BssidParabolas(), new Scanner_BssidTimecourses() } },
+                new Scanner_ChannelTimecourse(), new Scanner_ChannelUsage(), new Scanner_DifferentialBssids(), new Scanner_BssidParabolas(), new Scanner_BssidTimecourses(),
+                new Scanner_BleDevicesTimecourses() } },
             { WhichAppIsRunning.WifiEagle, () => new Control[] { new EaglePlaybackGridCtrl(), new Eagle24x_ChannelHeatmap(ChartingMode.WifiEagle), new Eagle24x_ChannelSpectrogram2(),
                 new Eagle24x_ChannelTimecourse2(), new Eagle24x_DifferentialChannels2(), new Eagle24x_HiLoClose(), new Eagle24x_TopographicChannels2() } },
             { WhichAppIsRunning.WifiGauge, () => new Control[] { new GaugeGridCtrl(), new WifiGauge_ChannelHeatmap(ChartingMode.WifiGauge), new WifiGauge_ChannelSpectrogram2(),
@@ -89,6 +90,7 @@ namespace CalvaTro
             Controls.Add(m_MenuStrip);
             MainMenuStrip = m_MenuStrip;
             InitEagleApp_I();
+            InitBleApp_I();
 
             Text = eApp.ToString();
             Size = new Size(1024, 720);
@@ -123,12 +125,14 @@ namespace CalvaTro
             DataGlobals.UpdateGui_WifiScanProgressBar = delegate (object oPercent) { m_ProgressBar.Value = (int)oPercent; };
             if (WifiInfo.Instance.InitWifi())
             {
+                m_BleScanner.Start(WifiInfo.UseSimulationMode);
                 return;
             }
             if (new frmDemoMode().ShowDialog(this) == DialogResult.Yes)
             {
                 WifiInfo.UseSimulationMode = true;
                 WifiInfo.Instance.InitWifi();
+                m_BleScanner.Start(WifiInfo.UseSimulationMode);
             }
             else
             {
@@ -143,6 +147,7 @@ namespace CalvaTro
         {
             ArrayList aoBssidInfos = WifiInfo.BssidInfos;
             UpdatePages(aoBssidInfos, m_Grid);
+            UpdateBle_I();
         }
 
         /// <summary>
@@ -198,6 +203,7 @@ namespace CalvaTro
                 WifiInfo.Instance.TerminateBssidThread();
             }
             CloseEagleEngine_I();
+            m_BleScanner.Stop();
             base.OnFormClosing(e);
         }
 
@@ -381,6 +387,48 @@ namespace CalvaTro
             {
                 Call_I(oPage.Controls[0], "UpdateLineStyles", new object[] { iRow });
             }
+        }
+
+        #endregion
+
+        #region Bluetooth LE
+
+        private readonly BleScanner m_BleScanner = new BleScanner();
+        private Scanner_BleDevicesTimecourses m_BleChart;
+        private BluetoothGridCtrl m_BleGrid;
+
+        /// <summary>
+        /// NetSurveyor's BLE page holds the device grid above the chart. UpdatePages reaches the page's split
+        /// container, which has no UpdateData_Real; UpdateBle_I feeds the chart.
+        /// </summary>
+        private void InitBleApp_I()
+        {
+            m_BleChart = m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<Scanner_BleDevicesTimecourses>().FirstOrDefault();
+            if (m_BleChart == null)
+            {
+                return;
+            }
+            TabPage oPage = (TabPage)m_BleChart.Parent;
+            m_BleGrid = new BluetoothGridCtrl { Dock = DockStyle.Fill };
+            SplitContainer oSplit = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel1 };
+            oSplit.Panel1.Controls.Add(m_BleGrid);
+            oSplit.Panel2.Controls.Add(m_BleChart);
+            oPage.Controls.Add(oSplit);
+            Load += delegate { oSplit.SplitterDistance = 150; };
+        }
+
+        /// <summary>
+        /// With each Wi-Fi scan: one BLE scan to the grid, then to the chart with the current OLE date and the grid.
+        /// </summary>
+        private void UpdateBle_I()
+        {
+            if (m_BleChart == null || IsDisposed)
+            {
+                return;
+            }
+            ArrayList aoDevices = m_BleScanner.ReadScan();
+            m_BleGrid.UpdateDataView(aoDevices);
+            m_BleChart.UpdateData_Real(aoDevices, DateTime.Now.ToOADate(), m_BleGrid);
         }
 
         #endregion

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using CalvaTro;
 
@@ -13,6 +15,43 @@ namespace PelmeTec
         public BluetoothGridCtrl()
         {
             ConstructorHelper_I(TelraLia.NetSurveyor24X);
+        }
+
+        /// <summary>
+        /// One row per device (name, address, signal), in the order of aoDevices; a device keeps its tick and
+        /// selection across fills, a new one comes ticked.
+        /// </summary>
+        public void UpdateDataView(ArrayList aoDevices)
+        {
+            if (IsDisposed)
+            {
+                return;
+            }
+            HashSet<string> astrUnticked = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            HashSet<string> astrSelected = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (DataGridViewRow row in OurDataView.Rows)
+            {
+                string strAddress = Convert.ToString(row.Cells["BSSID (MAC)"].Value);
+                if (!(row.Cells["Visible"].Value is bool) || !(bool)row.Cells["Visible"].Value)
+                {
+                    astrUnticked.Add(strAddress);
+                }
+                if (row.Selected)
+                {
+                    astrSelected.Add(strAddress);
+                }
+            }
+            ClearTable();
+            foreach (BLEDeviceInfo oDevice in aoDevices)
+            {
+                OurDataTable.Rows.Add(!astrUnticked.Contains(oDevice.Bssid), oDevice.Ssid, oDevice.Bssid, null, oDevice.Signal_dBm);
+            }
+            // The view selects a row of its own as rows come in
+            OurDataView.ClearSelection();
+            foreach (DataGridViewRow row in OurDataView.Rows)
+            {
+                row.Selected = astrSelected.Contains(Convert.ToString(row.Cells["BSSID (MAC)"].Value));
+            }
         }
 
         public static bool IsCurrentlyChecked(BLEDeviceInfo oDevice, BluetoothGridCtrl gl)

@@ -62,7 +62,7 @@ namespace Scanner.Tests
             {
                 SurveyGridCtrl oGrid = Find<SurveyGridCtrl>(frm);
                 Scanner_ChannelTimecourse oChart = Find<Scanner_ChannelTimecourse>(frm);
-                Assert.Equal(7, Find<TabControl>(frm).TabPages.Count);
+                Assert.Equal(8, Find<TabControl>(frm).TabPages.Count);
                 for (int iScan = 1; iScan <= 2; iScan++)
                 {
                     WaitForUpdates(iScan);
