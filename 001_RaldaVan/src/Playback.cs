@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using CalvaTro;
 
 namespace RaldaVan
@@ -137,6 +138,37 @@ namespace RaldaVan
 
     public static void Init()
     {
+    }
+
+    /// <summary>
+    /// Reads a recording into the store: line 1 the recording's total time in seconds, then one
+    /// scan a line, comma-separated integers, every scan as long (at most 14000 points); scans past
+    /// MAX_SCANS are left out. False, with no scans in the store, when the file can't be read or
+    /// holds anything else.
+    /// </summary>
+    public static bool LoadRecording(string strPath, ref int iTotalTimeInSecs)
+    {
+      Playback oStore = Instance;
+      ListOfCurrentScans.Clear();
+      try {
+        string[] astrLines = File.ReadAllLines(strPath);
+        int iTotalTime = int.Parse(astrLines[0]);
+        ArrayList aoScans = new ArrayList();
+        for (int i=1; i<astrLines.Length && aoScans.Count<MAX_SCANS; i++) {
+          if (astrLines[i].Trim().Length == 0) continue;
+          int[] aiScan = Array.ConvertAll(astrLines[i].Split(','), int.Parse);
+          if (aiScan.Length > 14000 || (aoScans.Count > 0 && aiScan.Length != ((int[])aoScans[0]).Length)) return false;
+          aoScans.Add(aiScan);
+        }
+        if (aoScans.Count == 0) return false;
+        ListOfCurrentScans.AddRange(aoScans);
+        PointsPerScan = ((int[])aoScans[0]).Length;
+        iTotalTimeInSecs = iTotalTime;
+        return true;
+      }
+      catch (Exception) {
+        return false;
+      }
     }
 
     /// <summary>

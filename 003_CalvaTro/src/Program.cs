@@ -6,7 +6,8 @@ namespace CalvaTro
     static class Program
     {
         /// <summary>
-        /// Scanner.exe [App]: App is a WhichAppIsRunning name (case ignored); without it DataGlobals.ThisApp's default runs.
+        /// Scanner.exe [App] [Recording]: App is a WhichAppIsRunning name (case ignored); without it DataGlobals.ThisApp's
+        /// default runs. Recording is the file that NetPlayer and DataPlayer play.
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -20,7 +21,7 @@ namespace CalvaTro
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new ScannerForm(eApp));
+            Application.Run(new ScannerForm(eApp, (args.Length > 1) ? args[1] : null));
             return 0;
         }
     }

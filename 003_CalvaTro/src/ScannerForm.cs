@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using CalvaTro.Charts;
 using ComponentFactory.Krypton.Toolkit;
+using ControlsBRAVATIX;
 using EagleBRAVATIX;
 using EvvaVel;
 using OtherForms;
@@ -33,6 +34,8 @@ namespace CalvaTro
                 new Eagle24x_ChannelTimecourse2(), new Eagle24x_DifferentialChannels2(), new Eagle24x_HiLoClose(), new Eagle24x_TopographicChannels2() } },
             { WhichAppIsRunning.WifiGauge, () => new Control[] { new GaugeGridCtrl(), new WifiGauge_ChannelHeatmap(ChartingMode.WifiGauge), new WifiGauge_ChannelSpectrogram2(),
                 new WifiGauge_ChannelTimecourse2(), new WifiGauge_DifferentialChannels2(), new WifiGauge_HiLoClose(), new WifiGauge_ChannelConnectionDrops() } },
+            { WhichAppIsRunning.NetPlayer, () => new Control[] { new EaglePlaybackGridCtrl(), new Playback_ChannelHeatmap(ChartingMode.SpecialTwoD), new Playback_ChannelTimecourse() } },
+            { WhichAppIsRunning.DataPlayer, () => new Control[] { new Playback_FullSpectrum2(), new Playback_SpectrumHeatmap2(ChartingMode.Heatmap) } },
         };
 
         private readonly WhichAppIsRunning m_eApp;
@@ -41,7 +44,7 @@ namespace CalvaTro
         private ToolStripProgressBar m_ProgressBar;
         private Control m_Grid;
 
-        public ScannerForm(WhichAppIsRunning eApp)
+        public ScannerForm(WhichAppIsRunning eApp, string strRecording = null)
         {
             m_eApp = eApp;
             DataGlobals.ThisApp = eApp;
@@ -61,6 +64,7 @@ namespace CalvaTro
             StatusStrip oStatusStrip = new StatusStrip();
             m_ProgressBar = new ToolStripProgressBar();
             oStatusStrip.Items.Add(m_ProgressBar);
+            LoadRecording_I(strRecording);
             Func<Control[]> fnPages;
             Control[] aoPages = s_PageSets.TryGetValue(eApp, out fnPages) ? fnPages() : new Control[1];
             if (aoPages[0] != null)
@@ -89,6 +93,7 @@ namespace CalvaTro
             Controls.Add(m_MenuStrip);
             MainMenuStrip = m_MenuStrip;
             InitEagleApp_I();
+            InitPlaybackApp_I(aoPages);
 
             Text = eApp.ToString();
             Size = new Size(1024, 720);
@@ -198,6 +203,7 @@ namespace CalvaTro
                 WifiInfo.Instance.TerminateBssidThread();
             }
             CloseEagleEngine_I();
+            m_PlayTimer?.Stop();
             base.OnFormClosing(e);
         }
 
@@ -380,6 +386,148 @@ namespace CalvaTro
             foreach (TabPage oPage in m_TabControl.TabPages)
             {
                 Call_I(oPage.Controls[0], "UpdateLineStyles", new object[] { iRow });
+            }
+        }
+
+        #endregion
+
+        #region Player apps
+
+        private System.Windows.Forms.Timer m_PlayTimer;
+        private readonly List<dynamic> m_aoTrackerViews = new List<dynamic>();
+        private int m_iPlayScan;
+        private int m_iTotalTimeInSecs;
+        private ScanResults m_oPlayResults;
+
+        /// <summary>
+        /// NetPlayer (channel recordings) and DataPlayer (spectrum recordings) read the recording into the Playback
+        /// store before their views are built: the path given, else one picked in the data files folder. A file that
+        /// can't be read gives a message and empty pages.
+        /// </summary>
+        private void LoadRecording_I(string strRecording)
+        {
+            if (m_eApp != WhichAppIsRunning.NetPlayer && m_eApp != WhichAppIsRunning.DataPlayer)
+            {
+                return;
+            }
+            if (strRecording == null)
+            {
+                using (OpenFileDialog dlg = new OpenFileDialog { InitialDirectory = DataGlobals.OurDatafilesPath })
+                {
+                    strRecording = (dlg.ShowDialog() == DialogResult.OK) ? dlg.FileName : null;
+                }
+            }
+            bool bLoaded = Playback.LoadRecording(strRecording, ref m_iTotalTimeInSecs)
+                && (m_eApp == WhichAppIsRunning.DataPlayer || Playback.PointsPerScan == IsmBand.COUNT_WIFICHANNELS_24X_5X);
+            if (!bLoaded)
+            {
+                Playback.ListOfCurrentScans.Clear();
+                if (strRecording != null)
+                {
+                    MessageBox.Show("Can't play " + strRecording + ": not a " + ((m_eApp == WhichAppIsRunning.NetPlayer) ? "channel" : "spectrum")
+                        + " recording.", m_eApp.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
+            // The channel heatmap's rows go through a CircQ of MAX_SWEEPS rows
+            Playback.FirstScanHeatMap = 0;
+            Playback.LastScanHeatMap = Math.Min(Playback.ListOfCurrentScans.Count, MyPesgo.MAX_SWEEPS - 1);
+            DataGlobals.FullPointsPerScan = Playback.PointsPerScan;
+            if (m_eApp == WhichAppIsRunning.DataPlayer)
+            {
+                Playback.ComputeScannedFrequencies();
+                Playback.ComputeMaxHoldSignalStrengths();
+            }
+        }
+
+        /// <summary>
+        /// Gives each tracker view its line, draws the recording once, and starts playing it; without one the pages stay empty.
+        /// </summary>
+        private void InitPlaybackApp_I(Control[] aoPages)
+        {
+            if ((m_eApp != WhichAppIsRunning.NetPlayer && m_eApp != WhichAppIsRunning.DataPlayer) || Playback.ListOfCurrentScans.Count == 0)
+            {
+                return;
+            }
+            foreach (Control oView in aoPages.Where(c => c is Playback_ChannelHeatmap || c is Playback_ChannelTimecourse || c is Playback_SpectrumHeatmap2))
+            {
+                dynamic oTracker = oView;
+                SimpleLine oLine = (oView is Playback_ChannelTimecourse) ? new SimpleLine { Width = 4 } : new SimpleLine { Height = 4 };
+                oView.Controls.Add(oLine);
+                oTracker.LineHistoryTracker = oLine;
+                oTracker.ShowLineHistoryTracker = true;
+                oTracker.TotalTimeInSecs = m_iTotalTimeInSecs;
+                // IsVisible reads Visible back, which is false until the view is shown
+                oView.VisibleChanged += delegate { if (oView.Visible) oTracker.IsVisible = true; };
+                oView.MouseMove += (sender, e) => { if (e.Button == MouseButtons.Left) DragTracker_I(oTracker); };
+                oView.Resize += delegate { oTracker.RefreshHistoryTracker(); };
+                m_aoTrackerViews.Add(oTracker);
+            }
+            if (m_eApp == WhichAppIsRunning.NetPlayer)
+            {
+                Playback_ChannelTimecourse oTimecourse = aoPages.OfType<Playback_ChannelTimecourse>().Single();
+                aoPages.OfType<Playback_ChannelHeatmap>().Single().UpdateData_Real();
+                oTimecourse.UpdateData_Real(-1);
+                ((CommonGrid)m_Grid).Callback_CellClick = (sender, e) => { if (e.RowIndex >= 0) oTimecourse.UpdateData_Real(e.RowIndex); };
+            }
+            else
+            {
+                Playback_SpectrumHeatmap2 oHeatmap = aoPages.OfType<Playback_SpectrumHeatmap2>().Single();
+                Playback.CreateCurrentScansForHeatmap(oHeatmap);
+                oHeatmap.UpdateData_Real();
+            }
+            m_PlayTimer = new System.Windows.Forms.Timer { Interval = Math.Max(100, (int)(1000.0 * m_iTotalTimeInSecs / Playback.ListOfCurrentScans.Count)) };
+            m_PlayTimer.Tick += timerPlay_Tick;
+            m_PlayTimer.Start();
+        }
+
+        // Animates the history trackers through the scans, one a tick
+        private void timerPlay_Tick(object sender, EventArgs e)
+        {
+            if (IsDisposed || m_iPlayScan >= Playback.ListOfCurrentScans.Count)
+            {
+                m_PlayTimer.Stop();
+                return;
+            }
+            ShowScan_I(++m_iPlayScan);
+        }
+
+        // The line dragged with the left button: play goes on from the scan it marks
+        private void DragTracker_I(dynamic oTracker)
+        {
+            oTracker.HistoryTracker = m_iPlayScan;
+            oTracker.UpdateHistoryTracking(true, -1);
+            m_iPlayScan = oTracker.HistoryTracker;
+            m_PlayTimer.Start();
+        }
+
+        /// <summary>
+        /// Scan iScan (1-based) of the recording: the trackers mark it; NetPlayer's grid shows the scans so far with
+        /// their elapsed time, DataPlayer's full spectrum shows that scan with the max hold.
+        /// </summary>
+        private void ShowScan_I(int iScan)
+        {
+            foreach (dynamic oTracker in m_aoTrackerViews)
+            {
+                oTracker.UpdateHistoryTracking(false, iScan);
+            }
+            int iScans = Playback.ListOfCurrentScans.Count;
+            if (m_eApp == WhichAppIsRunning.NetPlayer)
+            {
+                if (m_oPlayResults == null || m_oPlayResults.TotalSamples > iScan)
+                {
+                    m_oPlayResults = new ScanResults();
+                }
+                while (m_oPlayResults.TotalSamples < iScan)
+                {
+                    m_oPlayResults.AddScan((int[])Playback.ListOfCurrentScans[m_oPlayResults.TotalSamples], IsmBand.COUNT_WIFICHANNELS_24X_5X);
+                }
+                EaglePlaybackGridCtrl.ElapsedTimeInSecs = (int)(iScan * ((double)m_iTotalTimeInSecs / iScans));
+                ((EaglePlaybackGridCtrl)m_Grid).UpdateDataView(m_oPlayResults);
+            }
+            else
+            {
+                Playback.ComputeRawSignalStrengths(iScan - 1);
+                ((Playback_FullSpectrum2)m_Grid).UpdateData_Real();
             }
         }
 
