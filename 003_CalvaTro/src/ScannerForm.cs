@@ -10,6 +10,7 @@ using CalvaTro.Charts;
 using ComponentFactory.Krypton.Toolkit;
 using EagleBRAVATIX;
 using EvvaVel;
+using MiriLor;
 using OtherForms;
 using PelmeTec;
 using RaldaVan;
@@ -33,6 +34,10 @@ namespace CalvaTro
                 new Eagle24x_ChannelTimecourse2(), new Eagle24x_DifferentialChannels2(), new Eagle24x_HiLoClose(), new Eagle24x_TopographicChannels2() } },
             { WhichAppIsRunning.WifiGauge, () => new Control[] { new GaugeGridCtrl(), new WifiGauge_ChannelHeatmap(ChartingMode.WifiGauge), new WifiGauge_ChannelSpectrogram2(),
                 new WifiGauge_ChannelTimecourse2(), new WifiGauge_DifferentialChannels2(), new WifiGauge_HiLoClose(), new WifiGauge_ChannelConnectionDrops() } },
+            { WhichAppIsRunning.WifiProfiler, () => new Control[] { null, new ChannelProfiler_Bars(), new ChannelProfiler_ChannelHeatmap(), new ChannelProfiler_ChannelSpectrogram2(),
+                new ChannelProfiler_ChannelTimecourse2(), new ChannelProfiler_DifferentialChannels2(), new ChannelProfiler_HiLoClose(), new ChannelProfiler_TopographicChannels2() } },
+            { WhichAppIsRunning.Profiler24x, () => new Control[] { null, new Profiler24x_ChannelHeatmap(), new Profiler24x_ChannelSpectrogram2(), new Profiler24x_HiLoClose(),
+                new Profiler24x_ChannelTimecourse2(), new Profiler24x_DifferentialChannels2(), new Profiler24x_TopographicChannels2() } },
         };
 
         private readonly WhichAppIsRunning m_eApp;
@@ -89,6 +94,7 @@ namespace CalvaTro
             Controls.Add(m_MenuStrip);
             MainMenuStrip = m_MenuStrip;
             InitEagleApp_I();
+            InitProfilerApp_I();
 
             Text = eApp.ToString();
             Size = new Size(1024, 720);
@@ -112,6 +118,7 @@ namespace CalvaTro
                 StartWifiScan();
             }
             OpenEagleEngine_I();
+            ConnectAccessPoint_I();
         }
 
         /// <summary>
@@ -385,6 +392,97 @@ namespace CalvaTro
 
         #endregion
 
+        #region Channel profiler apps
+
+        private ChannelDensityMatrix m_DensityMatrix;
+        private bool m_bExitRequested;
+
+        /// <summary>
+        /// WifiProfiler and Profiler24x read the access point's per-channel Tx rates: the window does what the
+        /// access-point link's main form would (close callback, OpenwrtGlobals on the app's INI).
+        /// </summary>
+        private void InitProfilerApp_I()
+        {
+            if (m_eApp != WhichAppIsRunning.WifiProfiler && m_eApp != WhichAppIsRunning.Profiler24x)
+            {
+                return;
+            }
+            // Called from inside the connect dialog: the window closes once the dialog has returned (under Mono, an
+            // owner closed while its modal dialog runs leaves the message loop running).
+            OpenwrtGlobals.Callback_frmMain_FormClosed = delegate { m_bExitRequested = true; };
+            new OpenwrtGlobals(Handle, m_eApp.ToString().ToUpperInvariant() + ".INI");
+            m_DensityMatrix = new ChannelDensityMatrix();
+            DataGlobals.UpdateGui_FromWorkerThread = OnEngineMessage_I;
+        }
+
+        /// <summary>
+        /// The connect dialog, its addresses from the INI's [AccessPoint] (LocalInterface, Address) where set:
+        /// OK = connected, Ignore = demo mode (the DAQ server simulates), Cancel = close.
+        /// </summary>
+        private void ConnectAccessPoint_I()
+        {
+            if (m_DensityMatrix == null)
+            {
+                return;
+            }
+            IniFile oIni = OpenwrtGlobals.OurIniFile;
+            string strLocal = (oIni != null) ? oIni.IniReadValue("AccessPoint", "LocalInterface") : "";
+            string strAddress = (oIni != null) ? oIni.IniReadValue("AccessPoint", "Address") : "";
+            if (strLocal != "")
+            {
+                frmSelectLocalInterface.OurStaticIPAddrForLocalInterface = strLocal;
+            }
+            if (strAddress != "")
+            {
+                frmSelectLocalInterface.DefaultIpAddrWifiBuilder = strAddress;
+            }
+            DialogResult eResult;
+            using (frmSelectLocalInterface frm = new frmSelectLocalInterface(true))
+            {
+                eResult = frm.ShowDialog(this);
+            }
+            if (m_bExitRequested || (eResult != DialogResult.OK && eResult != DialogResult.Ignore))
+            {
+                Close();
+            }
+            else if (eResult == DialogResult.Ignore)
+            {
+                OpenwrtGlobals.RunInDemoMode = true;
+                DaqServer oDaqServer = DaqServer.Instance;
+            }
+        }
+
+        /// <summary>
+        /// One reading of the access point, aiPercents[i] = percent of channel index i: density centres, the
+        /// Brizo holders and their chart copies, the spectrogram row, the pages.
+        /// </summary>
+        private void OnChannelBlast_I(int[] aiPercents, int iNElems)
+        {
+            if (IsDisposed || m_DensityMatrix == null)
+            {
+                return;
+            }
+            for (int i = 0; i < iNElems; i++)
+            {
+                m_DensityMatrix.UpdateDataMatrix(IsmBand.Instance.GetChannel(i), aiPercents[i]);
+            }
+            m_DensityMatrix.ComputeDensityCenters();
+            DataGlobals.BrizoBucketResults_Current.AddScan(aiPercents, iNElems);
+            DataGlobals.BrizoBucketResults_Charts = ScanResults.DeepCopy<BrizoBucketResults>(DataGlobals.BrizoBucketResults_Current);
+            if (DataGlobals.BrizoBucketResults_Snapshot == null)
+            {
+                DataGlobals.BrizoBucketResults_Snapshot = ScanResults.DeepCopy<BrizoBucketResults>(DataGlobals.BrizoBucketResults_Current);
+            }
+            AddSpectrogramRow_I(aiPercents.Take(iNElems).Select(i => (float)i).ToArray());
+            foreach (ChannelProfiler_TopographicChannels2 oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<ChannelProfiler_TopographicChannels2>())
+            {
+                oChart.UpdateData(aiPercents, iNElems);
+            }
+            UpdatePages(DataGlobals.BrizoBucketResults_Charts);
+        }
+
+        #endregion
+
         #region IScannerCallbacks
 
         public void Callback_BssidListScanCompleted(ArrayList aoBssidInfos)
@@ -402,7 +500,11 @@ namespace CalvaTro
 
         public void Callback_WmCopyData2(InteropDataType eInteropDataType, int[] aiChannelValues, int iNElems)
         {
-            if (eInteropDataType == InteropDataType.DataType_BestChannelResults)
+            if (eInteropDataType == InteropDataType.DataType_GetChannelBlastData)
+            {
+                OnChannelBlast_I(aiChannelValues, iNElems);
+            }
+            else if (eInteropDataType == InteropDataType.DataType_BestChannelResults)
             {
                 OnEagleScan_I(aiChannelValues, iNElems);
             }
