@@ -33,6 +33,11 @@ namespace CalvaTro
                 new Eagle24x_ChannelTimecourse2(), new Eagle24x_DifferentialChannels2(), new Eagle24x_HiLoClose(), new Eagle24x_TopographicChannels2() } },
             { WhichAppIsRunning.WifiGauge, () => new Control[] { new GaugeGridCtrl(), new WifiGauge_ChannelHeatmap(ChartingMode.WifiGauge), new WifiGauge_ChannelSpectrogram2(),
                 new WifiGauge_ChannelTimecourse2(), new WifiGauge_DifferentialChannels2(), new WifiGauge_HiLoClose(), new WifiGauge_ChannelConnectionDrops() } },
+            { WhichAppIsRunning.AirSleuthLite, () => SleuthPages_I() },
+            { WhichAppIsRunning.AirSleuthPro, () => SleuthPages_I() },
+            { WhichAppIsRunning.WifiSleuth, () => SleuthPages_I().Concat(new Control[] { new TopoSpectrum(), new TopoChannels() }).ToArray() },
+            { WhichAppIsRunning.WifiSurveyor, () => new Control[] { null, new ChannelHeatmap_WifiSurveyor(), new ChannelSpectrogram_WifiSurveyor(), new ChannelTimecourse_WifiSurveyor(),
+                new DifferentialChannels_WifiSurveyor(), new Piechart_WifiSurveyor(), new TopographicChannels_WifiSurveyor() } },
         };
 
         private readonly WhichAppIsRunning m_eApp;
@@ -61,6 +66,7 @@ namespace CalvaTro
             StatusStrip oStatusStrip = new StatusStrip();
             m_ProgressBar = new ToolStripProgressBar();
             oStatusStrip.Items.Add(m_ProgressBar);
+            InitSweepApp_I();
             Func<Control[]> fnPages;
             Control[] aoPages = s_PageSets.TryGetValue(eApp, out fnPages) ? fnPages() : new Control[1];
             if (aoPages[0] != null)
@@ -112,6 +118,7 @@ namespace CalvaTro
                 StartWifiScan();
             }
             OpenEagleEngine_I();
+            OpenSweepDevice_I();
         }
 
         /// <summary>
@@ -198,6 +205,7 @@ namespace CalvaTro
                 WifiInfo.Instance.TerminateBssidThread();
             }
             CloseEagleEngine_I();
+            CloseSweepDevice_I();
             base.OnFormClosing(e);
         }
 
@@ -385,6 +393,168 @@ namespace CalvaTro
 
         #endregion
 
+        #region Sweep apps
+
+        private const int SWEEP_PERIOD_MSECS = 500;
+        private bool m_bSweepApp;           // the app charts the sweep device's sweeps
+        private bool m_bSweepRaw;           // the holders keep Sleuth raw units, else dBm
+        private long m_lSweepStartHz, m_lSweepEndHz;
+        private bool m_bSnapshotTaken;
+        private int[] m_aiSweepDbm = new int[0];   // the last sweep in dBm, its n bins
+
+        /// <summary>
+        /// Before the charts are built (their constructors size from the span): the sweep apps' span.
+        /// </summary>
+        private void InitSweepApp_I()
+        {
+            switch (m_eApp)
+            {
+                case WhichAppIsRunning.AirSleuthLite:
+                case WhichAppIsRunning.AirSleuthPro:
+                case WhichAppIsRunning.WifiSleuth:
+                    InitSweep_I(DataGlobals.CalibStartFreq, DataGlobals.CalibEndFreq, 100, true);
+                    break;
+                case WhichAppIsRunning.WifiSurveyor:
+                    InitSweep_I(DataGlobals.CalibStartFreq, DataGlobals.CalibEndFreq, 100, false);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Sets the span and resets the peak hold (DataGlobals' constructor, run first, would reset the span), and
+        /// adds the snapshot and max-hold menu items.
+        /// </summary>
+        private void InitSweep_I(long lStartHz, long lEndHz, int iNPoints, bool bRaw)
+        {
+            DataGlobals oGlobals = DataGlobals.Instance;
+            m_bSweepApp = true;
+            m_bSweepRaw = bRaw;
+            m_lSweepStartHz = lStartHz;
+            m_lSweepEndHz = lEndHz;
+            DataGlobals.SpectrumTrace_StartFrequency = lStartHz;
+            DataGlobals.SpectrumTrace_EndFrequency = lEndHz;
+            DataGlobals.FullPointsPerScan = iNPoints;
+            DataGlobals.ResetPeakHoldSignalStrengths();
+            ToolStripMenuItem oSpectrumMenu = new ToolStripMenuItem("Spectrum");
+            oSpectrumMenu.DropDownItems.Add("Take Snapshot", null, delegate { TakeSnapshot_I(); });
+            oSpectrumMenu.DropDownItems.Add("Reset Max Hold", null, delegate { DataGlobals.ResetPeakHoldSignalStrengths(); });
+            m_MenuStrip.Items.Insert(0, oSpectrumMenu);
+        }
+
+        // The Sleuth apps: no grid, the eleven Sleuth charts (the spectrum traces with their max-hold trace).
+        private static Control[] SleuthPages_I()
+        {
+            return new Control[] { null, new Sleuth_FullSpectrum2 { IsMaximaTraceVisible = true }, new Sleuth_SelectSpectrum2 { IsMaximaTraceVisible = true }, new Sleuth_SpectrumHeatmap2(), new Sleuth_TopographicSpectrum2(),
+                new Sleuth_DifferentialSpectrum2(), new Sleuth_ChannelSpectrogram2(), new Sleuth_TopographicChannels2(), new Sleuth_ChannelTimecourse2(),
+                new Sleuth_Piechart2(), new Sleuth_DifferentialChannels2(), new Sleuth_CollectiveRfSingleTimecourse2() };
+        }
+
+        private bool IsSleuthApp_I()
+        {
+            return m_eApp == WhichAppIsRunning.AirSleuthLite || m_eApp == WhichAppIsRunning.AirSleuthPro || m_eApp == WhichAppIsRunning.WifiSleuth;
+        }
+
+        /// <summary>
+        /// With no sweep device here, demo mode: the Sleuth apps through their licence check (which asks), the others
+        /// asked as WifiGauge is; Yes = the device's simulation sweeps, No = the app closes.
+        /// </summary>
+        private void OpenSweepDevice_I()
+        {
+            if (!m_bSweepApp)
+            {
+                return;
+            }
+            bool bDemo = IsSleuthApp_I() ? new RegistrationCode().PerformSecurityCheck(delegate { }, null)
+                : new frmDemoMode().ShowDialog(this) == DialogResult.Yes;
+            if (!bDemo)
+            {
+                Close();
+                return;
+            }
+            DataGlobals.OurDeviceType = DeviceType.Simulator;
+            DataGlobals.RunInSimulationMode = true;
+            SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS);
+        }
+
+        private void CloseSweepDevice_I()
+        {
+            if (m_bSweepApp)
+            {
+                SweepSimulator.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A sweep: into the holders, then every page's update.
+        /// </summary>
+        private void OnSweep_I(InteropDataType eType, float[] afHz, int[] aiDbm, int iNElems)
+        {
+            if (IsDisposed || !m_bSweepApp || eType != InteropDataType.DataType_FullSpectrum)
+            {
+                return;
+            }
+            StoreSweep_I(afHz, aiDbm, Math.Min(iNElems, DataGlobals.MAX_RADIO_BUCKETS));
+            UpdateSweepPages_I();
+        }
+
+        /// <summary>
+        /// The sweep's n bins into ScannedFrequencies and RawSignalStrengths (raw units or dBm), the peak hold (running
+        /// maximum), the snapshot (the first sweep, else the menu's) and the delta (raw - snapshot).
+        /// </summary>
+        private void StoreSweep_I(float[] afHz, int[] aiDbm, int iNElems)
+        {
+            int[] aiRaw = DataGlobals.RawSignalStrengths;
+            m_aiSweepDbm = aiDbm.Take(iNElems).ToArray();
+            for (int i = 0; i < iNElems; i++)
+            {
+                DataGlobals.SpectrumTrace_ScannedFrequencies[i] = afHz[i];
+                aiRaw[i] = m_bSweepRaw ? Helpers.SignalStrength_DbmToRaw_Sleuth(aiDbm[i]) : aiDbm[i];
+                DataGlobals.PeakHoldSignalStrengths[i] = Math.Max(DataGlobals.PeakHoldSignalStrengths[i], aiRaw[i]);
+            }
+            if (!m_bSnapshotTaken)
+            {
+                TakeSnapshot_I();
+            }
+            for (int i = 0; i < iNElems; i++)
+            {
+                DataGlobals.DeltaSignalStrengths[i] = aiRaw[i] - DataGlobals.SnapshotSignalStrengths[i];
+            }
+        }
+
+        private void TakeSnapshot_I()
+        {
+            Array.Copy(DataGlobals.RawSignalStrengths, DataGlobals.SnapshotSignalStrengths, DataGlobals.SnapshotSignalStrengths.Length);
+            IsmBand.IsFirstScan = true;
+            m_bSnapshotTaken = true;
+        }
+
+        /// <summary>
+        /// Each page's update: the charts that take the sweep in their own form, the others UpdateData_Real().
+        /// </summary>
+        private void UpdateSweepPages_I()
+        {
+            float[] afHz = DataGlobals.SpectrumTrace_ScannedFrequencies;
+            foreach (Control oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]))
+            {
+                if (oChart is Sleuth_SelectSpectrum2)
+                {
+                    ((Sleuth_SelectSpectrum2)oChart).UpdateData_BestVals(afHz, DataGlobals.RawSignalStrengths);
+                    ((Sleuth_SelectSpectrum2)oChart).UpdateData_Maxima(afHz, DataGlobals.PeakHoldSignalStrengths);
+                }
+                else if (oChart is BasicFullSpectrum)
+                {
+                    ((BasicFullSpectrum)oChart).UpdateData_BestVals(afHz, DataGlobals.RawSignalStrengths);
+                    ((BasicFullSpectrum)oChart).UpdateData_Maxima(afHz, DataGlobals.PeakHoldSignalStrengths, null);
+                }
+                else
+                {
+                    oChart.GetType().GetMethod("UpdateData_Real", Type.EmptyTypes)?.Invoke(oChart, null);
+                }
+            }
+        }
+
+        #endregion
+
         #region IScannerCallbacks
 
         public void Callback_BssidListScanCompleted(ArrayList aoBssidInfos)
@@ -398,6 +568,7 @@ namespace CalvaTro
 
         public void Callback_WmCopyData(InteropDataType eInteropDataType, float[] afScannedFrequencies, int[] aiSignalStrengths, int iNElems)
         {
+            OnSweep_I(eInteropDataType, afScannedFrequencies, aiSignalStrengths, iNElems);
         }
 
         public void Callback_WmCopyData2(InteropDataType eInteropDataType, int[] aiChannelValues, int iNElems)
