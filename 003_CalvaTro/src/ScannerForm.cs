@@ -398,6 +398,9 @@ namespace CalvaTro
         private const int SWEEP_PERIOD_MSECS = 500;
         private bool m_bSweepApp;           // the app charts the sweep device's sweeps
         private bool m_bSweepRaw;           // the holders keep Sleuth raw units, else dBm
+        private bool m_bWifiSweep;          // the 2.4 GHz Wi-Fi apps: IsmBand's channel data from each sweep
+        private Form m_frmBestChannel;
+        private Sleuth_BestChannelHeatmap2 m_BestChannel;
         private long m_lSweepStartHz, m_lSweepEndHz;
         private bool m_bSnapshotTaken;
         private int[] m_aiSweepDbm = new int[0];   // the last sweep in dBm, its n bins
@@ -412,10 +415,12 @@ namespace CalvaTro
                 case WhichAppIsRunning.AirSleuthLite:
                 case WhichAppIsRunning.AirSleuthPro:
                 case WhichAppIsRunning.WifiSleuth:
-                    InitSweep_I(DataGlobals.CalibStartFreq, DataGlobals.CalibEndFreq, 100, true);
+                    InitSweep_I(DataGlobals.CalibStartFreq, DataGlobals.CalibEndFreq, 100, true).DropDownItems.Add("Best Wi-Fi Channel", null, delegate { ShowBestChannel_I(); });
+                    m_bWifiSweep = true;
                     break;
                 case WhichAppIsRunning.WifiSurveyor:
                     InitSweep_I(DataGlobals.CalibStartFreq, DataGlobals.CalibEndFreq, 100, false);
+                    m_bWifiSweep = true;
                     break;
             }
         }
@@ -424,7 +429,7 @@ namespace CalvaTro
         /// Sets the span and resets the peak hold (DataGlobals' constructor, run first, would reset the span), and
         /// adds the snapshot and max-hold menu items.
         /// </summary>
-        private void InitSweep_I(long lStartHz, long lEndHz, int iNPoints, bool bRaw)
+        private ToolStripMenuItem InitSweep_I(long lStartHz, long lEndHz, int iNPoints, bool bRaw)
         {
             DataGlobals oGlobals = DataGlobals.Instance;
             m_bSweepApp = true;
@@ -439,6 +444,7 @@ namespace CalvaTro
             oSpectrumMenu.DropDownItems.Add("Take Snapshot", null, delegate { TakeSnapshot_I(); });
             oSpectrumMenu.DropDownItems.Add("Reset Max Hold", null, delegate { DataGlobals.ResetPeakHoldSignalStrengths(); });
             m_MenuStrip.Items.Insert(0, oSpectrumMenu);
+            return oSpectrumMenu;
         }
 
         // The Sleuth apps: no grid, the eleven Sleuth charts (the spectrum traces with their max-hold trace).
@@ -473,7 +479,15 @@ namespace CalvaTro
             }
             DataGlobals.OurDeviceType = DeviceType.Simulator;
             DataGlobals.RunInSimulationMode = true;
-            SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS);
+            if (IsSleuthApp_I())
+            {
+                SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS,
+                    Callback_WmCopyData4, Callback_WmCopyData3);
+            }
+            else
+            {
+                SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS);
+            }
         }
 
         private void CloseSweepDevice_I()
@@ -494,6 +508,10 @@ namespace CalvaTro
                 return;
             }
             StoreSweep_I(afHz, aiDbm, Math.Min(iNElems, DataGlobals.MAX_RADIO_BUCKETS));
+            if (m_bWifiSweep)
+            {
+                OnWifiSweep_I();
+            }
             UpdateSweepPages_I();
         }
 
@@ -521,6 +539,58 @@ namespace CalvaTro
             }
         }
 
+        /// <summary>
+        /// The Wi-Fi sweep apps: IsmBand's per-channel data (it clamps its argument, so a copy) and the rows that only
+        /// their caller adds: the spectrum heatmap's raw row and the Sleuth channel spectrogram's 13 channel maxima.
+        /// </summary>
+        private void OnWifiSweep_I()
+        {
+            int iNElems = m_aiSweepDbm.Length;
+            long[] alHz = DataGlobals.SpectrumTrace_ScannedFrequencies.Take(iNElems).Select(f => (long)f).ToArray();
+            IsmBand.Instance.UpdateChannelData(alHz, (int[])m_aiSweepDbm.Clone(), iNElems);
+            foreach (Control oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]))
+            {
+                if (oChart is Sleuth_SpectrumHeatmap2)
+                {
+                    ((Sleuth_SpectrumHeatmap2)oChart).CircQData.Add(DataGlobals.RawSignalStrengths.Take(iNElems).Select(i => (float)i).ToArray());
+                }
+                else if (oChart is Sleuth_ChannelSpectrogram2)
+                {
+                    ((Sleuth_ChannelSpectrogram2)oChart).CircQData.Add(IsmBand.AvailableChannels24X.Take(IsmBand.COUNT_WIFICHANNELS_24X_5X)
+                        .Select(iChannel => (float)Helpers.SignalStrength_DbmToRaw_Sleuth(IsmBand.ChannelMaxima[iChannel])).ToArray());
+                }
+            }
+        }
+
+        // The sweep's total power: the power sum of its bins, in dBm.
+        private static int TotalPowerDbm_I(int[] aiDbm)
+        {
+            return (int)Math.Round(10 * Math.Log10(aiDbm.Sum(i => Math.Pow(10, i / 10.0))));
+        }
+
+        /// <summary>
+        /// "Best Wi-Fi Channel": a window with the best-channel heatmap, updated with each set of results.
+        /// </summary>
+        private void ShowBestChannel_I()
+        {
+            if (m_frmBestChannel == null || m_frmBestChannel.IsDisposed)
+            {
+                m_frmBestChannel = new Form { Text = "Best Wi-Fi Channel", Size = new Size(800, 500), StartPosition = FormStartPosition.CenterParent };
+                m_BestChannel = new Sleuth_BestChannelHeatmap2 { Dock = DockStyle.Fill };
+                m_frmBestChannel.Controls.Add(m_BestChannel);
+                m_frmBestChannel.Show(this);
+            }
+            m_frmBestChannel.Activate();
+        }
+
+        private void UpdateBestChannel_I()
+        {
+            if (m_frmBestChannel != null && !m_frmBestChannel.IsDisposed)
+            {
+                m_BestChannel.UpdateData_Real(m_frmBestChannel);
+            }
+        }
+
         private void TakeSnapshot_I()
         {
             Array.Copy(DataGlobals.RawSignalStrengths, DataGlobals.SnapshotSignalStrengths, DataGlobals.SnapshotSignalStrengths.Length);
@@ -545,6 +615,22 @@ namespace CalvaTro
                 {
                     ((BasicFullSpectrum)oChart).UpdateData_BestVals(afHz, DataGlobals.RawSignalStrengths);
                     ((BasicFullSpectrum)oChart).UpdateData_Maxima(afHz, DataGlobals.PeakHoldSignalStrengths, null);
+                }
+                else if (oChart is Sleuth_CollectiveRfSingleTimecourse2)
+                {
+                    if (m_aiSweepDbm.Length > 0)
+                    {
+                        ((Sleuth_CollectiveRfSingleTimecourse2)oChart).UpdateData_Real(TotalPowerDbm_I(m_aiSweepDbm));
+                    }
+                }
+                else if (oChart is TopoSpectrum)
+                {
+                    ((TopoSpectrum)oChart).UpdateData(m_aiSweepDbm.Select(i => (float)-i).ToArray(), m_aiSweepDbm.Length);
+                }
+                else if (oChart is TopoChannels)
+                {
+                    // It rebuilds its row of channel bars from RawSignalStrengths.
+                    ((TopoChannels)oChart).UpdateData(new float[DataGlobals.FullPointsPerScan], DataGlobals.FullPointsPerScan);
                 }
                 else
                 {
@@ -599,6 +685,7 @@ namespace CalvaTro
         public void Callback_WmCopyData4(InteropDataType eInteropDataType, BestChannelResults[] aoBestChannelResults, int iNElems)
         {
             DataGlobals.BestChannelResults = aoBestChannelResults;
+            UpdateBestChannel_I();
         }
 
         public void Callback_SleuthScanCompleted()
