@@ -33,11 +33,13 @@ namespace Scanner.Tests
                 oTrace.Recreate(SpectrumType.FullSpectrum, oProps);
                 oTrace.NewDaqSession = false;
                 DataGlobals.FULL_IsMaximaTraceVisible = true;
+                int[] aiPeakHold = DataGlobals.PeakHoldSignalStrengths;
                 DataGlobals.PeakHoldSignalStrengths = new int[] { -120, -120, -120, -120 };
                 double[] adHz = { 470e6, 480e6, 490e6, 500e6 };
 
                 Assert.True(oTrace.UpdateTraces(4, adHz, new[] { -90, -60, -80, -70 }));
                 Assert.True(oTrace.UpdateTraces(4, adHz, new[] { -95, -75, -50, -72 }));
+                DataGlobals.PeakHoldSignalStrengths = aiPeakHold;
 
                 // subset 0: the last sweep; subset 1: the highest reading per bucket so far
                 Assert.Equal(new float[] { -95, -75, -50, -72 }, Row(oPesgo.PeData.Y, 0, 4));
