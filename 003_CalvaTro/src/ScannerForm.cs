@@ -44,6 +44,11 @@ namespace CalvaTro
                 new ChannelProfiler_ChannelTimecourse2(), new ChannelProfiler_DifferentialChannels2(), new ChannelProfiler_HiLoClose(), new ChannelProfiler_TopographicChannels2() } },
             { WhichAppIsRunning.Profiler24x, () => new Control[] { null, new Profiler24x_ChannelHeatmap(), new Profiler24x_ChannelSpectrogram2(), new Profiler24x_HiLoClose(),
                 new Profiler24x_ChannelTimecourse2(), new Profiler24x_DifferentialChannels2(), new Profiler24x_TopographicChannels2() } },
+            { WhichAppIsRunning.AirSleuthLite, () => SleuthPages_I() },
+            { WhichAppIsRunning.AirSleuthPro, () => SleuthPages_I() },
+            { WhichAppIsRunning.WifiSleuth, () => SleuthPages_I().Concat(new Control[] { new TopoSpectrum(), new TopoChannels() }).ToArray() },
+            { WhichAppIsRunning.WifiSurveyor, () => new Control[] { null, new ChannelHeatmap_WifiSurveyor(), new ChannelSpectrogram_WifiSurveyor(), new ChannelTimecourse_WifiSurveyor(),
+                new DifferentialChannels_WifiSurveyor(), new Piechart_WifiSurveyor(), new TopographicChannels_WifiSurveyor() } },
         };
 
         private readonly WhichAppIsRunning m_eApp;
@@ -73,6 +78,7 @@ namespace CalvaTro
             m_ProgressBar = new ToolStripProgressBar();
             oStatusStrip.Items.Add(m_ProgressBar);
             LoadRecording_I(strRecording);
+            InitSweepApp_I();
             Func<Control[]> fnPages;
             Control[] aoPages = s_PageSets.TryGetValue(eApp, out fnPages) ? fnPages() : new Control[1];
             if (aoPages[0] != null)
@@ -130,6 +136,7 @@ namespace CalvaTro
             OpenEagleEngine_I();
             StartNetStress_I();
             ConnectAccessPoint_I();
+            OpenSweepDevice_I();
         }
 
         /// <summary>
@@ -222,6 +229,7 @@ namespace CalvaTro
             StopNetStress_I();
             m_BleScanner.Stop();
             m_PlayTimer?.Stop();
+            CloseSweepDevice_I();
             base.OnFormClosing(e);
         }
 
@@ -755,6 +763,254 @@ namespace CalvaTro
 
         #endregion
 
+        #region Sweep apps
+
+        private const int SWEEP_PERIOD_MSECS = 500;
+        private bool m_bSweepApp;           // the app charts the sweep device's sweeps
+        private bool m_bSweepRaw;           // the holders keep Sleuth raw units, else dBm
+        private bool m_bWifiSweep;          // the 2.4 GHz Wi-Fi apps: IsmBand's channel data from each sweep
+        private Form m_frmBestChannel;
+        private Sleuth_BestChannelHeatmap2 m_BestChannel;
+        private long m_lSweepStartHz, m_lSweepEndHz;
+        private bool m_bSnapshotTaken;
+        private int[] m_aiSweepDbm = new int[0];   // the last sweep in dBm, its n bins
+
+        /// <summary>
+        /// Before the charts are built (their constructors size from the span): the sweep apps' span.
+        /// </summary>
+        private void InitSweepApp_I()
+        {
+            switch (m_eApp)
+            {
+                case WhichAppIsRunning.AirSleuthLite:
+                case WhichAppIsRunning.AirSleuthPro:
+                case WhichAppIsRunning.WifiSleuth:
+                    InitSweep_I(DataGlobals.CalibStartFreq, DataGlobals.CalibEndFreq, 100, true).DropDownItems.Add("Best Wi-Fi Channel", null, delegate { ShowBestChannel_I(); });
+                    m_bWifiSweep = true;
+                    break;
+                case WhichAppIsRunning.WifiSurveyor:
+                    InitSweep_I(DataGlobals.CalibStartFreq, DataGlobals.CalibEndFreq, 100, false);
+                    m_bWifiSweep = true;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Sets the span and resets the peak hold (DataGlobals' constructor, run first, would reset the span), and
+        /// adds the snapshot and max-hold menu items.
+        /// </summary>
+        private ToolStripMenuItem InitSweep_I(long lStartHz, long lEndHz, int iNPoints, bool bRaw)
+        {
+            DataGlobals oGlobals = DataGlobals.Instance;
+            m_bSweepApp = true;
+            m_bSweepRaw = bRaw;
+            m_lSweepStartHz = lStartHz;
+            m_lSweepEndHz = lEndHz;
+            DataGlobals.SpectrumTrace_StartFrequency = lStartHz;
+            DataGlobals.SpectrumTrace_EndFrequency = lEndHz;
+            DataGlobals.FullPointsPerScan = iNPoints;
+            DataGlobals.ResetPeakHoldSignalStrengths();
+            ToolStripMenuItem oSpectrumMenu = new ToolStripMenuItem("Spectrum");
+            oSpectrumMenu.DropDownItems.Add("Take Snapshot", null, delegate { TakeSnapshot_I(); });
+            oSpectrumMenu.DropDownItems.Add("Reset Max Hold", null, delegate { DataGlobals.ResetPeakHoldSignalStrengths(); });
+            m_MenuStrip.Items.Insert(0, oSpectrumMenu);
+            return oSpectrumMenu;
+        }
+
+        // The Sleuth apps: no grid, the eleven Sleuth charts (the spectrum traces with their max-hold trace).
+        private static Control[] SleuthPages_I()
+        {
+            return new Control[] { null, new Sleuth_FullSpectrum2 { IsMaximaTraceVisible = true }, new Sleuth_SelectSpectrum2 { IsMaximaTraceVisible = true }, new Sleuth_SpectrumHeatmap2(), new Sleuth_TopographicSpectrum2(),
+                new Sleuth_DifferentialSpectrum2(), new Sleuth_ChannelSpectrogram2(), new Sleuth_TopographicChannels2(), new Sleuth_ChannelTimecourse2(),
+                new Sleuth_Piechart2(), new Sleuth_DifferentialChannels2(), new Sleuth_CollectiveRfSingleTimecourse2() };
+        }
+
+        private bool IsSleuthApp_I()
+        {
+            return m_eApp == WhichAppIsRunning.AirSleuthLite || m_eApp == WhichAppIsRunning.AirSleuthPro || m_eApp == WhichAppIsRunning.WifiSleuth;
+        }
+
+        /// <summary>
+        /// With no sweep device here, demo mode: the Sleuth apps through their licence check (which asks), the others
+        /// asked as WifiGauge is; Yes = the device's simulation sweeps, No = the app closes.
+        /// </summary>
+        private void OpenSweepDevice_I()
+        {
+            if (!m_bSweepApp)
+            {
+                return;
+            }
+            bool bDemo = IsSleuthApp_I() ? new RegistrationCode().PerformSecurityCheck(delegate { }, null)
+                : new frmDemoMode().ShowDialog(this) == DialogResult.Yes;
+            if (!bDemo)
+            {
+                Close();
+                return;
+            }
+            DataGlobals.OurDeviceType = DeviceType.Simulator;
+            DataGlobals.RunInSimulationMode = true;
+            if (IsSleuthApp_I())
+            {
+                SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS,
+                    Callback_WmCopyData4, Callback_WmCopyData3);
+            }
+            else
+            {
+                SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS);
+            }
+        }
+
+        private void CloseSweepDevice_I()
+        {
+            if (m_bSweepApp)
+            {
+                SweepSimulator.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A sweep: into the holders, then every page's update.
+        /// </summary>
+        private void OnSweep_I(InteropDataType eType, float[] afHz, int[] aiDbm, int iNElems)
+        {
+            if (IsDisposed || !m_bSweepApp || eType != InteropDataType.DataType_FullSpectrum)
+            {
+                return;
+            }
+            StoreSweep_I(afHz, aiDbm, Math.Min(iNElems, DataGlobals.MAX_RADIO_BUCKETS));
+            if (m_bWifiSweep)
+            {
+                OnWifiSweep_I();
+            }
+            UpdateSweepPages_I();
+        }
+
+        /// <summary>
+        /// The sweep's n bins into ScannedFrequencies and RawSignalStrengths (raw units or dBm), the peak hold (running
+        /// maximum), the snapshot (the first sweep, else the menu's) and the delta (raw - snapshot).
+        /// </summary>
+        private void StoreSweep_I(float[] afHz, int[] aiDbm, int iNElems)
+        {
+            int[] aiRaw = DataGlobals.RawSignalStrengths;
+            m_aiSweepDbm = aiDbm.Take(iNElems).ToArray();
+            for (int i = 0; i < iNElems; i++)
+            {
+                DataGlobals.SpectrumTrace_ScannedFrequencies[i] = afHz[i];
+                aiRaw[i] = m_bSweepRaw ? Helpers.SignalStrength_DbmToRaw_Sleuth(aiDbm[i]) : aiDbm[i];
+                DataGlobals.PeakHoldSignalStrengths[i] = Math.Max(DataGlobals.PeakHoldSignalStrengths[i], aiRaw[i]);
+            }
+            if (!m_bSnapshotTaken)
+            {
+                TakeSnapshot_I();
+            }
+            for (int i = 0; i < iNElems; i++)
+            {
+                DataGlobals.DeltaSignalStrengths[i] = aiRaw[i] - DataGlobals.SnapshotSignalStrengths[i];
+            }
+        }
+
+        /// <summary>
+        /// The Wi-Fi sweep apps: IsmBand's per-channel data (it clamps its argument, so a copy) and the rows that only
+        /// their caller adds: the spectrum heatmap's raw row and the Sleuth channel spectrogram's 13 channel maxima.
+        /// </summary>
+        private void OnWifiSweep_I()
+        {
+            int iNElems = m_aiSweepDbm.Length;
+            long[] alHz = DataGlobals.SpectrumTrace_ScannedFrequencies.Take(iNElems).Select(f => (long)f).ToArray();
+            IsmBand.Instance.UpdateChannelData(alHz, (int[])m_aiSweepDbm.Clone(), iNElems);
+            foreach (Control oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]))
+            {
+                if (oChart is Sleuth_SpectrumHeatmap2)
+                {
+                    ((Sleuth_SpectrumHeatmap2)oChart).CircQData.Add(DataGlobals.RawSignalStrengths.Take(iNElems).Select(i => (float)i).ToArray());
+                }
+                else if (oChart is Sleuth_ChannelSpectrogram2)
+                {
+                    ((Sleuth_ChannelSpectrogram2)oChart).CircQData.Add(IsmBand.AvailableChannels24X.Take(IsmBand.COUNT_WIFICHANNELS_24X_5X)
+                        .Select(iChannel => (float)Helpers.SignalStrength_DbmToRaw_Sleuth(IsmBand.ChannelMaxima[iChannel])).ToArray());
+                }
+            }
+        }
+
+        // The sweep's total power: the power sum of its bins, in dBm.
+        private static int TotalPowerDbm_I(int[] aiDbm)
+        {
+            return (int)Math.Round(10 * Math.Log10(aiDbm.Sum(i => Math.Pow(10, i / 10.0))));
+        }
+
+        /// <summary>
+        /// "Best Wi-Fi Channel": a window with the best-channel heatmap, updated with each set of results.
+        /// </summary>
+        private void ShowBestChannel_I()
+        {
+            if (m_frmBestChannel == null || m_frmBestChannel.IsDisposed)
+            {
+                m_frmBestChannel = new Form { Text = "Best Wi-Fi Channel", Size = new Size(800, 500), StartPosition = FormStartPosition.CenterParent };
+                m_BestChannel = new Sleuth_BestChannelHeatmap2 { Dock = DockStyle.Fill };
+                m_frmBestChannel.Controls.Add(m_BestChannel);
+                m_frmBestChannel.Show(this);
+            }
+            m_frmBestChannel.Activate();
+        }
+
+        private void UpdateBestChannel_I()
+        {
+            if (m_frmBestChannel != null && !m_frmBestChannel.IsDisposed)
+            {
+                m_BestChannel.UpdateData_Real(m_frmBestChannel);
+            }
+        }
+
+        private void TakeSnapshot_I()
+        {
+            Array.Copy(DataGlobals.RawSignalStrengths, DataGlobals.SnapshotSignalStrengths, DataGlobals.SnapshotSignalStrengths.Length);
+            IsmBand.IsFirstScan = true;
+            m_bSnapshotTaken = true;
+        }
+
+        /// <summary>
+        /// Each page's update: the charts that take the sweep in their own form, the others UpdateData_Real().
+        /// </summary>
+        private void UpdateSweepPages_I()
+        {
+            float[] afHz = DataGlobals.SpectrumTrace_ScannedFrequencies;
+            foreach (Control oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]))
+            {
+                if (oChart is Sleuth_SelectSpectrum2)
+                {
+                    ((Sleuth_SelectSpectrum2)oChart).UpdateData_BestVals(afHz, DataGlobals.RawSignalStrengths);
+                    ((Sleuth_SelectSpectrum2)oChart).UpdateData_Maxima(afHz, DataGlobals.PeakHoldSignalStrengths);
+                }
+                else if (oChart is BasicFullSpectrum)
+                {
+                    ((BasicFullSpectrum)oChart).UpdateData_BestVals(afHz, DataGlobals.RawSignalStrengths);
+                    ((BasicFullSpectrum)oChart).UpdateData_Maxima(afHz, DataGlobals.PeakHoldSignalStrengths, null);
+                }
+                else if (oChart is Sleuth_CollectiveRfSingleTimecourse2)
+                {
+                    if (m_aiSweepDbm.Length > 0)
+                    {
+                        ((Sleuth_CollectiveRfSingleTimecourse2)oChart).UpdateData_Real(TotalPowerDbm_I(m_aiSweepDbm));
+                    }
+                }
+                else if (oChart is TopoSpectrum)
+                {
+                    ((TopoSpectrum)oChart).UpdateData(m_aiSweepDbm.Select(i => (float)-i).ToArray(), m_aiSweepDbm.Length);
+                }
+                else if (oChart is TopoChannels)
+                {
+                    // It rebuilds its row of channel bars from RawSignalStrengths.
+                    ((TopoChannels)oChart).UpdateData(new float[DataGlobals.FullPointsPerScan], DataGlobals.FullPointsPerScan);
+                }
+                else
+                {
+                    oChart.GetType().GetMethod("UpdateData_Real", Type.EmptyTypes)?.Invoke(oChart, null);
+                }
+            }
+        }
+
+        #endregion
+
         #region IScannerCallbacks
 
         public void Callback_BssidListScanCompleted(ArrayList aoBssidInfos)
@@ -768,6 +1024,7 @@ namespace CalvaTro
 
         public void Callback_WmCopyData(InteropDataType eInteropDataType, float[] afScannedFrequencies, int[] aiSignalStrengths, int iNElems)
         {
+            OnSweep_I(eInteropDataType, afScannedFrequencies, aiSignalStrengths, iNElems);
         }
 
         public void Callback_WmCopyData2(InteropDataType eInteropDataType, int[] aiChannelValues, int iNElems)
@@ -802,6 +1059,7 @@ namespace CalvaTro
         public void Callback_WmCopyData4(InteropDataType eInteropDataType, BestChannelResults[] aoBestChannelResults, int iNElems)
         {
             DataGlobals.BestChannelResults = aoBestChannelResults;
+            UpdateBestChannel_I();
         }
 
         public void Callback_SleuthScanCompleted()
