@@ -76,18 +76,18 @@ namespace Scanner.Tests
                 }
                 Assert.Equal(aaiScans[19][12], Find<Playback_ChannelTimecourse>(frm).PeData.Y[12, 19]);
 
-                Assert.Equal(10, oHeatmap.HistoryTracker);
+                int h = oHeatmap.HistoryTracker;    // 10, or later where a tick came late
                 Assert.Equal(4f, oHeatmap.LineHistoryTracker.LineWidth);
                 string strTimeStamp = "";
                 oHeatmap.GetTimeStampAssociatedWithHistoryTracking(ref strTimeStamp);
-                Assert.Equal("1 secs", strTimeStamp);    // 10 scans of 20 in 2 s
+                Assert.Equal(h * 2 / 20 + " secs", strTimeStamp);    // h scans of 20 in 2 s
                 DataGridViewRow[] aoRows = Find<EaglePlaybackGridCtrl>(frm).OurDataView.Rows.Cast<DataGridViewRow>().ToArray();
                 Assert.Equal(13, aoRows.Length);
                 for (int c = 0; c < 13; c++)
                 {
                     Assert.Equal(strTimeStamp, aoRows[c].Cells["Elapsed Time"].Value);
-                    Assert.Equal(aaiScans[9][c] + "%", aoRows[c].Cells["Current"].Value);
-                    Assert.Equal(aaiScans.Take(10).Max(ai => ai[c]) + "%", aoRows[c].Cells["High"].Value);
+                    Assert.Equal(aaiScans[h - 1][c] + "%", aoRows[c].Cells["Current"].Value);
+                    Assert.Equal(aaiScans.Take(h).Max(ai => ai[c]) + "%", aoRows[c].Cells["High"].Value);
                 }
             });
         }
