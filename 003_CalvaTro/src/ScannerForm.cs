@@ -10,6 +10,8 @@ using CalvaTro.Charts;
 using ComponentFactory.Krypton.Toolkit;
 using EagleBRAVATIX;
 using EvvaVel;
+using Gigasoft.ProEssentials;
+using GridCtrl;
 using OtherForms;
 using PelmeTec;
 using RaldaVan;
@@ -33,6 +35,13 @@ namespace CalvaTro
                 new Eagle24x_ChannelTimecourse2(), new Eagle24x_DifferentialChannels2(), new Eagle24x_HiLoClose(), new Eagle24x_TopographicChannels2() } },
             { WhichAppIsRunning.WifiGauge, () => new Control[] { new GaugeGridCtrl(), new WifiGauge_ChannelHeatmap(ChartingMode.WifiGauge), new WifiGauge_ChannelSpectrogram2(),
                 new WifiGauge_ChannelTimecourse2(), new WifiGauge_DifferentialChannels2(), new WifiGauge_HiLoClose(), new WifiGauge_ChannelConnectionDrops() } },
+            // The spectrum analyser apps, and the device apps that their delta traces' and ContourMap's checks name
+            { WhichAppIsRunning.TouchstonePro, RfxPages_I }, { WhichAppIsRunning.Touchstone, RfxPages_I }, { WhichAppIsRunning.ClearWaves, RfxPages_I },
+            { WhichAppIsRunning.SignalHound_USB_SA44_SA124, RfxPages_I }, { WhichAppIsRunning.WSUB1G_SERIES, RfxPages_I },
+            { WhichAppIsRunning.OBVANIA_3G_PLUS_SERIES, RfxPages_I }, { WhichAppIsRunning.OBVANIA_4G_PLUS_SERIES, RfxPages_I }, { WhichAppIsRunning.OBVANIA_6G_PLUS_SERIES, RfxPages_I },
+            { WhichAppIsRunning.TestRFExplorer, IwPages_I }, { WhichAppIsRunning.InvisibleWaves, IwPages_I }, { WhichAppIsRunning.RFExplorer_6g_combo, IwPages_I },
+            { WhichAppIsRunning.Agilent_9x0121UsbTg, IwPages_I }, { WhichAppIsRunning.Tinysa, IwPages_I }, { WhichAppIsRunning.SignalHound, IwPages_I },
+            { WhichAppIsRunning.ContourRaw, ContourPages_I }, { WhichAppIsRunning.ContourTopo, ContourPages_I },
         };
 
         private readonly WhichAppIsRunning m_eApp;
@@ -89,6 +98,7 @@ namespace CalvaTro
             Controls.Add(m_MenuStrip);
             MainMenuStrip = m_MenuStrip;
             InitEagleApp_I();
+            InitSpectrumApp_I();
 
             Text = eApp.ToString();
             Size = new Size(1024, 720);
@@ -385,6 +395,201 @@ namespace CalvaTro
 
         #endregion
 
+        #region Spectrum analyser apps
+
+        // A page hosting a chart wrapper: the host makes the chart control, the wrapper draws on it and is kept in its Tag.
+        private static Pesgo WrapperPage_I(Func<Pesgo, object> fnNewWrapper)
+        {
+            Pesgo oPesgo = new Pesgo();
+            oPesgo.Tag = fnNewWrapper(oPesgo);
+            return oPesgo;
+        }
+
+        // The stand-in chart starts with no subsets: the traces are recreated with theirs over the span's points.
+        private static InitialProperties Props_I(int iNSubsets)
+        {
+            return new InitialProperties { PropNSubsets = iNSubsets, PropNDataPoints = DataGlobals.FullPointsPerScan };
+        }
+
+        private static Control[] RfxPages_I()
+        {
+            return new Control[] { new GlacialList(),
+                WrapperPage_I(p => { RFXSpectrumTrace o = new RFXSpectrumTrace(p, "Spectrum Trace", ""); o.Recreate(SpectrumType.FullSpectrum, Props_I(3)); return o; }),
+                WrapperPage_I(p => { RFXContourMap o = new RFXContourMap(p, "Contour Map", "", RFXContourMap.RFX_HEATMAP_NCOLS, BasicHeatmapRFX.MAX_ROWS); o.Recreate(SpectrumType.FullSpectrum, new InitialProperties()); return o; }),
+                WrapperPage_I(p => { RFXTopographicMap o = new RFXTopographicMap(p, "Topographic Map", "", DataGlobals.FullPointsPerScan, 100); o.Recreate(SpectrumType.FullSpectrum, new InitialProperties()); return o; }),
+                WrapperPage_I(p => { RFXDeltaTrace o = new RFXDeltaTrace(p, "Delta Trace", ""); o.Recreate(SpectrumType.FullSpectrum, Props_I(1)); return o; }),
+                WrapperPage_I(p => { RFXThresholdTrace o = new RFXThresholdTrace(p, "Threshold Trace", ""); o.Recreate(SpectrumType.WhiteSpectrum, Props_I(2)); return o; }),
+                WrapperPage_I(p => { IWIntermodTrace o = new IWIntermodTrace(p, "White Spectrum", ""); o.Recreate(SpectrumType.WhiteSpectrum, Props_I(1)); return o; }) };
+        }
+
+        private static Control[] IwPages_I()
+        {
+            return new Control[] { new GlacialList(),
+                WrapperPage_I(p => { IWSpectrumTrace o = new IWSpectrumTrace(p, "Spectrum Trace", ""); o.Recreate(SpectrumType.FullSpectrum, Props_I(2)); return o; }),
+                WrapperPage_I(p => { IWContourMap o = new IWContourMap(p, "Contour Map", "", DataGlobals.FullPointsPerScan, BasicHeatmapIW.MAX_ROWS); o.Recreate(SpectrumType.FullSpectrum, new InitialProperties()); return o; }),
+                WrapperPage_I(p => { IWTopographicMap o = new IWTopographicMap(p, "Topographic Map", "", DataGlobals.FullPointsPerScan, 100); o.Recreate(SpectrumType.FullSpectrum, new InitialProperties()); return o; }),
+                WrapperPage_I(p => { IWDeltaTrace o = new IWDeltaTrace(p, "Delta Trace", ""); o.Recreate(SpectrumType.FullSpectrum, Props_I(1)); return o; }),
+                WrapperPage_I(p => { IWIntermodTrace o = new IWIntermodTrace(p, "White Spectrum", ""); o.Recreate(SpectrumType.WhiteSpectrum, Props_I(1)); return o; }) };
+        }
+
+        private static Control[] ContourPages_I()
+        {
+            ContourMap oContour = new ContourMap("Contour Map", "", DataGlobals.FullPointsPerScan, BasicHeatmap2.MAX_ROWS);
+            oContour.Recreate(new InitialProperties());
+            return new Control[] { null, oContour };
+        }
+
+        private bool IsSpectrumApp_I()
+        {
+            Func<Control[]> fnPages;
+            return s_PageSets.TryGetValue(m_eApp, out fnPages) && new Func<Control[]>[] { RfxPages_I, IwPages_I, ContourPages_I }.Contains(fnPages);
+        }
+
+        private IEnumerable<object> Wrappers_I()
+        {
+            return m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0].Tag).Where(o => o != null);
+        }
+
+        /// <summary>
+        /// The white-space grid lists the free spans; the pages are named after their wrappers; the delta traces
+        /// compare with the RF Explorer snapshot.
+        /// </summary>
+        private void InitSpectrumApp_I()
+        {
+            if (!IsSpectrumApp_I())
+            {
+                return;
+            }
+            GlacialList oGrid = m_Grid as GlacialList;
+            if (oGrid != null)
+            {
+                oGrid.Columns.Add("Start", 120);
+                oGrid.Columns.Add("End", 120);
+                oGrid.Columns.Add("Bandwidth", 120);
+                WhitespaceGrid.Init(ref oGrid);
+            }
+            foreach (TabPage oPage in m_TabControl.TabPages.Cast<TabPage>().Where(p => p.Controls[0].Tag != null))
+            {
+                oPage.Text = oPage.Controls[0].Tag.GetType().Name;
+            }
+            DataGlobals.RFExplorerBucketResults_Current = new SimpleBucketResults();
+            DataGlobals.RFExplorerBucketResults_Snapshot = new SimpleBucketResults();
+        }
+
+        /// <summary>
+        /// The white spaces of a sweep: each run of bins below WhiteSpaceThreshold (the bins RFXThresholdTrace
+        /// leaves low), from its first to its last bin's frequency, at most MAX_WHITESPACE_SPANS.
+        /// </summary>
+        private static ArrayList FindWhiteSpaces_I(float[] afHz, int[] aiDbm, int iNElems)
+        {
+            ArrayList aoRegions = new ArrayList();
+            int iRunStart = -1;
+            for (int i = 0; i <= iNElems && aoRegions.Count < DataGlobals.MAX_WHITESPACE_SPANS; i++)
+            {
+                bool bWhite = (i < iNElems) && (aiDbm[i] < DataGlobals.WhiteSpaceThreshold);
+                if (bWhite && iRunStart < 0)
+                {
+                    iRunStart = i;
+                }
+                else if (!bWhite && iRunStart >= 0)
+                {
+                    aoRegions.Add(new WhiteSpaceRegion { StartFreqHz = (long)afHz[iRunStart], EndFreqHz = (long)afHz[i - 1] });
+                    iRunStart = -1;
+                }
+            }
+            return aoRegions;
+        }
+
+        /// <summary>
+        /// A sweep (dBm) of the spectrum analyser apps: the RF Explorer results, the white spaces, each wrapper's
+        /// update call and the contour rows.
+        /// </summary>
+        private void OnSpectrumSweep_I(InteropDataType eType, float[] afHz, int[] aiDbm, int iNElems)
+        {
+            if (IsDisposed || !IsSpectrumApp_I() || eType != InteropDataType.DataType_FullSpectrum)
+            {
+                return;
+            }
+            DataGlobals.RFExplorerBucketResults_Current.Update(aiDbm, iNElems);
+            if (DataGlobals.RFExplorerBucketResults_Snapshot.Counter_Update == 0)
+            {
+                DataGlobals.RFExplorerBucketResults_Snapshot.Update(aiDbm, iNElems);
+            }
+            double[] adHz = afHz.Take(iNElems).Select(f => (double)f).ToArray();
+            long[] ai64Hz = afHz.Take(iNElems).Select(f => (long)f).ToArray();
+            float[] afDbm = aiDbm.Take(iNElems).Select(i => (float)i).ToArray();
+            long lStartHz = (long)DataGlobals.SpectrumTrace_StartFrequency, lEndHz = (long)DataGlobals.SpectrumTrace_EndFrequency;
+            ArrayList aoWhiteSpaces = FindWhiteSpaces_I(afHz, aiDbm, iNElems);
+            foreach (object oWrapper in Wrappers_I())
+            {
+                if (oWrapper is RFXSpectrumTrace)
+                {
+                    RFXSpectrumTrace oTrace = (RFXSpectrumTrace)oWrapper;
+                    oTrace.UpdateTraces_WithReference(iNElems, adHz, aiDbm, DataGlobals.PeakHoldSignalStrengths, RFXSpectrumTrace.ReferenceTraceFrequenciesHz,
+                        RFXSpectrumTrace.ReferenceTraceAmplitudes_dBm, RFXSpectrumTrace.ReferenceCount_DataPoints_Trace);
+                    oTrace.UpdateWhiteSpaceSpans(aoWhiteSpaces);
+                }
+                else if (oWrapper is RFXThresholdTrace)
+                {
+                    ((RFXThresholdTrace)oWrapper).UpdateTraces(iNElems, adHz, aiDbm);
+                    ((RFXThresholdTrace)oWrapper).UpdateWhiteSpaceSpans(aoWhiteSpaces);
+                }
+                else if (oWrapper is RFXDeltaTrace)
+                {
+                    ((RFXDeltaTrace)oWrapper).UpdateTraces(iNElems, adHz, aiDbm);
+                }
+                else if (oWrapper is RFXContourMap)
+                {
+                    // Its rows are RFX_HEATMAP_NCOLS wide: the sweep condensed to that many buckets
+                    int iNCols = RFXContourMap.RFX_HEATMAP_NCOLS;
+                    int[] aiCols = new int[iNCols];
+                    long[] ai64Cols = new long[iNCols];
+                    Helpers.CondenseRawData(aiDbm, ai64Hz, iNElems, ref aiCols, ref ai64Cols, iNCols);
+                    RFXContourMap oContour = (RFXContourMap)oWrapper;
+                    oContour.UpdateData(oContour.m_pesgo, aiCols.Select(i => (float)i).ToArray(), iNCols, lStartHz, lEndHz);
+                }
+                else if (oWrapper is RFXTopographicMap)
+                {
+                    ((RFXTopographicMap)oWrapper).UpdateData(((RFXTopographicMap)oWrapper).m_pesgo, afDbm, iNElems, lStartHz, lEndHz);
+                }
+                else if (oWrapper is IWSpectrumTrace)
+                {
+                    ((IWSpectrumTrace)oWrapper).UpdateTraces(iNElems, adHz, aiDbm);
+                    ((IWSpectrumTrace)oWrapper).UpdateWhiteSpaceSpans(aoWhiteSpaces);
+                }
+                else if (oWrapper is IWContourMap)
+                {
+                    // Its rows are the sweep's -dBm (ScaleYDataF negates them back)
+                    IWContourMap oContour = (IWContourMap)oWrapper;
+                    oContour.GetCircQData().Add(afDbm.Select(f => -f).ToArray());
+                    oContour.UpdateData(oContour.m_pesgo, iNElems, ContourData.AddNextSweep);
+                }
+                else if (oWrapper is IWTopographicMap)
+                {
+                    ((IWTopographicMap)oWrapper).UpdateData(((IWTopographicMap)oWrapper).m_pesgo, afDbm, iNElems);
+                }
+                else if (oWrapper is IWDeltaTrace)
+                {
+                    ((IWDeltaTrace)oWrapper).UpdateTraces(iNElems, adHz, aiDbm);
+                }
+                else if (oWrapper is IWIntermodTrace)
+                {
+                    ((IWIntermodTrace)oWrapper).UpdateChart_SpectrumTrace(ai64Hz, aiDbm, DataGlobals.WhiteSpaceThreshold);
+                }
+            }
+            foreach (ContourMap oContour in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<ContourMap>())
+            {
+                oContour.CircQData.Add(afDbm.Select(f => -f).ToArray());
+                oContour.UpdateData(iNElems, ContourData.AddNextSweep);
+            }
+            if (m_Grid is GlacialList)
+            {
+                WhitespaceGrid.UpdateGridWhiteSpaces((GlacialList)m_Grid, aoWhiteSpaces);
+            }
+        }
+
+        #endregion
+
         #region IScannerCallbacks
 
         public void Callback_BssidListScanCompleted(ArrayList aoBssidInfos)
@@ -398,6 +603,7 @@ namespace CalvaTro
 
         public void Callback_WmCopyData(InteropDataType eInteropDataType, float[] afScannedFrequencies, int[] aiSignalStrengths, int iNElems)
         {
+            OnSpectrumSweep_I(eInteropDataType, afScannedFrequencies, aiSignalStrengths, iNElems);
         }
 
         public void Callback_WmCopyData2(InteropDataType eInteropDataType, int[] aiChannelValues, int iNElems)
