@@ -19,17 +19,6 @@ namespace Scanner.Tests
     // Ethernet address, Demo Mode is pressed in the dialog, and the DaqServer stand-in's readings reach the window.
     public class ChannelProfilerAppTests
     {
-        private static bool PumpUntil(Func<bool> fnDone, int iTimeoutMs)
-        {
-            DateTime dtEnd = DateTime.Now.AddMilliseconds(iTimeoutMs);
-            while (!fnDone() && DateTime.Now < dtEnd)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return fnDone();
-        }
-
         // The dialog lists Ethernet and Wi-Fi adapters only, so not loopback
         private static string LocalEthernetAddress()
         {
@@ -70,13 +59,13 @@ namespace Scanner.Tests
                 {
                     oTimer.Start();
                     frm.Show();
-                    Assert.True(PumpUntil(() => (DataGlobals.BrizoBucketResults_Charts?.TotalSamples ?? 0) >= 3, 20000));
+                    Assert.True(EagleAndGaugeAppTests.PumpUntil(() => (DataGlobals.BrizoBucketResults_Charts?.TotalSamples ?? 0) >= 3, 20000));
                     Assert.Equal(strIp, strListed);
                     Assert.Equal(DialogResult.Ignore, eDialogResult);
 
                     // Readings stop; the last one posted is handled
                     OpenwrtGlobals.RunInDemoMode = false;
-                    PumpUntil(() => false, 1500);
+                    EagleAndGaugeAppTests.PumpUntil(() => false, 1500);
                     BrizoBucketResults oBrizo = DataGlobals.BrizoBucketResults_Charts;
                     Assert.Equal(13, oBrizo.NumberOfChannels);
                     ChannelProfiler_Bars oBars = frm.Controls.OfType<TabControl>().Single().TabPages[0].Controls.OfType<ChannelProfiler_Bars>().Single();

@@ -18,7 +18,8 @@ namespace Scanner.Tests
     // beforehand, and the engine stand-in's simulator feeds the holders, the grid and the charts.
     public class EagleAndGaugeAppTests
     {
-        private static bool PumpUntil(Func<bool> fnDone, int iTimeoutMs)
+        // Pumps the UI thread's messages until fnDone or the timeout; the other app tests use it too.
+        internal static bool PumpUntil(Func<bool> fnDone, int iTimeoutMs)
         {
             DateTime dtEnd = DateTime.Now.AddMilliseconds(iTimeoutMs);
             while (!fnDone() && DateTime.Now < dtEnd)

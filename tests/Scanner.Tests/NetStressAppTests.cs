@@ -17,17 +17,6 @@ namespace Scanner.Tests
     // The NetStress app: the main window runs the data streams on loopback (NETSTRESS.INI) and charts their rates.
     public class NetStressAppTests
     {
-        private static bool PumpUntil(Func<bool> fnDone, int iTimeoutMs)
-        {
-            DateTime dtEnd = DateTime.Now.AddMilliseconds(iTimeoutMs);
-            while (!fnDone() && DateTime.Now < dtEnd)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return fnDone();
-        }
-
         // Shows the app with the INI text beside Application.ExecutablePath (the test host), where the window reads
         // it, until two more samples are charted; checks, closes.
         private static void Run(string strIni, Action<ScannerForm, Control[]> check)
@@ -44,7 +33,7 @@ namespace Scanner.Tests
                     SplitContainer oSplit = frm.Controls.OfType<SplitContainer>().Single();
                     Control[] aoPages = oSplit.Panel2.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls[0]).ToArray();
                     aoPages = new[] { oSplit.Panel1.Controls[0] }.Concat(aoPages).ToArray();
-                    Assert.True(PumpUntil(() => (DataGlobals.ClientTotalDataStreamResults_Charts?.TotalSamples ?? 0) >= iFirst + 2
+                    Assert.True(EagleAndGaugeAppTests.PumpUntil(() => (DataGlobals.ClientTotalDataStreamResults_Charts?.TotalSamples ?? 0) >= iFirst + 2
                         && DataGlobals.ServerTotalDataStreamResults_Charts.TotalSamples >= iFirst + 2, 15000));
                     try
                     {
