@@ -157,21 +157,17 @@ namespace CalvaTro
         {
             DataGlobals.UpdateGui_WifiScanCompleted = delegate { OnWifiScanCompleted(); };
             DataGlobals.UpdateGui_WifiScanProgressBar = delegate (object oPercent) { m_ProgressBar.Value = (int)oPercent; };
-            if (WifiInfo.Instance.InitWifi())
+            if (!WifiInfo.Instance.InitWifi())
             {
-                m_BleScanner.Start(WifiInfo.UseSimulationMode);
-                return;
-            }
-            if (new frmDemoMode().ShowDialog(this) == DialogResult.Yes)
-            {
+                if (new frmDemoMode().ShowDialog(this) != DialogResult.Yes)
+                {
+                    Close();
+                    return;
+                }
                 WifiInfo.UseSimulationMode = true;
                 WifiInfo.Instance.InitWifi();
-                m_BleScanner.Start(WifiInfo.UseSimulationMode);
             }
-            else
-            {
-                Close();
-            }
+            m_BleScanner.Start(WifiInfo.UseSimulationMode);
         }
 
         /// <summary>
@@ -195,10 +191,16 @@ namespace CalvaTro
                 return;
             }
             Call_I(m_Grid, "UpdateDataView", aoArgs);
-            foreach (TabPage oPage in m_TabControl.TabPages)
+            foreach (Control oChart in Charts_I())
             {
-                Call_I(oPage.Controls[0], "UpdateData_Real", aoArgs);
+                Call_I(oChart, "UpdateData_Real", aoArgs);
             }
+        }
+
+        // The control on each tab page
+        private IEnumerable<Control> Charts_I()
+        {
+            return m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]);
         }
 
         private static void Call_I(Control oTarget, string strMethod, object[] aoArgs)
@@ -404,7 +406,7 @@ namespace CalvaTro
         // The spectrogram plots the rows of its CircQData, which only its caller adds.
         private void AddSpectrogramRow_I(float[] afRow)
         {
-            foreach (BasicChannelSpectrogram oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<BasicChannelSpectrogram>())
+            foreach (BasicChannelSpectrogram oChart in Charts_I().OfType<BasicChannelSpectrogram>())
             {
                 oChart.CircQData.Add(afRow);
             }
@@ -420,9 +422,9 @@ namespace CalvaTro
                 return;
             }
             DataGlobals.CurrentEagleSelectedChannel = iRow;
-            foreach (TabPage oPage in m_TabControl.TabPages)
+            foreach (Control oChart in Charts_I())
             {
-                Call_I(oPage.Controls[0], "UpdateLineStyles", new object[] { iRow });
+                Call_I(oChart, "UpdateLineStyles", new object[] { iRow });
             }
         }
 
@@ -653,7 +655,7 @@ namespace CalvaTro
         /// </summary>
         private void InitBleApp_I()
         {
-            m_BleChart = m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<Scanner_BleDevicesTimecourses>().FirstOrDefault();
+            m_BleChart = Charts_I().OfType<Scanner_BleDevicesTimecourses>().FirstOrDefault();
             if (m_BleChart == null)
             {
                 return;
@@ -765,7 +767,7 @@ namespace CalvaTro
                 DataGlobals.BrizoBucketResults_Snapshot = ScanResults.DeepCopy<BrizoBucketResults>(DataGlobals.BrizoBucketResults_Current);
             }
             AddSpectrogramRow_I(aiPercents.Take(iNElems).Select(i => (float)i).ToArray());
-            foreach (ChannelProfiler_TopographicChannels2 oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<ChannelProfiler_TopographicChannels2>())
+            foreach (ChannelProfiler_TopographicChannels2 oChart in Charts_I().OfType<ChannelProfiler_TopographicChannels2>())
             {
                 oChart.UpdateData(aiPercents, iNElems);
             }
@@ -860,15 +862,10 @@ namespace CalvaTro
             }
             DataGlobals.OurDeviceType = DeviceType.Simulator;
             DataGlobals.RunInSimulationMode = true;
-            if (IsSleuthApp_I())
-            {
-                SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS,
-                    Callback_WmCopyData4, Callback_WmCopyData3);
-            }
-            else
-            {
-                SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS);
-            }
+            // The Sleuth engine's part, the best-channel scores, for the Sleuth apps only
+            bool bSleuth = IsSleuthApp_I();
+            SweepSimulator.Start(Callback_WmCopyData, m_lSweepStartHz, m_lSweepEndHz, DataGlobals.FullPointsPerScan, SWEEP_PERIOD_MSECS,
+                bSleuth ? Callback_WmCopyData4 : (deltype10)null, bSleuth ? Callback_WmCopyData3 : (deltype09)null);
         }
 
         private void CloseSweepDevice_I()
@@ -929,7 +926,7 @@ namespace CalvaTro
             int iNElems = m_aiSweepDbm.Length;
             long[] alHz = DataGlobals.SpectrumTrace_ScannedFrequencies.Take(iNElems).Select(f => (long)f).ToArray();
             IsmBand.Instance.UpdateChannelData(alHz, (int[])m_aiSweepDbm.Clone(), iNElems);
-            foreach (Control oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]))
+            foreach (Control oChart in Charts_I())
             {
                 if (oChart is Sleuth_SpectrumHeatmap2)
                 {
@@ -986,7 +983,7 @@ namespace CalvaTro
         private void UpdateSweepPages_I()
         {
             float[] afHz = DataGlobals.SpectrumTrace_ScannedFrequencies;
-            foreach (Control oChart in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]))
+            foreach (Control oChart in Charts_I())
             {
                 if (oChart is Sleuth_SelectSpectrum2)
                 {
@@ -1084,7 +1081,7 @@ namespace CalvaTro
 
         private IEnumerable<object> Wrappers_I()
         {
-            return m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0].Tag).Where(o => o != null);
+            return Charts_I().Select(c => c.Tag).Where(o => o != null);
         }
 
         /// <summary>
@@ -1210,7 +1207,7 @@ namespace CalvaTro
                     ((IWIntermodTrace)oWrapper).UpdateChart_SpectrumTrace(ai64Hz, aiDbm, DataGlobals.WhiteSpaceThreshold);
                 }
             }
-            foreach (ContourMap oContour in m_TabControl.TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<ContourMap>())
+            foreach (ContourMap oContour in Charts_I().OfType<ContourMap>())
             {
                 oContour.CircQData.Add(afDbm.Select(f => -f).ToArray());
                 oContour.UpdateData(iNElems, ContourData.AddNextSweep);

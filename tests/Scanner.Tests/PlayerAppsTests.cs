@@ -25,11 +25,6 @@ namespace Scanner.Tests
             return new[] { iTotalTimeInSecs.ToString() }.Concat(aaiScans.Select(ai => string.Join(",", ai))).ToArray();
         }
 
-        private static T Find<T>(Control oParent) where T : Control
-        {
-            return oParent as T ?? oParent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
-        }
-
         // Shows the player on the recording, pumps until fnDone, checks, closes.
         private static void Play(WhichAppIsRunning eApp, string strPath, Func<ScannerForm, bool> fnDone, Action<ScannerForm> check)
         {
@@ -63,9 +58,9 @@ namespace Scanner.Tests
         public void NetPlayer_ChannelRecording_HeatmapHoldsTheScans_GridAtScan10ShowsScansSoFarAndElapsedTime()
         {
             int[][] aaiScans = Enumerable.Range(0, 20).Select(s => Enumerable.Range(0, 13).Select(c => (s * 7 + c * 13) % 100).ToArray()).ToArray();
-            Play(WhichAppIsRunning.NetPlayer, Recording(Lines(2, aaiScans)), frm => Find<Playback_ChannelHeatmap>(frm).HistoryTracker >= 10, frm =>
+            Play(WhichAppIsRunning.NetPlayer, Recording(Lines(2, aaiScans)), frm => ScannerAppTests.Find<Playback_ChannelHeatmap>(frm).HistoryTracker >= 10, frm =>
             {
-                Playback_ChannelHeatmap oHeatmap = Find<Playback_ChannelHeatmap>(frm);
+                Playback_ChannelHeatmap oHeatmap = ScannerAppTests.Find<Playback_ChannelHeatmap>(frm);
                 int iPerChannel = oHeatmap.PeData.Points / (IsmBand.COUNT_WIFICHANNELS_24X_5X + 1);
                 for (int s = 0; s < 20; s++)
                 {
@@ -74,14 +69,14 @@ namespace Scanner.Tests
                         Assert.Equal(aaiScans[s][c], oHeatmap.PeData.Z[s, c * iPerChannel + 1]);
                     }
                 }
-                Assert.Equal(aaiScans[19][12], Find<Playback_ChannelTimecourse>(frm).PeData.Y[12, 19]);
+                Assert.Equal(aaiScans[19][12], ScannerAppTests.Find<Playback_ChannelTimecourse>(frm).PeData.Y[12, 19]);
 
                 int h = oHeatmap.HistoryTracker;    // 10, or later where a tick came late
                 Assert.Equal(4f, oHeatmap.LineHistoryTracker.LineWidth);
                 string strTimeStamp = "";
                 oHeatmap.GetTimeStampAssociatedWithHistoryTracking(ref strTimeStamp);
                 Assert.Equal(h * 2 / 20 + " secs", strTimeStamp);    // h scans of 20 in 2 s
-                DataGridViewRow[] aoRows = Find<EaglePlaybackGridCtrl>(frm).OurDataView.Rows.Cast<DataGridViewRow>().ToArray();
+                DataGridViewRow[] aoRows = ScannerAppTests.Find<EaglePlaybackGridCtrl>(frm).OurDataView.Rows.Cast<DataGridViewRow>().ToArray();
                 Assert.Equal(13, aoRows.Length);
                 for (int c = 0; c < 13; c++)
                 {
@@ -96,16 +91,16 @@ namespace Scanner.Tests
         public void DataPlayer_SpectrumRecording_ScanWithMaxHold_HeatmapInTheBand()
         {
             int[][] aaiScans = Enumerable.Range(0, 8).Select(s => Enumerable.Range(0, 100).Select(p => 10 + (s * 31 + p * 17) % 200).ToArray()).ToArray();
-            Play(WhichAppIsRunning.DataPlayer, Recording(Lines(1, aaiScans)), frm => Find<Playback_SpectrumHeatmap2>(frm).HistoryTracker >= 1, frm =>
+            Play(WhichAppIsRunning.DataPlayer, Recording(Lines(1, aaiScans)), frm => ScannerAppTests.Find<Playback_SpectrumHeatmap2>(frm).HistoryTracker >= 1, frm =>
             {
-                Playback_FullSpectrum2 oSpectrum = Find<Playback_FullSpectrum2>(frm);
-                int iScan = Find<Playback_SpectrumHeatmap2>(frm).HistoryTracker;
+                Playback_FullSpectrum2 oSpectrum = ScannerAppTests.Find<Playback_FullSpectrum2>(frm);
+                int iScan = ScannerAppTests.Find<Playback_SpectrumHeatmap2>(frm).HistoryTracker;
                 for (int p = 0; p < 100; p++)
                 {
                     Assert.Equal(aaiScans[iScan - 1][p], oSpectrum.PeData.Y[0, p]);
                     Assert.Equal(aaiScans.Max(ai => ai[p]), oSpectrum.PeData.Y[1, p]);
                 }
-                Playback_SpectrumHeatmap2 oHeatmap = Find<Playback_SpectrumHeatmap2>(frm);
+                Playback_SpectrumHeatmap2 oHeatmap = ScannerAppTests.Find<Playback_SpectrumHeatmap2>(frm);
                 Assert.Equal(100, oHeatmap.PeData.Points);
                 for (int s = 0; s < 8; s++)
                 {

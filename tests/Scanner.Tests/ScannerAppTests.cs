@@ -13,7 +13,8 @@ namespace Scanner.Tests
 {
     public class ScannerAppTests
     {
-        private static T Find<T>(Control oParent) where T : Control
+        // The first control of type T in oParent's tree; the other app tests use it too.
+        internal static T Find<T>(Control oParent) where T : Control
         {
             return oParent as T ?? oParent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
         }
@@ -76,6 +77,19 @@ namespace Scanner.Tests
                         Assert.Equal(bi.Signal_dBm, oRow.Cells["Signal (dBm)"].Value.ToString());
                     }
                     AssertChannelSums(oChart, aoBssidInfos, null);
+                }
+
+                // The eighth page: a BLE grid row per simulated device; the chart's subset i is row i, its newest
+                // point (index 2) dBm + 100 in 1..100
+                BluetoothGridCtrl oBleGrid = Find<BluetoothGridCtrl>(frm);
+                Scanner_BleDevicesTimecourses oBleChart = Find<Scanner_BleDevicesTimecourses>(frm);
+                Assert.True(oBleGrid.OurDataView.Rows.Count >= 2);
+                Assert.Equal(oBleGrid.OurDataView.Rows.Count, oBleChart.PeData.Subsets);
+                foreach (DataGridViewRow oRow in oBleGrid.OurDataView.Rows)
+                {
+                    Assert.Equal(oRow.Cells["SSID"].Value, oBleChart.PeString.SubsetLabels[oRow.Index]);
+                    int iExpected = Math.Max(1, Math.Min(100, int.Parse(oRow.Cells["Signal (dBm)"].Value.ToString()) + 100));
+                    Assert.Equal(iExpected, oBleChart.PeData.Y[oRow.Index, 2]);
                 }
                 frm.Close();
                 Assert.Null(WifiInfo.m_thdGetBssidInformation);
