@@ -182,10 +182,10 @@ namespace CalvaTro
             return (int)Math.Round(iMin + dFraction * (iMax - iMin));
         }
 
-        // Log-distance path loss: dBm = reference power + exponent * log10(distance / raw)
+        // Log-distance path loss: dBm = reference power + exponent * log10(raw / reference distance)
         public static double SignalStrength_RawToDbm_Generic(float fRaw, int iPathLossExponent, int iReferencePower, int iDistance)
         {
-            return iReferencePower + iPathLossExponent * Math.Log10(iDistance / Math.Max(1.0, fRaw));
+            return iReferencePower + iPathLossExponent * Math.Log10(Math.Max(1.0, fRaw) / iDistance);
         }
 
         #endregion

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using CalvaTro;
 using Gigasoft.ProEssentials;
 using GridCtrl;
+using OtherForms;
 using RaldaVan;
 using Xunit;
 
@@ -62,6 +63,34 @@ namespace Scanner.Tests
             finally
             {
                 DataGlobals.WhiteSpaceThreshold = 0;
+                DataGlobals.ThisApp = ePrevious;
+            }
+        }
+
+        // ContourTopo in demo mode: the path-loss scaling of the demo sweeps gives the map values above 0 that follow them.
+        [Fact]
+        public void ContourTopo_DemoSweeps_MapFollowsThem()
+        {
+            WhichAppIsRunning ePrevious = DataGlobals.ThisApp;
+            frmDemoMode.PresetAnswer = DialogResult.Yes;
+            try
+            {
+                using (ScannerForm frm = new ScannerForm(WhichAppIsRunning.ContourTopo))
+                {
+                    frm.Show();
+                    ContourMap oMap = frm.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<ContourMap>().Single();
+                    Func<float[]> fnZ = () => Enumerable.Range(0, oMap.PeData.Subsets * oMap.PeData.Points).Select(i => oMap.PeData.Z[i / oMap.PeData.Points, i % oMap.PeData.Points]).ToArray();
+                    Assert.True(EagleAndGaugeAppTests.PumpUntil(() => fnZ().Distinct().Count() > 2, 10000));
+                    float[] afFirst = fnZ();
+                    Assert.True(EagleAndGaugeAppTests.PumpUntil(() => !fnZ().SequenceEqual(afFirst), 10000));
+                    frm.Close();
+                }
+            }
+            finally
+            {
+                frmDemoMode.PresetAnswer = DialogResult.None;
+                DataGlobals.RunInSimulationMode = false;
+                DataGlobals.OurDeviceType = DeviceType.None;
                 DataGlobals.ThisApp = ePrevious;
             }
         }
