@@ -71,27 +71,25 @@ namespace Scanner.Tests
         [Fact]
         public void ContourTopo_DemoSweeps_MapFollowsThem()
         {
-            WhichAppIsRunning ePrevious = DataGlobals.ThisApp;
             frmDemoMode.PresetAnswer = DialogResult.Yes;
             try
             {
-                using (ScannerForm frm = new ScannerForm(WhichAppIsRunning.ContourTopo))
+                SpectrumAppTests.WithApp(WhichAppIsRunning.ContourTopo, frm =>
                 {
                     frm.Show();
-                    ContourMap oMap = frm.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<ContourMap>().Single();
+                    ContourMap oMap = SpectrumAppTests.Chart<ContourMap>(frm);
                     Func<float[]> fnZ = () => Enumerable.Range(0, oMap.PeData.Subsets * oMap.PeData.Points).Select(i => oMap.PeData.Z[i / oMap.PeData.Points, i % oMap.PeData.Points]).ToArray();
                     Assert.True(EagleAndGaugeAppTests.PumpUntil(() => fnZ().Distinct().Count() > 2, 10000));
                     float[] afFirst = fnZ();
                     Assert.True(EagleAndGaugeAppTests.PumpUntil(() => !fnZ().SequenceEqual(afFirst), 10000));
                     frm.Close();
-                }
+                });
             }
             finally
             {
                 frmDemoMode.PresetAnswer = DialogResult.None;
                 DataGlobals.RunInSimulationMode = false;
                 DataGlobals.OurDeviceType = DeviceType.None;
-                DataGlobals.ThisApp = ePrevious;
             }
         }
     }

@@ -15,7 +15,8 @@ namespace Scanner.Tests
     // as the sweep stand-in hands them, read back from the holders and the charts.
     public class SpectrumAppTests
     {
-        private static T Chart<T>(ScannerForm frm)
+        // The spectrum analyser app tests use these two too
+        internal static T Chart<T>(ScannerForm frm)
         {
             return frm.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls[0]).OfType<T>().Single();
         }
@@ -26,7 +27,7 @@ namespace Scanner.Tests
         }
 
         // Runs the app's window (not shown: no demo question, no stand-in) and resets the statics it sets.
-        private static void WithApp(WhichAppIsRunning eApp, Action<ScannerForm> check)
+        internal static void WithApp(WhichAppIsRunning eApp, Action<ScannerForm> check)
         {
             WhichAppIsRunning eWas = DataGlobals.ThisApp;
             try
