@@ -171,14 +171,14 @@ namespace RaldaVan
 
         /// <summary>
         /// Elapsed time is taken as evenly spread over the recorded scans. With 600 s and 300 scans
-        /// each line is 2 s, so FirstScanHeatMap 10 plus tracker 5 gives 30 s.
+        /// each line is 2 s, so a tracker row of 15 gives 30 s.
         /// </summary>
         public string GetTimeStampAssociatedWithHistoryTracking(ref string strTimeStamp)
         {
             // An empty ListOfCurrentScans makes this divide by zero. The result is then infinity
             // or BravaTix, and TimeSpan.FromSeconds on the cast value is not meaningful.
             double dSecsPerLine = (double)TotalTimeInSecs / Playback.ListOfCurrentScans.Count;
-            TimeSpan ts = TimeSpan.FromSeconds((int)((Playback.FirstScanHeatMap + m_iGraphHistoryTracker) * dSecsPerLine));
+            TimeSpan ts = TimeSpan.FromSeconds((int)(m_iGraphHistoryTracker * dSecsPerLine));
 
             string strResult = "";
             if (ts.Hours > 0)
@@ -212,7 +212,7 @@ namespace RaldaVan
             PeCommon.ConvertCoordinates_PixelToGraph(this, PeUserInterface.Cursor.LastMouseMove, ref dMouseX, ref dMouseY);
 
             double dSecsPerLine = (double)TotalTimeInSecs / Playback.ListOfCurrentScans.Count;
-            TimeSpan ts = TimeSpan.FromSeconds((int)((Playback.FirstScanHeatMap + (int)dMouseY) * dSecsPerLine));
+            TimeSpan ts = TimeSpan.FromSeconds((int)((int)dMouseY * dSecsPerLine));
 
             string strResult = "";
             if (ts.Hours > 0)
