@@ -187,7 +187,10 @@ namespace RaldaVan {
             }
             set
             {
-                this.m_oListSubsetColors.Clear();
+                if (!object.ReferenceEquals(value, this.m_oListSubsetColors))
+                {
+                    this.m_oListSubsetColors.Clear();
+                }
                 this.m_oListSubsetColors = value;
             }
         }
@@ -200,7 +203,10 @@ namespace RaldaVan {
             }
             set
             {
-                this.m_oListSubsetLabels.Clear();
+                if (!object.ReferenceEquals(value, this.m_oListSubsetLabels))
+                {
+                    this.m_oListSubsetLabels.Clear();
+                }
                 this.m_oListSubsetLabels = value;
             }
         }
@@ -213,7 +219,10 @@ namespace RaldaVan {
             }
             set
             {
-                this.m_oListPointLabels.Clear();
+                if (!object.ReferenceEquals(value, this.m_oListPointLabels))
+                {
+                    this.m_oListPointLabels.Clear();
+                }
                 this.m_oListPointLabels = value;
             }
         }
