@@ -509,7 +509,7 @@ namespace RaldaVan
             // POINTS_PER_CHANNEL, which leaves one extra channel width of room.
             pecommon.SetXScalingMode(ManualScaleControl.MinMax, 0, MAX_FREQUENCIES);
             this.PeGrid.Configure.ManualScaleControlY = ManualScaleControl.MinMax;
-            this.PeGrid.Configure.ManualMinY = 0;
+            this.PeGrid.Configure.ManualMinY = MIN_YVALUE_ANNOTATIONS;
             this.PeGrid.Configure.ManualMaxY = (100);
 
             this.PeAnnotation.Line.XAxisShow = (true);
