@@ -121,7 +121,8 @@ namespace RaldaVan
             get { return m_oListSubsetColors; }
             set
             {
-                m_oListSubsetColors.Clear();
+                if (!ReferenceEquals(m_oListSubsetColors, value))
+                    m_oListSubsetColors.Clear();
                 m_oListSubsetColors = value;
             }
         }
@@ -134,7 +135,8 @@ namespace RaldaVan
             get { return m_oListSubsetLabels; }
             set
             {
-                m_oListSubsetLabels.Clear();
+                if (!ReferenceEquals(m_oListSubsetLabels, value))
+                    m_oListSubsetLabels.Clear();
                 m_oListSubsetLabels = value;
             }
         }
