@@ -70,8 +70,9 @@ namespace RaldaVan
             set 
             {
                 // Clears the old list before swapping in the new one. If the caller passed back
-                // the same list it just read, this empties it. A null current list throws here.
-                m_oListSubsetColors.Clear();
+                // the same list it just read, it is kept as is. A null current list throws here.
+                if (!ReferenceEquals(m_oListSubsetColors, value))
+                    m_oListSubsetColors.Clear();
                 m_oListSubsetColors = value; 
             } 
         }
@@ -81,7 +82,8 @@ namespace RaldaVan
             get { return m_oListSubsetLabels; }
             set
             {
-                m_oListSubsetLabels.Clear();
+                if (!ReferenceEquals(m_oListSubsetLabels, value))
+                    m_oListSubsetLabels.Clear();
                 m_oListSubsetLabels = value;
             }
         }
