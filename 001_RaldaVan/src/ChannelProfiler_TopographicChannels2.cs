@@ -45,13 +45,14 @@ namespace RaldaVan
 
 		public ChannelProfiler_TopographicChannels2() : base("Topographic Channels", "", GetSuggestedNColumns(), SUGGESTED_NROWS)
 		{
-			// Only this constructor sets SUGGESTED_NCOLS; the other leaves it 0 and the column
-			// loops then do nothing.
+			// This constructor sets SUGGESTED_NCOLS from the band; the other uses the passed
+			// column count.
 			this.SUGGESTED_NCOLS = GetSuggestedNColumns();
 		}
 
 		public ChannelProfiler_TopographicChannels2(string strTitle, string strSubTitle, int iSuggestedNCols, int iSuggestedNRows) : base(strTitle, strSubTitle, iSuggestedNCols, iSuggestedNRows)
 		{
+			this.SUGGESTED_NCOLS = iSuggestedNCols;
 		}
 
 		public override void Recreate(InitialProperties props)
