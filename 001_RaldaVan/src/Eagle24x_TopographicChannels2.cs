@@ -72,10 +72,10 @@
                     // throws an 'CannotAccessDisposedObject' exception...
                     if (this.IsDisposed) return false;
 
-                    // Does nothing until a scan exists that covers every channel and holds at
-                    // least one sample.
+                    // Does nothing until a scan exists that covers the chart's channels and holds
+                    // at least one sample.
                     if (DataGlobals.EagleScanResults_Charts == null ||
-                        DataGlobals.EagleScanResults_Charts.NumberOfChannels < IsmBand.COUNT_WIFICHANNELS_24X_5X ||
+                        DataGlobals.EagleScanResults_Charts.NumberOfChannels < this.NCHANNELS ||
                         DataGlobals.EagleScanResults_Charts.TotalSamples < 1)
                     {
                         return false;
