@@ -51,7 +51,7 @@ namespace RaldaVan
             {
                 if (m_pesgo.IsDisposed) { return false; }
 
-                if (iNBuckets != m_pesgo.PeData.Points) { m_pesgo.PeData.Points = iNBuckets;  CreateChart(SpectrumType.FullSpectrum); }
+                if (iNBuckets != m_pesgo.PeData.Points) { m_pesgo.PeData.Points = iNBuckets;  CreateChart(TypeOfSpectrum); }
 
                 int i = 0, j = 0;
 
