@@ -104,6 +104,12 @@ namespace RaldaVan
                     {
                         Annotations oAnnotations = new Annotations(m_pego);
 
+                        int nAlertRawThreshold = DataGlobals.AlertThresholdForMonitoredFrequencies;
+                        if (DataGlobals.ThisApp == WhichAppIsRunning.Show360)
+                        {
+                            nAlertRawThreshold = Helpers.SignalStrength_DbmToRaw_Baseline_Generic(DataGlobals.AlertThresholdForMonitoredFrequencies, 0, 100);
+                        }
+
                         float[] aData = new float[m_pego.PeData.Subsets * m_pego.PeData.Points];
 
                         for (Int32 i = 0; i < m_pego.PeData.Subsets; i++)
@@ -117,10 +123,9 @@ namespace RaldaVan
                                 {
                                     m_pego.PeColor.PointColors[i, j] = Color.FromArgb(128, 255, 128); // LT GREEN
 
-                                    // The compare uses the unconverted global threshold against
-                                    // raw strengths, unlike the annotation, which converts it in
-                                    // Show360.
-                                    if (DataGlobals.MonitoredFrequenciesRawSignalStrengths[j] >= DataGlobals.AlertThresholdForMonitoredFrequencies)
+                                    // The compare uses the threshold on the raw scale, converted
+                                    // in Show360 just as the annotation does.
+                                    if (DataGlobals.MonitoredFrequenciesRawSignalStrengths[j] >= nAlertRawThreshold)
                                     {
                                         m_pego.PeColor.PointColors[i, j] = Color.FromArgb(255, 128, 128); // LT RED
                                     }
