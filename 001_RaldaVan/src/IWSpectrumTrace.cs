@@ -527,6 +527,10 @@ namespace RaldaVan
                 {
                     CreateChart_I(TypeOfSpectrum, true, iNBuckets);
 
+                    afPEsgoShadowArrayX = new float[m_pesgo.PeData.Subsets * m_pesgo.PeData.Points];
+                    afPEsgoShadowArrayY = new float[m_pesgo.PeData.Subsets * m_pesgo.PeData.Points];
+                    MyXData_Saved = new float[m_pesgo.PeData.Subsets * m_pesgo.PeData.Points];
+
                     for (int iWhichSubset = 0; iWhichSubset < m_pesgo.PeData.Subsets; iWhichSubset++)
                         for (int iWhichSignal = 0; iWhichSignal < m_pesgo.PeData.Points; iWhichSignal++)
                         {
