@@ -208,7 +208,7 @@ namespace RaldaVan
         return true;
       }
 
-      int[] aiRowScanAvg   = new int[oContourMap.CountTargetCols];
+      int[] aiRowScanAvg   = new int[PointsPerScan / k];
       int[] aiElemsForAvg  = new int[k];
 
       //Averaging groups of k elements
@@ -216,7 +216,7 @@ namespace RaldaVan
       nCols = 0;
       foreach (int[] rowScan in ListOfCurrentScans) {
         nCols = 0;
-        aiRowScanAvg = new int[oContourMap.CountTargetCols];
+        aiRowScanAvg = new int[PointsPerScan / k];
         // The loop bound drops a trailing partial group; with 100 points and k=3 it takes 33
         // groups and ignores the last point.
         for (int i=0; i<(PointsPerScan-(k-1)); i+=k) {
@@ -228,8 +228,8 @@ namespace RaldaVan
         }
         ListOfCurrentScansForHeatmap.Add((int[])aiRowScanAvg);
       }
-      // CountTargetCols is set to the number of groups actually built in the last row, which can
-      // be fewer than the value used to size each row.
+      // CountTargetCols is set to the number of groups actually built in the last row, which
+      // matches the value used to size each row.
       oContourMap.CountTargetCols = nCols;
       oContourMap.CreateChart();
       return true;
