@@ -187,8 +187,8 @@ namespace RaldaVan
                 }
 
                 m_pesgo.PeData.Subsets = 2;
-                // Both subsets share one point count. The shorter trace leaves its tail points
-                // unset, so it can show whatever the graph held there before.
+                // Both subsets share one point count. The shorter trace repeats its last point
+                // across its tail points, so the extra points add no visible segments.
                 m_pesgo.PeData.Points = Math.Max(Count_DataPoints_Trace1, Count_DataPoints_Trace2);
 
                 m_pesgo.PeColor.SubsetColors[0] = Color.Yellow;
@@ -197,12 +197,22 @@ namespace RaldaVan
                     m_pesgo.PeData.X[0, i] = TraceFrequenciesHz_1[i];
                     m_pesgo.PeData.Y[0, i] = TraceAmplitudes_dBm_1[i];
                 }
+                for (var i = Count_DataPoints_Trace1; i > 0 && i < m_pesgo.PeData.Points; i++)
+                {
+                    m_pesgo.PeData.X[0, i] = TraceFrequenciesHz_1[Count_DataPoints_Trace1 - 1];
+                    m_pesgo.PeData.Y[0, i] = TraceAmplitudes_dBm_1[Count_DataPoints_Trace1 - 1];
+                }
 
                 m_pesgo.PeColor.SubsetColors[1] = Color.LimeGreen;
                 for (var i = 0; i < Count_DataPoints_Trace2; i++)
                 {
                     m_pesgo.PeData.X[1, i] = TraceFrequenciesHz_2[i];
                     m_pesgo.PeData.Y[1, i] = TraceAmplitudes_dBm_2[i];
+                }
+                for (var i = Count_DataPoints_Trace2; i > 0 && i < m_pesgo.PeData.Points; i++)
+                {
+                    m_pesgo.PeData.X[1, i] = TraceFrequenciesHz_2[Count_DataPoints_Trace2 - 1];
+                    m_pesgo.PeData.Y[1, i] = TraceAmplitudes_dBm_2[Count_DataPoints_Trace2 - 1];
                 }
 
                 // Reinitializes so the new subsets, points and colors are drawn.
