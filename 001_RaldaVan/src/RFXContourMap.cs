@@ -25,8 +25,8 @@ namespace RaldaVan
     public class RFXContourMap : BasicHeatmapRFX
     {   
         /// <summary>
-        /// This is the column count used to seed, scale and copy every history row. Rows added
-        /// later are read through this width, so each row must hold at least this many values.
+        /// This is the column count used to seed the history. Each row is scaled and copied at the
+        /// chart's current column count.
         /// </summary>
         public static int RFX_HEATMAP_NCOLS = 111;
 
@@ -290,9 +290,10 @@ namespace RaldaVan
                 // one place in MyYData.
                 if ( afScalingBuffer != null )
                 {
-                    ScaleYDataF ( afScalingBuffer, ref afYTemp, RFX_HEATMAP_NCOLS );
+                    afYTemp = new float[iNBuckets];
+                    ScaleYDataF ( afScalingBuffer, ref afYTemp, Math.Min ( afScalingBuffer.Length, iNBuckets ) );
 
-                    for ( int l = 0; l < RFX_HEATMAP_NCOLS; l++ )
+                    for ( int l = 0; l < iNBuckets; l++ )
                     {
                         MyYData[iUpdateY] = afYTemp[l];
                         iUpdateY++;
@@ -324,9 +325,10 @@ namespace RaldaVan
 
                 if ( afTemp != null )
                 {
-                    ScaleYDataF ( afTemp, ref afScaledRow, RFX_HEATMAP_NCOLS );
+                    afScaledRow = new float[CountTargetCols];
+                    ScaleYDataF ( afTemp, ref afScaledRow, Math.Min ( afTemp.Length, CountTargetCols ) );
 
-                    for ( int l = 0; l < RFX_HEATMAP_NCOLS; l++ )
+                    for ( int l = 0; l < CountTargetCols; l++ )
                     {
                         MyYData[iUpdateY] = afScaledRow[l];
                         iUpdateY++;
