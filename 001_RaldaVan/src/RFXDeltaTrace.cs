@@ -100,7 +100,7 @@ namespace RaldaVan
                 {
                     m_pesgo.PeData.Points = iNBuckets;
 
-                    CreateChart ( SpectrumType.FullSpectrum );
+                    CreateChart ( TypeOfSpectrum );
                 }
 
                 //---initialize x and y data arrays---
