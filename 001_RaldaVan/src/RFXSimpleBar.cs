@@ -226,7 +226,7 @@ namespace RaldaVan
                             if (DataGlobals.MonitoredFrequencies[iDataPoint].IsEnabled)
                             {
                                 m_pego.PeColor.PointColors[i, j] = Color.FromArgb(128, 255, 128);
-                                if (DataGlobals.MonitoredFrequenciesRawSignalStrengths[iDataPoint] >= DataGlobals.AlertThresholdForMonitoredFrequencies)
+                                if (DataGlobals.MonitoredFrequenciesRawSignalStrengths[iDataPoint] >= (DataGlobals.ThisApp == WhichAppIsRunning.RD6002_RSSI ? Helpers.SignalStrength_DbmToRaw_Baseline_Generic(DataGlobals.AlertThresholdForMonitoredFrequencies, 0, 100) : DataGlobals.AlertThresholdForMonitoredFrequencies))
                                 {
                                     m_pego.PeColor.PointColors[i, j] = Color.FromArgb(255, 128, 128);
                                 }
@@ -279,7 +279,7 @@ namespace RaldaVan
                             if (DataGlobals.MonitoredBands[iDataPoint].IsEnabled)
                             {
                                 m_pego.PeColor.PointColors[i, j] = Color.FromArgb(128, 255, 128);
-                                if (DataGlobals.MonitoredBandsRawSignalStrengths[iDataPoint] >= DataGlobals.AlertThresholdForMonitoredBands)
+                                if (DataGlobals.MonitoredBandsRawSignalStrengths[iDataPoint] >= (DataGlobals.ThisApp == WhichAppIsRunning.RD6002_RSSI ? Helpers.SignalStrength_DbmToRaw_Baseline_Generic(DataGlobals.AlertThresholdForMonitoredBands, 0, 100) : DataGlobals.AlertThresholdForMonitoredBands))
                                 {
                                     m_pego.PeColor.PointColors[i, j] = Color.FromArgb(255, 128, 128);
                                 }
