@@ -610,10 +610,10 @@ namespace RaldaVan
 						afYData_i[i] = ai64ReferenceTraceFrequenciesHz[i];
 						afXData_i[i] = aiReferenceTraceAmplitudes_dBm[i];
 					}
-					// This writes the reference block at three times the reference count, which
-					// places it correctly only when that count equals the bucket count.
-					Api.PEvsetEx(m_pesgo.PeSpecial.HObject, PEP_faCustomXBuffer, (3 * Count_DataPoints_ReferenceTrace), Count_DataPoints_ReferenceTrace, afYData_i, ref fValue);
-					Api.PEvsetEx(m_pesgo.PeSpecial.HObject, PEP_faCustomYBuffer, (3 * Count_DataPoints_ReferenceTrace), Count_DataPoints_ReferenceTrace, afXData_i, ref fValue);
+					// This writes the reference block after the three subset blocks of the chart's
+					// bucket count.
+					Api.PEvsetEx(m_pesgo.PeSpecial.HObject, PEP_faCustomXBuffer, (3 * m_pesgo.PeData.Points), Count_DataPoints_ReferenceTrace, afYData_i, ref fValue);
+					Api.PEvsetEx(m_pesgo.PeSpecial.HObject, PEP_faCustomYBuffer, (3 * m_pesgo.PeData.Points), Count_DataPoints_ReferenceTrace, afXData_i, ref fValue);
 				}
 			}
 			catch (Exception e)
@@ -762,6 +762,7 @@ namespace RaldaVan
 				// 2nd Subset: Max Hold
 				for (int i = 0; i < iNBuckets; i++)
 				{
+					MyXData_Saved[iNBuckets + i] = (float)(adCurrentFreqsHz[i] + x_MH_offset);
 					if (!CalvaTro.DataGlobals.FULL_IsMaximaTraceVisible)
 					{
 						afYData_i[i] = 0;
@@ -800,16 +801,16 @@ namespace RaldaVan
 																			ref aiAmpVals_Returned,
 																			ref ai64FreqVals_Returned,
 																			iNBuckets);
-						if (iPointCountReceived >= iNBuckets)
+						iDataPoints = Math.Max(0, Math.Min(iPointCountReceived, iNBuckets));
+						if (iDataPoints > 0)
 						{
 							// Change the working data
-							for (int i = 0; i < iNBuckets; i++)
+							for (int i = 0; i < iDataPoints; i++)
 							{
 								afYData_i[i] = ai64FreqVals_Returned[i];
 								afXData_i[i] = aiAmpVals_Returned[i];
 							}
 						}
-						iDataPoints = iNBuckets;
 					}
 					else
 					{
