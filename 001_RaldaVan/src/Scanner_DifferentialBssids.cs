@@ -123,8 +123,9 @@ namespace RaldaVan
                 {
                     UpdateSnapshotBssidInfos = false;
                     bIsSnapshot = true;
-                    // The snapshot list is added to, never cleared here, so each new request
-                    // appends to earlier snapshots.
+                    // The snapshot list is cleared first, so each new request replaces the
+                    // earlier snapshot.
+                    m_aoSnapshot_BssidInfos.Clear();
                     m_aoSnapshot_BssidInfos.AddRange(aoBssidInfos);
                 }
 
@@ -140,7 +141,7 @@ namespace RaldaVan
                 ArrayList aoBssidInfoList = new ArrayList();
                 aoBssidInfoList.Clear();
 
-                SurveyGridCtrl.CheckedBssidInfosToSsidList(aoBssidInfos, ref aoSsidList, ref aoBssidInfoList, gl);
+                SurveyGridCtrl.CheckedBssidInfosToSsidList(aoBssidInfosToCheck, ref aoSsidList, ref aoBssidInfoList, gl);
 
                 // if condition thrown until something is checked
                 if (aoSsidList.Count < 1)
