@@ -148,7 +148,8 @@ namespace RaldaVan
                 // Rows come newest first; the loop stops at the first null row.
                 object[] CircQWith_NullObjs = this.CircQData.GetSamplesInOrder();
 
-                ((float[])CircQWith_NullObjs[0]).CopyTo(DataArray, 0);
+                if (CircQWith_NullObjs[0] != null)
+                    ((float[])CircQWith_NullObjs[0]).CopyTo(DataArray, 0);
 
                 for (int iX = 0; iX < MyPe3do.MAX_SWEEPS; iX++)
                 {
