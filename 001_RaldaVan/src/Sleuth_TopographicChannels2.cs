@@ -155,6 +155,10 @@ namespace RaldaVan
                             for (int z = 0; z < nBlock; z++)
                             {
                                 int iXCoordinate = (j * (nBlock + yellow)) + z;
+                                if (iXCoordinate + nHiLight >= PeData.Points)
+                                {
+                                    break;
+                                }
                                 MyYData[(i * PeData.Points) + (iXCoordinate + nHiLight)] = i;
 
                                 int nColorIndex = m_aiTopoColorRanking[i, j];
