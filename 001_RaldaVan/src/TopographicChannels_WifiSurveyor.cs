@@ -13,8 +13,8 @@ namespace RaldaVan
     public class TopographicChannels_WifiSurveyor : BasicHeatmap2 
     {
         /// <summary>
-        /// Set once in the default constructor; the four-argument constructor leaves it at zero,
-        /// which makes Recreate set zero points and the update arrays empty.
+        /// Set once in each constructor; the four-argument constructor takes it from its column
+        /// count argument.
         /// </summary>
         private int SUGGESTED_NCOLS;
         private const int SUGGESTED_NROWS = 100;
@@ -63,6 +63,7 @@ namespace RaldaVan
 		}
         public TopographicChannels_WifiSurveyor(String strTitle, String strSubTitle, int iSuggestedNCols, int iSuggestedNRows):base(strTitle, strSubTitle, iSuggestedNCols, iSuggestedNRows)
         {
+            SUGGESTED_NCOLS = iSuggestedNCols;
         }
 
 
