@@ -17,7 +17,16 @@ namespace CalvaTro
 	public int MaxSamples
 	{
 	    get { return m_iMaxSamples; }
-	    set { m_iMaxSamples = value; }
+	    set
+	    {
+		m_iMaxSamples = value;
+		if (value > m_aoSamples.Length)
+		{
+		    Array.Resize(ref m_aoSamples, value);
+		    Array.Resize(ref m_aoShadow, value);
+		    Array.Resize(ref m_aoSamples_In_Order, value);
+		}
+	    }
 	}
 
 	private int m_iMaxSamples = MAX_SWEEPS;
@@ -130,6 +139,11 @@ namespace CalvaTro
 
 	    for (int i=0; i<iElems; i++)
 	    {
+		if (((float[])m_aoShadow[i]).Length != ((float[])m_aoSamples[i]).Length)
+		{
+		    m_aoShadow[i] = new float [((float[])m_aoSamples[i]).Length];
+		}
+
 		((float[])m_aoSamples[i]).CopyTo ((float[])m_aoShadow[i], 0);
 	    }
 
@@ -170,9 +184,9 @@ namespace CalvaTro
 
 		for (i=0; i<iElems; i++)
 		{
-		    // A shadow slot is replaced when the sweep is longer than it, because sweep lengths
-		    // can differ.
-		    if (((float[])m_aoShadow[i]).Length < ((float[])m_aoSamples_In_Order[i]).Length)
+		    // A shadow slot is replaced when its length differs from the sweep, because sweep
+		    // lengths can differ.
+		    if (((float[])m_aoShadow[i]).Length != ((float[])m_aoSamples_In_Order[i]).Length)
 		    {
 			m_aoShadow[i] = new float [((float[])m_aoSamples_In_Order[i]).Length];
 		    }
