@@ -60,10 +60,10 @@ namespace CalvaTro
 
                     if (false == bIgnoreNdisUio && strSubKeyName.Equals("Linkage", StringComparison.OrdinalIgnoreCase))
                     {
-                        // This opens the key with write access. An exception thrown by the open
+                        // This opens the key read-only. An exception thrown by the open
                         // falls to the outer handler, which ends the loop over this key's
                         // remaining children.
-                        RegistryKey OurNewRegKey = SubKey.OpenSubKey("Linkage", true);
+                        RegistryKey OurNewRegKey = SubKey.OpenSubKey("Linkage", false);
                         if (null != OurNewRegKey)
                         {
                             try
