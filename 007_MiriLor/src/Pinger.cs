@@ -380,11 +380,11 @@ namespace MiriLor
                         return (-5);
                     }
 
-                    // no icmp packets yet
-                    if (iBytes <= 0)
+                    // check the time so far
+                    if (iBytes > 0)
                     {
                         // A timed-out ReceiveFrom throws instead of returning, so this branch runs
-                        // only when zero bytes come back.
+                        // for every reply that arrives within the socket timeout.
                         LapsedTime = DateTime.Now - StartTime;
 
                         if ((int)LapsedTime.TotalMilliseconds > iMaxDelay)
