@@ -93,7 +93,6 @@ namespace MiriLor
 
                 strData += '\0';
                 COPYDATA.cbData = strData.Length + 1;
-                COPYDATA.lpData = Marshal.AllocCoTaskMem(strData.Length);
                 COPYDATA.lpData = Marshal.StringToCoTaskMemAnsi(strData);
 
                 IntPtr pFinalCopyData = Marshal.AllocCoTaskMem(Marshal.SizeOf(COPYDATA));
