@@ -95,7 +95,7 @@ namespace MiriLor
                     String strMsg = String.Format("Port {0} is blocked by Windows' Firewall. The application uses this port to communicate with the diagnostic access point.  It will be necessary to configure the Firewall to allow remote TCP access to this port.  Here is a link you might find helpful:\n\nhttp://windows.microsoft.com/en-us/windows/open-port-windows-firewall#1TC=windows-7\n\nAlternatively, you can also disable the Windows firewall.", 7561);
                     KryptonMessageBox.Show(strMsg, "Port Blocked By Windows' Firewall", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     this.Hide();
-                    this.Close();
+                    this.Load += delegate { this.DialogResult = System.Windows.Forms.DialogResult.Cancel; };
                     return;
                 }
 
@@ -105,7 +105,7 @@ namespace MiriLor
                     String strMsg = String.Format("Port {0} is blocked by Windows' Firewall. The application uses this port to communicate with the diagnostic access point.  It will be necessary to configure the Firewall to allow remote TCP access to this port.  Here is a link you might find helpful:\n\nhttp://windows.microsoft.com/en-us/windows/open-port-windows-firewall#1TC=windows-7\n\nAlternatively, you can also disable the Windows firewall.", 7561);
                     KryptonMessageBox.Show(strMsg, "Port Blocked By Windows' Firewall", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     this.Hide();
-                    this.Close();
+                    this.Load += delegate { this.DialogResult = System.Windows.Forms.DialogResult.Cancel; };
                     return;
                 }
 
@@ -116,7 +116,7 @@ namespace MiriLor
                     String strMsg = String.Format("Port {0} is blocked by Windows' Firewall. The application uses this port to communicate with the diagnostic access point.  It will be necessary to configure the Firewall to allow remote TCP access to this port.  Here is a link you might find helpful:\n\nhttp://windows.microsoft.com/en-us/windows/open-port-windows-firewall#1TC=windows-7\n\nAlternatively, you can also disable the Windows firewall.", 7560);
                     KryptonMessageBox.Show(strMsg, "Port Blocked By Windows' Firewall", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     this.Hide();
-                    this.Close();
+                    this.Load += delegate { this.DialogResult = System.Windows.Forms.DialogResult.Cancel; };
                     return;
                 }
 
@@ -126,7 +126,7 @@ namespace MiriLor
                     String strMsg = String.Format("Port {0} is blocked by Windows' Firewall. The application uses this port to communicate with the diagnostic access point.  It will be necessary to configure the Firewall to allow remote TCP access to this port.  Here is a link you might find helpful:\n\nhttp://windows.microsoft.com/en-us/windows/open-port-windows-firewall#1TC=windows-7\n\nAlternatively, you can also disable the Windows firewall.", 7560);
                     KryptonMessageBox.Show(strMsg, "Port Blocked By Windows' Firewall", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     this.Hide();
-                    this.Close();
+                    this.Load += delegate { this.DialogResult = System.Windows.Forms.DialogResult.Cancel; };
                     return;
                 }
             }  // if
