@@ -411,7 +411,7 @@ namespace RaldaVan
 
 
                 if (DataGlobals.BrizoBucketResults_Charts == null ||
-                    DataGlobals.BrizoBucketResults_Charts.NumberOfChannels < IsmBand.COUNT_WIFICHANNELS_24X_5X || 
+                    DataGlobals.BrizoBucketResults_Charts.NumberOfChannels < NCHANNELS || 
                     DataGlobals.BrizoBucketResults_Charts.TotalSamples < 1)
                     return false;
 
