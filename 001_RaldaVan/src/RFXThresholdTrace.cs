@@ -513,6 +513,10 @@ namespace RaldaVan
                     // Recreate the chart from scratch.
                     CreateChart_I(TypeOfSpectrum, true, iNBuckets);
 
+                    adX = new float[(this.m_pesgo.PeData.Subsets * this.m_pesgo.PeData.Points)];
+                    adY = new float[(this.m_pesgo.PeData.Subsets * this.m_pesgo.PeData.Points)];
+                    MyXData_Saved = new float[(this.m_pesgo.PeData.Subsets * this.m_pesgo.PeData.Points)];
+
                     for (int nWhichSubset = 0; nWhichSubset < this.m_pesgo.PeData.Subsets; nWhichSubset++)
                     {
                         for (int nWhichHunk = 0; nWhichHunk < this.m_pesgo.PeData.Points; nWhichHunk++)
