@@ -53,7 +53,7 @@ namespace RaldaVan
             get                { return m_oListSubsetColors; }
             // The old list is cleared before it is replaced. Any caller still holding the previous
             // list will find it emptied.
-            set { m_oListSubsetColors.Clear(); m_oListSubsetColors = value; }
+            set { if (!ReferenceEquals(m_oListSubsetColors, value)) m_oListSubsetColors.Clear(); m_oListSubsetColors = value; }
         }
 
         public ArrayList SubsetLabels
@@ -61,7 +61,7 @@ namespace RaldaVan
             get                { return m_oListSubsetLabels; }
             // The old list is cleared before it is replaced, so a caller still holding the
             // previous list sees it emptied.
-            set { m_oListSubsetLabels.Clear(); m_oListSubsetLabels = value; }
+            set { if (!ReferenceEquals(m_oListSubsetLabels, value)) m_oListSubsetLabels.Clear(); m_oListSubsetLabels = value; }
         }
 
         public ArrayList PointLabels
@@ -69,7 +69,7 @@ namespace RaldaVan
             get                { return m_oListPointLabels; }
             // The old list is cleared before it is replaced, so a caller still holding the
             // previous list sees it emptied.
-            set { m_oListPointLabels.Clear(); m_oListPointLabels = value; }
+            set { if (!ReferenceEquals(m_oListPointLabels, value)) m_oListPointLabels.Clear(); m_oListPointLabels = value; }
         }
 
         public int NSubsets

@@ -136,7 +136,8 @@ namespace RaldaVan
             {
                 // This clears the old list before it is swapped out for the caller's list, which
                 // is used as given and not copied.
-                m_oListSubsetLabels.Clear();
+                if (!ReferenceEquals(m_oListSubsetLabels, value))
+                    m_oListSubsetLabels.Clear();
                 m_oListSubsetLabels = value;
             }
         }
@@ -149,7 +150,8 @@ namespace RaldaVan
             }
             set
             {
-                m_oListPointLabels.Clear();
+                if (!ReferenceEquals(m_oListPointLabels, value))
+                    m_oListPointLabels.Clear();
                 m_oListPointLabels = value;
             }
         }

@@ -171,7 +171,8 @@ namespace RaldaVan
             {
                 // This clears the old list and then replaces it with the caller's list. The
                 // caller's list is not copied.
-                m_oListSubsetLabels.Clear();
+                if (!ReferenceEquals(m_oListSubsetLabels, value))
+                    m_oListSubsetLabels.Clear();
                 m_oListSubsetLabels = value;
             }
         }
@@ -184,7 +185,8 @@ namespace RaldaVan
             }
             set
             {
-                m_oListPointLabels.Clear();
+                if (!ReferenceEquals(m_oListPointLabels, value))
+                    m_oListPointLabels.Clear();
                 m_oListPointLabels = value;
             }
         }
@@ -197,7 +199,8 @@ namespace RaldaVan
             }
             set
             {
-                m_oListSubsetColors.Clear();
+                if (!ReferenceEquals(m_oListSubsetColors, value))
+                    m_oListSubsetColors.Clear();
                 m_oListSubsetColors = value;
             }
         }

@@ -123,14 +123,14 @@ namespace RaldaVan
 		}
         protected ArrayList SubsetLabels
 		{
-			// The old list is cleared before the new one is stored, so the caller's list must not
-			// be the current one, or it would be emptied; a null current list would throw here.
-			set { m_oListSubsetLabels.Clear(); m_oListSubsetLabels = value; }
+			// The old list is cleared before another list is stored; a null current list would
+			// throw here.
+			set { if (!ReferenceEquals(m_oListSubsetLabels, value)) m_oListSubsetLabels.Clear(); m_oListSubsetLabels = value; }
 			get { return m_oListSubsetLabels; }
 		}
         protected ArrayList PointLabels
 		{
-			set { m_oListPointLabels.Clear(); m_oListPointLabels = value; }
+			set { if (!ReferenceEquals(m_oListPointLabels, value)) m_oListPointLabels.Clear(); m_oListPointLabels = value; }
 			get { return m_oListPointLabels; }
 		}
 

@@ -109,14 +109,14 @@ namespace RaldaVan
 		}
         protected System.Collections.ArrayList SubsetLabels
 		{
-			// The current list is cleared before it is replaced, so passing that same list in
-			// would empty it.
-			set { m_oListSubsetLabels.Clear(); m_oListSubsetLabels = value; }
+			// The current list is cleared before another list replaces it; passing that same
+			// list in keeps it.
+			set { if (!ReferenceEquals(m_oListSubsetLabels, value)) m_oListSubsetLabels.Clear(); m_oListSubsetLabels = value; }
 			get { return m_oListSubsetLabels; }
 		}
         protected System.Collections.ArrayList PointLabels
 		{
-			set { m_oListPointLabels.Clear(); m_oListPointLabels = value; }
+			set { if (!ReferenceEquals(m_oListPointLabels, value)) m_oListPointLabels.Clear(); m_oListPointLabels = value; }
 			get { return m_oListPointLabels; }
 		}
 		public virtual double MinXCoordinate
