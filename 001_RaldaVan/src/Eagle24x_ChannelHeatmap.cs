@@ -75,7 +75,7 @@ namespace RaldaVan
             }
             if (-99 != props.PropNDataPoints)
             {
-                this.BRAVATIX_NDataPoints = props.PropNDataPoints;
+                this.BRAVATIX_NDataPoints = this.MAX_FREQUENCIES = props.PropNDataPoints;
             }
             if (-99 != props.PropNSubsets)
             {

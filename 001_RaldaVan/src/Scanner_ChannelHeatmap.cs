@@ -130,7 +130,7 @@ namespace RaldaVan
             }
             if (props.PropNDataPoints != -99)
             {
-                BRAVATIX_NDataPoints = props.PropNDataPoints;
+                BRAVATIX_NDataPoints = MAX_FREQUENCIES = props.PropNDataPoints;
             }
             if (props.PropNSubsets != -99)
             {

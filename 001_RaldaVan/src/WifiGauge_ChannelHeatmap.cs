@@ -62,7 +62,7 @@ namespace RaldaVan
 			// A count of -99 means leave the current value unchanged.
 			if (props.PropNDataPoints != -99)
 			{
-				BRAVATIX_NDataPoints = props.PropNDataPoints;
+				BRAVATIX_NDataPoints = MAX_FREQUENCIES = props.PropNDataPoints;
 			}
 			if (props.PropNSubsets != -99)
 			{
