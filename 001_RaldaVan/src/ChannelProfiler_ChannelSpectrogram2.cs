@@ -146,7 +146,8 @@ namespace RaldaVan
 				// of subsets is shown.
 				float[] NEW_ARRAY = new float[IsmBand.COUNT_WIFICHANNELS_24X_5X];
 				object[] Objs = CircQData.GetSamplesInOrder();
-				((float[])Objs[0]).CopyTo(NEW_ARRAY, 0);
+				if (Objs[0] != null)
+					((float[])Objs[0]).CopyTo(NEW_ARRAY, 0);
 				for(int ii=0; ii<MAX_SWEEPS; ii++)
 				{
 					// The queue returns null past the last stored sweep, so a partly filled

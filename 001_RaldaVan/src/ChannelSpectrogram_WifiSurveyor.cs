@@ -204,7 +204,8 @@ namespace RaldaVan
                 float[] samples = new float[IsmBand.COUNT_WIFICHANNELS_24X_5X];
 
                 object[] dequeData = CircQData.GetSamplesInOrder();
-                ((float[])dequeData[0]).CopyTo(samples, 0);
+                if (dequeData[0] != null)
+                    ((float[])dequeData[0]).CopyTo(samples, 0);
 
                 for (int ii = 0; ii < MyPe3do.MAX_SWEEPS; ii++)
                 {

@@ -167,7 +167,8 @@ namespace RaldaVan
                 float[] sampledValues = new float[IsmBand.COUNT_WIFICHANNELS_24X_5X];
                 object[] objArrSamplesInOrder;
                 objArrSamplesInOrder = CircQData.GetSamplesInOrder();
-                ((float[])(objArrSamplesInOrder[0])).CopyTo(sampledValues, 0);
+                if (objArrSamplesInOrder[0] != null)
+                    ((float[])(objArrSamplesInOrder[0])).CopyTo(sampledValues, 0);
 
                 // Sweep j goes into slot MAX_SWEEPS - 1 - j, so the first queued sample fills the
                 // last slot. A null entry ends the loop early, and slots after it keep the values

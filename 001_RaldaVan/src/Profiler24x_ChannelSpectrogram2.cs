@@ -157,7 +157,8 @@ namespace RaldaVan {
               float [] NewData = new Single[ ( int) CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X ] ;
 
               Object[] objDataSamples = CircQData.GetSamplesInOrder () ;
-              ((float[])objDataSamples[0]).CopyTo( NewData, 0 ) ;
+              if (objDataSamples[0] != null)
+                  ((float[])objDataSamples[0]).CopyTo( NewData, 0 ) ;
 
               // Sweeps are read from the queue in order, and reading stops at the first empty
               // entry while the queue is still filling.

@@ -168,7 +168,8 @@ namespace RaldaVan
                 // Rows are copied oldest first.
                 float[] CurrArray = new float[IsmBand.COUNT_WIFICHANNELS_24X_5X];
                 object[] SamplesInOrder = CircQData.GetSamplesInOrder();
-                ((float[])SamplesInOrder[0]).CopyTo(CurrArray, 0);
+                if (SamplesInOrder[0] != null)
+                    ((float[])SamplesInOrder[0]).CopyTo(CurrArray, 0);
                 int kk = 0;
                 for (Int32 ii = 0; ii < MyPe3do.MAX_SWEEPS; ii++)
                 {

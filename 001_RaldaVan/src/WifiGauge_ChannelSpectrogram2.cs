@@ -185,11 +185,10 @@ namespace RaldaVan
                 PeUserInterface.Scrollbar.VertScrollBar = true;
 
                 float[] aubAvaialbeChannel = new float[DataGlobals.MAX_EAGLE_DBX_CHANNELS];
-                // oSamples[0] is cast and copied before the loop checks for null, so an empty
-                // queue throws here and lands in the outer catch, which returns false.
                 object[] oSamples = CircQData.GetSamplesInOrder();
 
-                ((float[])oSamples[0]).CopyTo(aubAvaialbeChannel, 0);
+                if (oSamples[0] != null)
+                    ((float[])oSamples[0]).CopyTo(aubAvaialbeChannel, 0);
 
                 float fMaxTrans = 0;
 
