@@ -133,6 +133,7 @@
                         lengthx = 1;
                         interlengthx = this.PeData.Points / totalchannels - (lengthx + 1);
                     }
+                    Start = Math.Min(Start, this.PeData.Points - totalchannels * (interlengthx + lengthx) + lengthx);
 
                     for (i = 0; i < this.PeData.Subsets; ++i)
                     {
@@ -149,7 +150,7 @@
                                     // locate timeframes in their appropriate columns
                                     int index = j * (interlengthx + lengthx) + k;
                                     // The y value is the row index itself, so every painted point
-                                    // lies on its own percent line. Start moves every column 4
+                                    // lies on its own percent line. Start moves every column up to 4
                                     // points to the right.
                                     this.MyYData[i * this.PeData.Points + (index + Start)] = i;
                                     int iColorRanking = m_aiTopoColorRanking[i, j];

@@ -493,6 +493,7 @@ namespace RaldaVan
 
                     iPointsPerChannel       = 4;
                     }
+                iPointsPerChannel           = Math.Min(iPointsPerChannel, PeData.Points - iNChannels * (iBarWidth + iBarSpacing) + 1);
 
 
 
@@ -506,7 +507,7 @@ namespace RaldaVan
                                 {
                                 // Each lit cell is written across iBarWidth consecutive X
                                 // positions, then shifted right by iPointsPerChannel, so the first
-                                // four X positions of every subset row stay empty.
+                                // iPointsPerChannel X positions of every subset row stay empty.
                                 int        iModifiedIndex           = (j * (iBarWidth + iBarSpacing)) + k;                            
 
                                 // The Y buffer is flat with one row per subset: for 20 points per
