@@ -60,6 +60,10 @@ namespace Scanner.Tests
             Assert.Equal(new float[] { 4, 40 }, (float[])aoInOrder[0]);
             Assert.Equal(new float[] { 3, 30 }, (float[])aoInOrder[1]);
             Assert.Equal(new float[] { 2, 20 }, (float[])aoInOrder[2]);
+
+            // A shorter sweep comes back at its own length, with no values left from a longer one
+            oQueue.Add(new float[] { 5 });
+            Assert.Equal(new float[] { 5 }, (float[])oQueue.GetSamplesInOrder()[0]);
         }
     }
 }

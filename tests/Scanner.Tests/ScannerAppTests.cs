@@ -79,6 +79,10 @@ namespace Scanner.Tests
                     AssertChannelSums(oChart, aoBssidInfos, null);
                 }
 
+                // The parabolas' channel labels (drawn at y -8) lie within the Y axis
+                Scanner_BssidParabolas oParabolas = Find<Scanner_BssidParabolas>(frm);
+                Assert.True(oParabolas.PeGrid.Configure.ManualMinY <= oParabolas.PeAnnotation.Graph.Y[0]);
+
                 // The eighth page: a BLE grid row per simulated device; the chart's subset i is row i, its newest
                 // point (index 2) dBm + 100 in 1..100
                 BluetoothGridCtrl oBleGrid = Find<BluetoothGridCtrl>(frm);
