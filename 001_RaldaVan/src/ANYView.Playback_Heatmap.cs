@@ -176,7 +176,7 @@ namespace RaldaVan
         public string GetTimeStampAssociatedWithHistoryTracking(ref string strTimeStamp)
         {
             // An empty ListOfCurrentScans makes this divide by zero. The result is then infinity
-            // or BravaTix, and TimeSpan.FromSeconds on the cast value is not meaningful.
+            // or NaN, and TimeSpan.FromSeconds on the cast value is not meaningful.
             double dSecsPerLine = (double)TotalTimeInSecs / Playback.ListOfCurrentScans.Count;
             TimeSpan ts = TimeSpan.FromSeconds((int)(m_iGraphHistoryTracker * dSecsPerLine));
 

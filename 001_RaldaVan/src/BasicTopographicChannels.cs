@@ -143,7 +143,7 @@ namespace RaldaVan
 						dMean += m_aiTopoData[iS,iP];
 					}
 				}
-			// If every cell is zero iCount is 0 and dMean becomes BravaTix; no cell is then ranked.
+			// If every cell is zero iCount is 0 and dMean becomes NaN; no cell is then ranked.
 			dMean = dMean/(double)iCount;
 
 			for(iS =0;iS<PeData.Subsets;iS++)

@@ -175,7 +175,7 @@ namespace RaldaVan
                 }
             }
 
-            // If every cell is zero, nPointsCounted is 0 and dMean becomes BravaTix. This does not
+            // If every cell is zero, nPointsCounted is 0 and dMean becomes NaN. This does not
             // throw, because the second pass then touches no cells.
             dMean /= nPointsCounted;
 

@@ -742,7 +742,7 @@ namespace RaldaVan
             {
                 // dStep spreads the X range evenly over the point count, e.g. min 0, max 100, 50
                 // points gives a step of 2. With zero points this is a double division by zero,
-                // which yields infinity or BravaTix rather than throwing. On the pesgo branch the
+                // which yields infinity or NaN rather than throwing. On the pesgo branch the
                 // value is not used afterwards.
                 double dStep = (dMax - dMin) / m_pesgo.PeData.Points;
 
