@@ -64,11 +64,9 @@ namespace RaldaVan
 
                 for (int i = 0; i < PeData.Points; i++)
                 {
-                    // The "snapshot" array takes RawSignalStrengths and "current" takes
-                    // SnapshotSignalStrengths; subset 0 therefore shows the snapshot data.
-                    afSnapshot[i] = DataGlobals.RawSignalStrengths[i];
+                    afCurrent[i] = DataGlobals.RawSignalStrengths[i];
                     afDeltaSS[i] = DataGlobals.DeltaSignalStrengths[i];
-                    afCurrent[i] = DataGlobals.SnapshotSignalStrengths[i];
+                    afSnapshot[i] = DataGlobals.SnapshotSignalStrengths[i];
                 }
 
                 for (int i = 0; i < PeData.Points; i++)
@@ -82,11 +80,11 @@ namespace RaldaVan
                 // Each subset is written as a block of PeData.Points values at offset
                 // subset*Points, hence the starting index 0, Points and 2*Points.
                 Api.PEvsetEx(this.PeSpecial.HObject, 2135, in1, this.PeData.Points, aiFreqBinCenter, ref fMin);
-                Api.PEvsetEx(this.PeSpecial.HObject, 2140, in2, this.PeData.Points, afCurrent, ref fMin);
+                Api.PEvsetEx(this.PeSpecial.HObject, 2140, in2, this.PeData.Points, afSnapshot, ref fMin);
 
                 in1 = PeData.Points;
                 Api.PEvsetEx(this.PeSpecial.HObject, 2135, in1, this.PeData.Points, aiFreqBinCenter, ref fMin);
-                Api.PEvsetEx(this.PeSpecial.HObject, 2140, in1, this.PeData.Points, afSnapshot, ref fMin);
+                Api.PEvsetEx(this.PeSpecial.HObject, 2140, in1, this.PeData.Points, afCurrent, ref fMin);
 
                 in1 = PeData.Points * 2;
                 Api.PEvsetEx(this.PeSpecial.HObject, 2135, in1, this.PeData.Points, aiFreqBinCenter, ref fMin);
