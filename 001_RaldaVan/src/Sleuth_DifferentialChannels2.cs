@@ -132,17 +132,17 @@ namespace RaldaVan
                     a_Blue[j] = a_BRAVATIX_current[j] - a_Brown[j];
                 }
 
-                float fDenominator = 0;
+                float fDifference = 0;
                 for (int j = 0; j < PeData.Points; j++)
                 {
-                    fDenominator = a_BRAVATIX_current[j]- a_Brown[j]; // BRAVATIX current - Brown
+                    fDifference = a_BRAVATIX_current[j]- a_Brown[j]; // BRAVATIX current - Brown
                     // X values start at 1 so channel j lines up with label "Ch j+1".
                     PeData.X[0, j] =((float)j + 1);
                     PeData.Y[0, j] = a_Brown[j]; // Brown
                     PeData.X[1, j] = ((float)(j + 1));
                     PeData.Y[1, j] = a_BRAVATIX_current[j]; // BRAVATIX current
                     PeData.X[2, j] = ((float)(j + 1));
-                    PeData.Y[2, j] = fDenominator; // difference
+                    PeData.Y[2, j] = fDifference; // difference
                 }
             }
             catch (Exception ex)
