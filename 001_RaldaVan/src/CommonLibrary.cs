@@ -301,8 +301,8 @@ namespace RaldaVan
         protected const int SHIFT_DATA_POINTS = 250;
 
         // property ids used with Api.PEvset
-        private const int ARRAY_XDATAII = 3276;
-        private const int ARRAY_YDATAII = 3659;
+        private const int ARRAY_APPEND_YDATA = 3276;
+        private const int ARRAY_APPEND_XDATA = 3659;
         private const int ARRAY_XDATA = 2135;
         private const int ARRAY_YDATA = 2140;
 
@@ -396,8 +396,8 @@ namespace RaldaVan
                     // These writes go through the raw property ids with freshly zeroed arrays of
                     // that size. Their position must stay between the index rewind and the
                     // per-subset write below.
-                    Api.PEvset(PeSpecial.HObject, ARRAY_XDATAII, dataxii, SHIFT_DATA_POINTS);
-                    Api.PEvset(PeSpecial.HObject, ARRAY_YDATAII, datayii, SHIFT_DATA_POINTS);
+                    Api.PEvset(PeSpecial.HObject, ARRAY_APPEND_YDATA, datayii, SHIFT_DATA_POINTS);
+                    Api.PEvset(PeSpecial.HObject, ARRAY_APPEND_XDATA, dataxii, SHIFT_DATA_POINTS);
                 }
 
                 for (int nIndex = 0; nIndex < PeData.Subsets; nIndex++)
