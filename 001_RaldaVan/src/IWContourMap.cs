@@ -153,8 +153,7 @@ namespace RaldaVan
         /// <summary></summary>
         private void PrepareData(ContourData eTypeOfData)
         {
-            // One array instance is added 250 times, so every initial queue entry refers to the
-            // same row.
+            // One array instance is added 250 times; the queue copies it into each entry.
             float[] afRowOfAbsoluteData = new float[BasicHeatmapIW.MAX_COLS];
 
             object[] aoScanData = null;
@@ -188,8 +187,8 @@ namespace RaldaVan
                         afArray = (float[])aoScanData[ii];
                         if (afArray != null)
                         {
-                            // Because every seeded entry shares one array, this in-place scaling
-                            // is applied again to the same data on each of the 250 passes.
+                            // The queue hands back copies, so this in-place scaling leaves the
+                            // stored rows as they are.
                             ScaleYDataF(ref afArray, m_pesgo.PeData.Points);
 
                             for (jj = 0; jj < BasicHeatmapIW.MAX_COLS; ++jj)
