@@ -158,7 +158,7 @@ namespace RaldaVan
                     }
                     // ShadowValues is always saved from the masked best values after it is used,
                     // so the next call's shadow is this call's trace.
-                    ShadowValues[i] = (int)(float)MyYData[2 * PeData.Points + i];
+                    ShadowValues[i] = (int)MyYData[2 * PeData.Points + i];
                 }
 
                 Api.PEvset(PeSpecial.HObject, PEP_faXDATA, MyXData, PeData.Subsets * PeData.Points);

@@ -243,7 +243,7 @@ namespace RaldaVan
 
 				// Points are split evenly among channels, one point per channel left blank as a
 				// separator.
-				int nGapBars = ((int) (Double) PeData.Points/CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X) - nWhiteBars;
+				int nGapBars = (PeData.Points/CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X) - nWhiteBars;
 				int nOffest = Math.Min(4, PeData.Points - (CalvaTro.IsmBand.COUNT_WIFICHANNELS_24X_5X * (nGapBars + nWhiteBars)));
 
 				for (int j=0; j<PeData.Subsets; j++)

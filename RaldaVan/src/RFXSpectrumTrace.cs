@@ -52,7 +52,7 @@ namespace RaldaVan
 				// This maps the data minimum to min and the maximum to max, e.g. data 10..30 into
 				// 0..1 maps 20 to 0.5.
 				decimal num = (((tmpDataMin + data[i]) / tmpDataMax) * tmpMax) - tmpMin;
-				result[i] = (float)(float)num;
+				result[i] = (float)num;
 			}
 
 			return result;
