@@ -105,7 +105,7 @@ namespace RaldaVan
             // level.
             base.PeGrid.Configure.ManualMaxY = MyPesgo.MAX_SWEEPS;
 
-            if (props.PropMinYCoordinate != -99)
+            if (props.PropMinYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 base.PeGrid.Configure.ManualMinY = MinYCoordinate = props.PropMinYCoordinate;
                 // This writes a static field, so the new minimum is shared by every heatmap of
@@ -113,17 +113,17 @@ namespace RaldaVan
                 ChannelHeatmap_WifiSurveyor.MIN_YVALUE_ANNOTATIONS = props.PropMinYCoordinate;
             }
 
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NDataPoints = MAX_FREQUENCIES = props.PropNDataPoints;
             }
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = props.PropNSubsets;
             }
 
-            if (props.PropNChannels != -99)
+            if (props.PropNChannels != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // Points per channel must be read before the point count is derived from it.
                 // Setting NCHANNELS also resizes MAX_FREQUENCIES and the X scale, so buffers sized

@@ -57,7 +57,7 @@ namespace RaldaVan
                 BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
             // -99 means "leave unchanged", the same way "<empty>" does for the string properties.
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // Points drives both the chart and the label loop, so every label index must exist
                 // in the band's channel table. A count larger than that table throws here.
@@ -82,7 +82,7 @@ namespace RaldaVan
                 }
             }
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 BRAVATIX_NSubsets = props.PropNSubsets;
 
 

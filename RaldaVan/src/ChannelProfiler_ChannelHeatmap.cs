@@ -117,7 +117,7 @@ namespace RaldaVan
 
 			// -99 is the marker for "not supplied"; the same marker is checked for every numeric
 			// property below, and "<empty>" plays that role for the strings above.
-			if (props.PropMinYCoordinate != -99)
+			if (props.PropMinYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				PeGrid.Configure.ManualMinY = MinYCoordinate = props.PropMinYCoordinate;
 				// This writes a static field, so the new minimum also applies to every other
@@ -126,17 +126,17 @@ namespace RaldaVan
 			}
 
 			// data.
-			if (props.PropNDataPoints != -99)
+			if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				BRAVATIX_NDataPoints = MAX_FREQUENCIES = props.PropNDataPoints;
 			}
 
-			if (props.PropNSubsets != -99)
+			if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				BRAVATIX_NSubsets = props.PropNSubsets;
 			}
 
-			if (props.PropNChannels != -99)
+			if (props.PropNChannels != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				POINTS_PER_CHANNEL = GetPointsPerChannel();
 

@@ -46,9 +46,9 @@ namespace RaldaVan
 				BRAVATIX_XAxisLabel = props.PropXAxisLabel;
 			if( !props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase) )
 				BRAVATIX_YAxisLabel = props.PropYAxisLabel;
-			if( props.PropNDataPoints != -99 )
+			if( props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
 				BRAVATIX_NDataPoints = props.PropNDataPoints;
-			if( props.PropNSubsets != -99 )
+			if( props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
 			{
 				// Subset labels are written per index, so the band's channel table must hold at
 				// least PropNSubsets entries.

@@ -79,17 +79,17 @@ namespace RaldaVan
 			{
 				this.BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 			}
-			if (props.PropMinYCoordinate != -99)
+			if (props.PropMinYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				this.PeGrid.Configure.ManualMinY = MinYCoordinate = props.PropMinYCoordinate;
 			}
-			if (props.PropMaxYCoordinate != -99)
+			if (props.PropMaxYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				this.PeGrid.Configure.ManualMaxY = MaxYCoordinate = props.PropMaxYCoordinate;
 			}
 			// Labels are rebuilt only when the point count changes; an unknown band adds no labels
 			// here, unlike the constructor.
-			if (props.PropNDataPoints != -99)
+			if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				this.PeData.Points = BRAVATIX_NDataPoints = props.PropNDataPoints;
 				this.PointLabels.Clear();
@@ -106,7 +106,7 @@ namespace RaldaVan
 					}
 				}
 			}
-			if (props.PropNSubsets != -99)
+			if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				this.BRAVATIX_NSubsets = props.PropNSubsets;
 			}

@@ -67,7 +67,7 @@ namespace RaldaVan
 				BRAVATIX_XAxisLabel = props.PropXAxisLabel;
 			if( !props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase) )
 				BRAVATIX_YAxisLabel = props.PropYAxisLabel;
-			if( props.PropNDataPoints != -99 )
+			if( props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
 			{
 				// Point labels are rebuilt from the channel table of the current band, so
 				// PropNDataPoints must not exceed that table's length or the label loop throws.
@@ -88,7 +88,7 @@ namespace RaldaVan
 						break;
 				}
 			}
-			if( props.PropNSubsets != -99 )
+			if( props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
 				BRAVATIX_NSubsets = props.PropNSubsets;
 			// Rebuilding the chart resets the data to zero, so a real update is needed afterwards
 			// to show values again.

@@ -78,19 +78,19 @@ namespace RaldaVan
 			//
 			this.PeGrid.Configure.ManualMinY = BasicHeatmap2.MIN_YVALUE_ANNOTATIONS;
 			this.PeGrid.Configure.ManualMaxY = 100;
-			if (props.PropMinYCoordinate != -99)
+			if (props.PropMinYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				this.PeGrid.Configure.ManualMinY = MinYCoordinate = props.PropMinYCoordinate;
 			}
-			if (props.PropMaxYCoordinate != -99)
+			if (props.PropMaxYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				this.PeGrid.Configure.ManualMaxY = MaxYCoordinate = props.PropMaxYCoordinate;
 			}
-			if (props.PropMinXCoordinate != -99)
+			if (props.PropMinXCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				this.PeGrid.Configure.ManualMinX = MinXCoordinate = props.PropMinXCoordinate;
 			}
-			if (props.PropMaxXCoordinate != -99)
+			if (props.PropMaxXCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				this.PeGrid.Configure.ManualMaxX = MaxXCoordinate = props.PropMaxXCoordinate;
 			}

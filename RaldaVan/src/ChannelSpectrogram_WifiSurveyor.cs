@@ -55,22 +55,22 @@ namespace RaldaVan
                 BRAVATIX_YAxisLabel = props.PropYAxisLabel;
             }
 
-            if (props.PropMinYCoordinate != -99)
+            if (props.PropMinYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 MinYCoordinate = props.PropMinYCoordinate;
             }
 
-            if (props.PropMaxYCoordinate != -99)
+            if (props.PropMaxYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 MaxYCoordinate = props.PropMaxYCoordinate;
             }
 
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NDataPoints = props.PropNDataPoints;
             }
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = props.PropNSubsets;
 

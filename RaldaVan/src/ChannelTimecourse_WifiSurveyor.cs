@@ -44,8 +44,8 @@ namespace RaldaVan
             if (!props.PropChartSubtitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartSubtitle = props.PropChartSubtitle;
             if (!props.PropXAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_XAxisLabel = props.PropXAxisLabel;
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_YAxisLabel = props.PropYAxisLabel;
-            if (props.PropNDataPoints != -99) BRAVATIX_NDataPoints = props.PropNDataPoints;
-            if (props.PropNSubsets != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) BRAVATIX_NDataPoints = props.PropNDataPoints;
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // The subset count must be set before the label loops, because they run up to
                 // PeData.Subsets and index the band's channel table with it; a count above that

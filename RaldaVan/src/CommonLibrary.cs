@@ -32,29 +32,29 @@ namespace RaldaVan
         private string m_strZAxisLabel = "<empty>";
 
         // how many samples (i.e. data points)
-        private int m_iNDataPoints = -99;
+        private int m_iNDataPoints = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
         // how many subsets (e.g. lines or bars)
-        private int m_iNSubsets = -99;
+        private int m_iNSubsets = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
         // how many channels
-        private int m_iNChannels = -99;
+        private int m_iNChannels = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
         // the maximum value for Y-Axis
-        private int m_iMaxYCoordinate = -99;
+        private int m_iMaxYCoordinate = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
         // the minimum value for Y-Axis
-        private int m_iMinYCoordinate = -99;
+        private int m_iMinYCoordinate = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
         // the maximum value for the X-Axis
-        private int m_iMaxXCoordinate = -99;
+        private int m_iMaxXCoordinate = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
         // the minimum value for X-Axis
-        private int m_iMinXCoordinate = -99;
+        private int m_iMinXCoordinate = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
         // in case of frequency charting
-        private Int64 m_i64StartFrequency = -99;
-        private Int64 m_i64EndFrequency = -99;
+        private Int64 m_i64StartFrequency = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
+        private Int64 m_i64EndFrequency = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
         private System.Collections.ArrayList m_arrSubsetLabels;
 
@@ -276,12 +276,12 @@ namespace RaldaVan
             m_strZAxisLabel = "<empty>";
 
             // The value -99 marks a field as not yet set. Any real count or limit is non-negative.
-            m_iNDataPoints = -99;
-            m_iNSubsets = -99;
-            m_iNChannels = -99;
+            m_iNDataPoints = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
+            m_iNSubsets = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
+            m_iNChannels = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
 
-            m_iMaxYCoordinate = -99;
-            m_iMinYCoordinate = -99;
+            m_iMaxYCoordinate = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
+            m_iMinYCoordinate = DataGlobals.PROP_NOT_SPECIFIED_INTEGER;
         }
     } // end of InitialProperties
 

@@ -53,7 +53,7 @@ namespace RaldaVan
             if (!props.PropChartSubtitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartSubtitle = props.PropChartSubtitle;
             if (!props.PropXAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_XAxisLabel = props.PropXAxisLabel;
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_YAxisLabel = props.PropYAxisLabel;
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // The point count is set before the label loop, which runs up to PeData.Points and
                 // so must not exceed the band table's length.
@@ -75,7 +75,7 @@ namespace RaldaVan
                     }
                 }
             }
-            if (props.PropNSubsets != -99) BRAVATIX_NSubsets = props.PropNSubsets;
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) BRAVATIX_NSubsets = props.PropNSubsets;
             CreateChart(); // now just recreate it so tht data can be linked to wifi receiver thread
         }
         #endregion

@@ -73,15 +73,15 @@ namespace RaldaVan
             {
                 this.BRAVATIX_YAxisLabel = props.PropYAxisLabel;
             }
-            if (-99 != props.PropNDataPoints)
+            if (CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER != props.PropNDataPoints)
             {
                 this.BRAVATIX_NDataPoints = this.MAX_FREQUENCIES = props.PropNDataPoints;
             }
-            if (-99 != props.PropNSubsets)
+            if (CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER != props.PropNSubsets)
             {
                 this.BRAVATIX_NSubsets = props.PropNSubsets;
             }
-            if (-99 != props.PropNChannels)
+            if (CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER != props.PropNChannels)
             {
                 switch(CalvaTro.DataGlobals.CurrentRadioMode)
                 {

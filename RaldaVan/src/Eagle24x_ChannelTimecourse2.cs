@@ -54,12 +54,12 @@ namespace RaldaVan
             {
                 BRAVATIX_YAxisLabel = props.PropYAxisLabel;
             }
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NDataPoints = props.PropNDataPoints;
             }
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // The control's subset count is changed here too, before the labels are written,
                 // so the label indexes stay within range.

@@ -61,7 +61,7 @@ namespace RaldaVan
             {
                 BRAVATIX_YAxisLabel = props.PropYAxisLabel;
             }
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // The control's point count is updated before the labels are written, so label
                 // indexes stay within range.
@@ -81,7 +81,7 @@ namespace RaldaVan
                     }
                 }
             }
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = props.PropNSubsets;
             }

@@ -74,7 +74,7 @@
                     StringComparison.OrdinalIgnoreCase))
                     this.BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
-                if (props.PropNDataPoints != -99)
+                if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 {
                     // The point count is also written straight to PeData. Labels 1 to N are
                     // rebuilt only when the count equals the full channel count; any other count
@@ -90,7 +90,7 @@
                     }
                 }
 
-                if (props.PropNSubsets != -99)
+                if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                     this.BRAVATIX_NSubsets = props.PropNSubsets;
 
                 CreateChart();

@@ -51,13 +51,13 @@
                     StringComparison.OrdinalIgnoreCase))
                     this.BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
-                if (props.PropNDataPoints != -99)
+                if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                     this.BRAVATIX_NDataPoints = props.PropNDataPoints;
 
-                if (props.PropNSubsets != -99)
+                if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                     this.BRAVATIX_NSubsets = props.PropNSubsets;
 
-                if (props.PropNChannels != -99)
+                if (props.PropNChannels != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                     this.NCHANNELS = props.PropNChannels;
 
                 this.CreateChart();

@@ -44,13 +44,13 @@ namespace RaldaVan
                 this.BRAVATIX_XAxisLabel = props.PropXAxisLabel;
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 this.BRAVATIX_YAxisLabel = props.PropYAxisLabel;
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.BRAVATIX_NDataPoints = props.PropNDataPoints;
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.BRAVATIX_NSubsets = props.PropNSubsets;
-            if (props.PropStartFrequency != -99)
+            if (props.PropStartFrequency != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.MinXCoordinate = props.PropStartFrequency;
-            if (props.PropEndFrequency != -99)
+            if (props.PropEndFrequency != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.MaxXCoordinate = props.PropEndFrequency;
 
 

@@ -54,12 +54,12 @@ namespace RaldaVan
             }
 
             // -99 means leave the current count unchanged.
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 NDataPoints = props.PropNDataPoints;
             }
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 NSubsets = props.PropNSubsets;
             }

@@ -39,8 +39,8 @@ namespace RaldaVan
             {
                 YAxisLabel = props.PropYAxisLabel;
             }
-            if (props.PropNDataPoints != -99) NDataPoints = props.PropNDataPoints;
-            if (props.PropNSubsets != -99) NSubsets = props.PropNSubsets;
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) NDataPoints = props.PropNDataPoints;
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) NSubsets = props.PropNSubsets;
             CreateChart(eSpectrumType);
         }
 

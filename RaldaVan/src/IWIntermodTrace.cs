@@ -59,8 +59,8 @@ namespace RaldaVan
             if (!props.PropXAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) XAxisLabel = props.PropXAxisLabel;
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) YAxisLabel = props.PropYAxisLabel;
             // -99 means "leave unchanged", so a caller cannot pass -99 as a real point count.
-            if (props.PropNDataPoints != -99) NDataPoints = props.PropNDataPoints;
-            if (props.PropNSubsets != -99) NSubsets = props.PropNSubsets;
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) NDataPoints = props.PropNDataPoints;
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) NSubsets = props.PropNSubsets;
             CreateChart(eSpectrumType);
         }
 

@@ -43,11 +43,11 @@ namespace RaldaVan
             }
 
             // -99 marks an unset count, so a real count of zero still gets applied.
-            if (props.PropNDataPoints != -99) // Test for Null
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) // Test for Null
             {
                 NDataPoints = props.PropNDataPoints;
             }
-            if (props.PropNSubsets != -99) // Test for Null
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) // Test for Null
             {
                 NSubsets = props.PropNSubsets;
             }

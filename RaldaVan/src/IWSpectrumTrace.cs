@@ -59,9 +59,9 @@ namespace RaldaVan
                 XAxisLabel = props.PropXAxisLabel;
             if (false == props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 YAxisLabel = props.PropYAxisLabel;
-            if (-99 != props.PropNDataPoints)
+            if (DataGlobals.PROP_NOT_SPECIFIED_INTEGER != props.PropNDataPoints)
                 NDataPoints = props.PropNDataPoints;
-            if (-99 != props.PropNSubsets)
+            if (DataGlobals.PROP_NOT_SPECIFIED_INTEGER != props.PropNSubsets)
                 NSubsets = props.PropNSubsets;
 
             // Always rebuilds, even when nothing changed, using NDataPoints as it now stands.

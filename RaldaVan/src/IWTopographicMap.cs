@@ -45,12 +45,12 @@ namespace RaldaVan
 
             // -99 means leave the current point count unchanged; any other value, including 0 or
             // negatives, is passed through.
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 NDataPoints = props.PropNDataPoints;
             }
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 NSubsets = props.PropNSubsets;
             }

@@ -88,7 +88,7 @@ namespace RaldaVan
             if (!props.PropChartSubtitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) BRAVATIX_ChartSubtitle = props.PropChartSubtitle;
             // The value set here is always replaced by the band-specific count in the switch
             // below.
-            if (props.PropNDataPoints != -99) BRAVATIX_NDataPoints = props.PropNDataPoints; // NDataPoints will be explicitly defined by child class not PropNDataPoints
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) BRAVATIX_NDataPoints = props.PropNDataPoints; // NDataPoints will be explicitly defined by child class not PropNDataPoints
             PointLabels.Clear();
             switch (IsmBand.Instance.CurrentIsmMode)
             {

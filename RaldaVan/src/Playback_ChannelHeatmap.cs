@@ -140,15 +140,15 @@ namespace RaldaVan
             {
                 BRAVATIX_YAxisLabel = props.PropYAxisLabel;
             }
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NDataPoints = MAX_FREQUENCIES = props.PropNDataPoints;
             }
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = props.PropNSubsets;
             }
-            if (props.PropNChannels != -99)
+            if (props.PropNChannels != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // The dependent sizes are recomputed together so the X range and the data width
                 // stay consistent with the new count.

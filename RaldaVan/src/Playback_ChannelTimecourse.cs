@@ -144,9 +144,9 @@ namespace RaldaVan
                 BRAVATIX_XAxisLabel = props.PropXAxisLabel;
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 BRAVATIX_YAxisLabel = props.PropYAxisLabel;
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 BRAVATIX_NDataPoints = props.PropNDataPoints;
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = props.PropNSubsets;
                 this.SubsetLabels.Clear();
@@ -188,7 +188,7 @@ namespace RaldaVan
             }
             // A Y limit is fixed manually only when it is not -99. A supplied max is also stored
             // in MaxYCoordinate, which stops UpdateData_Real from auto-scaling the top.
-            if (props.PropMaxYCoordinate != -99 && props.PropMinYCoordinate != -99)
+            if (props.PropMaxYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER && props.PropMinYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // whats the point of a MANUAL scale if its not differencet
                 // from the computed one?
@@ -197,13 +197,13 @@ namespace RaldaVan
                 PeGrid.Configure.ManualMaxY = props.PropMaxYCoordinate;
                 MaxYCoordinate = props.PropMaxYCoordinate;
             }
-            else if (props.PropMaxYCoordinate != -99)
+            else if (props.PropMaxYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 PeGrid.Configure.ManualScaleControlY = ManualScaleControl.Max;
                 PeGrid.Configure.ManualMaxY = props.PropMaxYCoordinate;
                 MaxYCoordinate = props.PropMaxYCoordinate;
             }
-            else if (props.PropMinYCoordinate != -99)
+            else if (props.PropMinYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 PeGrid.Configure.ManualScaleControlY = ManualScaleControl.Min;
                 PeGrid.Configure.ManualMinY = props.PropMinYCoordinate;

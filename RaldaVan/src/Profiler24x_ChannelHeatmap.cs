@@ -91,17 +91,17 @@ namespace RaldaVan
               BRAVATIX_YAxisLabel = props.PropYAxisLabel ;
           }
 
-          if ( props.PropNDataPoints != -99 )
+          if ( props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
           {
               BRAVATIX_NDataPoints = MAX_FREQUENCIES = props.PropNDataPoints ;
           }
 
-          if ( props.PropNSubsets != -99 )
+          if ( props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
           {
               BRAVATIX_NSubsets = props.PropNSubsets ;
           }
 
-          if ( props.PropNChannels != -99 )
+          if ( props.PropNChannels != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
           {
               // In any other radio mode POINTS_PER_CHANNEL keeps its previous value. It has to be
               // set before MAX_FREQUENCIES and the point count are derived from it.

@@ -72,12 +72,12 @@ namespace RaldaVan {
               BRAVATIX_YAxisLabel = props.PropYAxisLabel ;
           }
 
-          if ( props.PropNDataPoints != -99 )
+          if ( props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
           {
               BRAVATIX_NDataPoints = props.PropNDataPoints ;
           }
 
-          if ( props.PropNSubsets != -99 )
+          if ( props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
           {
               BRAVATIX_NSubsets = props.PropNSubsets ;
 

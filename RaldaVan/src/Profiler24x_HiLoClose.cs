@@ -83,7 +83,7 @@ namespace RaldaVan
               BRAVATIX_YAxisLabel = props.PropYAxisLabel ;
           }
 
-          if ( props.PropNDataPoints != -99 )
+          if ( props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
           {
               // PeData.Points is updated here too, because the label loops below run over it.
               BRAVATIX_NDataPoints = PeData.Points = props.PropNDataPoints ;
@@ -107,7 +107,7 @@ namespace RaldaVan
               }
           }
 
-          if ( props.PropNSubsets != -99 )
+          if ( props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
           {
               BRAVATIX_NSubsets = props.PropNSubsets ;
           }

@@ -50,10 +50,10 @@ namespace RaldaVan
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 BRAVATIX_NDataPoints         = props.PropNDataPoints;
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 {
                 PeData.Subsets          = BRAVATIX_NSubsets = props.PropNSubsets;
 
@@ -243,7 +243,7 @@ namespace RaldaVan
                 BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
 
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 {
                 // Point labels are refreshed only when the count equals the full channel count.
                 PeData.Points = BRAVATIX_NDataPoints = props.PropNDataPoints;
@@ -256,7 +256,7 @@ namespace RaldaVan
                 }
 
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 BRAVATIX_NSubsets = props.PropNSubsets;
 
             CreateChart();
@@ -388,13 +388,13 @@ namespace RaldaVan
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 BRAVATIX_NDataPoints = props.PropNDataPoints;
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 BRAVATIX_NSubsets = props.PropNSubsets;
 
-            if (props.PropNChannels != -99)
+            if (props.PropNChannels != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 NCHANNELS = props.PropNChannels;
 
             CreateChart();            

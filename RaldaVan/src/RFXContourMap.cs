@@ -71,12 +71,12 @@ namespace RaldaVan
                 YAxisLabel = props.PropYAxisLabel;
             }
 
-            if ( props.PropNDataPoints != -99 )
+            if ( props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
             {
                 NDataPoints = props.PropNDataPoints;
             }
 
-            if ( props.PropNSubsets != -99 )
+            if ( props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER )
             {
                 NSubsets = props.PropNSubsets;
             }

@@ -234,11 +234,11 @@ namespace RaldaVan
 			}
 			// A value of -99 keeps the current point count, and the same rule applies to the
 			// subset count below.
-			if (props.PropNDataPoints != -99)
+			if (props.PropNDataPoints != CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				NDataPoints = props.PropNDataPoints;
 			}
-			if (props.PropNSubsets != -99)
+			if (props.PropNSubsets != CalvaTro.DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				NSubsets = props.PropNSubsets;
 			}

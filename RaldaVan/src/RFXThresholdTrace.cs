@@ -57,11 +57,11 @@ namespace RaldaVan
             }
             // -99 and "<empty>" mean "keep the current value". Any other value, including 0, is
             // applied.
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 NDataPoints = props.PropNDataPoints;
             }
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 NSubsets = props.PropNSubsets;
             }

@@ -38,11 +38,11 @@ namespace RaldaVan {
             }
             // The point and subset counts must be set before the clear and rebuild below, because
             // both size their data from the current counts.
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 this.NDataPoints = props.PropNDataPoints;
             }
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 this.NSubsets = props.PropNSubsets;
             }

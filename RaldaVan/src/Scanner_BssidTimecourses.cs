@@ -44,8 +44,8 @@ namespace RaldaVan
       if (!props.PropYAxisLabel.Equals(DataGlobals.NOT_SET, System.StringComparison.OrdinalIgnoreCase)) BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
       // A value of -99 means the property was left unset and the current value is kept.
-      if (-99 != props.PropNDataPoints) BRAVATIX_NDataPoints = props.PropNDataPoints;
-      if (-99 != props.PropNSubsets)    BRAVATIX_NSubsets    = props.PropNSubsets;
+      if (DataGlobals.PROP_NOT_SPECIFIED_INTEGER != props.PropNDataPoints) BRAVATIX_NDataPoints = props.PropNDataPoints;
+      if (DataGlobals.PROP_NOT_SPECIFIED_INTEGER != props.PropNSubsets)    BRAVATIX_NSubsets    = props.PropNSubsets;
 
       CreateChart();
     }

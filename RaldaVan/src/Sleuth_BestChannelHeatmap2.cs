@@ -97,10 +97,10 @@ namespace RaldaVan
                 this.BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
             // -99 means "keep the current value" for the point and subset counts.
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.BRAVATIX_NDataPoints = props.PropNDataPoints;
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.BRAVATIX_NSubsets = props.PropNSubsets;
 
             // The chart is always rebuilt, even when no property changed.

@@ -55,10 +55,10 @@ namespace RaldaVan
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 this.BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.BRAVATIX_NDataPoints = props.PropNDataPoints;
 
-            if (props.PropNSubsets != -99)
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.BRAVATIX_NSubsets = props.PropNSubsets;
 
             this.CreateChart();

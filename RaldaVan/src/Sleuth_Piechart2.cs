@@ -51,7 +51,7 @@ namespace RaldaVan
             if (!props.PropChartSubtitle.Equals("<empty>", StringComparison.OrdinalIgnoreCase))
                 this.BRAVATIX_ChartSubtitle = props.PropChartSubtitle;
      
-            if (props.PropNDataPoints != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
                 this.BRAVATIX_NDataPoints = props.PropNDataPoints;
 
 

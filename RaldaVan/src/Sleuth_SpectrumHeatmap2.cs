@@ -82,12 +82,12 @@ namespace RaldaVan
 
             // -99 means no change. Any other value, including zero or a negative count, is applied
             // as given.
-            if ((int)props.PropNDataPoints != -99)
+            if ((int)props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NDataPoints = (int)props.PropNDataPoints;
             }
             // This number definitely changes with ThisChartingMode change 
-            if ((int)props.PropNSubsets != -99)
+            if ((int)props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = (int)props.PropNSubsets;
             }

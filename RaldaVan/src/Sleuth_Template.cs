@@ -66,13 +66,13 @@ namespace RaldaVan
             }
 
             // A count of -99 leaves the current value in place.
-            if ((int)props.PropNDataPoints != -99)
+            if ((int)props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NDataPoints = (int)props.PropNDataPoints;
             }
 
             // This number definitely changes with ThisChartingMode change 
-            if ((int)props.PropNSubsets != -99)
+            if ((int)props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = (int)props.PropNSubsets;
             }

@@ -55,12 +55,12 @@ namespace RaldaVan
             }
 
             // -99 keeps the current point and subset counts.
-            if ((int)props.PropNDataPoints != -99)
+            if ((int)props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NDataPoints = (int)props.PropNDataPoints;
             }
             // This number definitely changes with ThisChartingMode change 
-            if ((int)props.PropNSubsets != -99)
+            if ((int)props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = (int)props.PropNSubsets;
             }

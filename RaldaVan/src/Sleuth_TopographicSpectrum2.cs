@@ -51,12 +51,12 @@ namespace RaldaVan
             }
 
             // A value of -99 leaves the matching count unchanged.
-            if ((int)props.PropNDataPoints != -99)
+            if ((int)props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NDataPoints = (int)props.PropNDataPoints;
             }
             // This number definitely changes with ThisChartingMode change 
-            if ((int)props.PropNSubsets != -99)
+            if ((int)props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 BRAVATIX_NSubsets = (int)props.PropNSubsets;
             }

@@ -87,22 +87,22 @@ namespace RaldaVan
     	PeGrid.Configure.ManualMaxY = 100.0;
     	// -99 marks an unset coordinate in InitialProperties, so only supplied limits replace the
     	// defaults.
-    	if (props.PropMinYCoordinate != -99)
+    	if (props.PropMinYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
     	{
     		MinYCoordinate = props.PropMinYCoordinate;
     		PeGrid.Configure.ManualMinY = (double)MinYCoordinate;
     	}
-    	if (props.PropMaxYCoordinate != -99)
+    	if (props.PropMaxYCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
     	{
     		MaxYCoordinate = props.PropMaxYCoordinate;
     		PeGrid.Configure.ManualMaxY = (double)MaxYCoordinate;
     	}
-    	if (props.PropMinXCoordinate != -99)
+    	if (props.PropMinXCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
     	{
     		MinXCoordinate = props.PropMinXCoordinate;
     		PeGrid.Configure.ManualMinX = (double)MinXCoordinate - 0.0;
     	}
-    	if (props.PropMaxXCoordinate != -99)
+    	if (props.PropMaxXCoordinate != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
     	{
     		MaxXCoordinate = props.PropMaxXCoordinate;
     		PeGrid.Configure.ManualMaxX = (double)MaxXCoordinate - 0.0;

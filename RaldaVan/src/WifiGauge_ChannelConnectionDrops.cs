@@ -32,8 +32,8 @@ namespace RaldaVan
             if (!props.PropXAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) { BRAVATIX_XAxisLabel = props.PropXAxisLabel; }
             if (!props.PropYAxisLabel.Equals("<empty>", StringComparison.OrdinalIgnoreCase)) { BRAVATIX_YAxisLabel = props.PropYAxisLabel; }
             // The value -99 means keep the current count.
-            if (props.PropNDataPoints != -99) BRAVATIX_NDataPoints = props.PropNDataPoints;
-            if (props.PropNSubsets != -99)
+            if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER) BRAVATIX_NDataPoints = props.PropNDataPoints;
+            if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
             {
                 // The subset count is set before the label loops, because they iterate over
                 // PeData.Subsets.

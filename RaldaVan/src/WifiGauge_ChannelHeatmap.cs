@@ -60,15 +60,15 @@ namespace RaldaVan
 				BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 			}
 			// A count of -99 means leave the current value unchanged.
-			if (props.PropNDataPoints != -99)
+			if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				BRAVATIX_NDataPoints = MAX_FREQUENCIES = props.PropNDataPoints;
 			}
-			if (props.PropNSubsets != -99)
+			if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				BRAVATIX_NSubsets = props.PropNSubsets;
 			}
-			if (props.PropNChannels != -99)
+			if (props.PropNChannels != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				// Only the 5 GHz radio modes change the points per channel; any other mode keeps
 				// the value already set. This must run before MAX_FREQUENCIES is recomputed below.

@@ -65,7 +65,7 @@ namespace RaldaVan
 			{
 				BRAVATIX_YAxisLabel = props.PropYAxisLabel;
 			}
-			if (props.PropNDataPoints != -99)
+			if (props.PropNDataPoints != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				PeData.Points = BRAVATIX_NDataPoints = props.PropNDataPoints;
 				// Point labels are rebuilt only for the two known counts; any other count keeps
@@ -83,7 +83,7 @@ namespace RaldaVan
 						PointLabels.Add(s_aiAvailabelChannels_5x[i].ToString());
 				}
 			}
-			if (props.PropNSubsets != -99)
+			if (props.PropNSubsets != DataGlobals.PROP_NOT_SPECIFIED_INTEGER)
 			{
 				BRAVATIX_NSubsets = props.PropNSubsets;
 			}
