@@ -250,7 +250,7 @@ namespace RaldaVan
             float[] afTempYSingleSm = new float[RFX_HEATMAP_NCOLS];
             object[] aobRowInOrder = null;
             float[] afScalingBuffer = null;
-            float[] afYTemp = new float[RFX_HEATMAP_NCOLS];
+            float[] afYTemp = null;
 
             CountTargetCols = iNBuckets;
 
@@ -313,7 +313,7 @@ namespace RaldaVan
         {
             object[] objRowsInOrder = null;
             float[] afTemp = null;
-            float[] afScaledRow = new float[RFX_HEATMAP_NCOLS];
+            float[] afScaledRow = null;
 
             objRowsInOrder = CircQData.GetSamplesInOrder ( );
 

@@ -216,6 +216,7 @@ namespace RaldaVan
                 if (eSpectrumType == SpectrumType.MonitoredFrequencies)
                 {
                     Annotations annotations = new Annotations(m_pego);
+                    int iAlertThreshold = DataGlobals.ThisApp == WhichAppIsRunning.RD6002_RSSI ? Helpers.SignalStrength_DbmToRaw_Baseline_Generic(DataGlobals.AlertThresholdForMonitoredFrequencies, 0, 100) : DataGlobals.AlertThresholdForMonitoredFrequencies;
                     float[] dataArray = new float[m_pego.PeData.Subsets * m_pego.PeData.Points];
 
                     for (var i = 0; i < m_pego.PeData.Subsets; i++)
@@ -226,7 +227,7 @@ namespace RaldaVan
                             if (DataGlobals.MonitoredFrequencies[iDataPoint].IsEnabled)
                             {
                                 m_pego.PeColor.PointColors[i, j] = Color.FromArgb(128, 255, 128);
-                                if (DataGlobals.MonitoredFrequenciesRawSignalStrengths[iDataPoint] >= (DataGlobals.ThisApp == WhichAppIsRunning.RD6002_RSSI ? Helpers.SignalStrength_DbmToRaw_Baseline_Generic(DataGlobals.AlertThresholdForMonitoredFrequencies, 0, 100) : DataGlobals.AlertThresholdForMonitoredFrequencies))
+                                if (DataGlobals.MonitoredFrequenciesRawSignalStrengths[iDataPoint] >= iAlertThreshold)
                                 {
                                     m_pego.PeColor.PointColors[i, j] = Color.FromArgb(255, 128, 128);
                                 }
@@ -269,6 +270,7 @@ namespace RaldaVan
                 else if (eSpectrumType == SpectrumType.MonitoredBands)
                 {
                     Annotations annotations = new Annotations(m_pego);
+                    int iAlertThreshold = DataGlobals.ThisApp == WhichAppIsRunning.RD6002_RSSI ? Helpers.SignalStrength_DbmToRaw_Baseline_Generic(DataGlobals.AlertThresholdForMonitoredBands, 0, 100) : DataGlobals.AlertThresholdForMonitoredBands;
                     float[] dataArray = new float[m_pego.PeData.Subsets * m_pego.PeData.Points];
 
                     for (var i = 0; i < m_pego.PeData.Subsets; i++)
@@ -279,7 +281,7 @@ namespace RaldaVan
                             if (DataGlobals.MonitoredBands[iDataPoint].IsEnabled)
                             {
                                 m_pego.PeColor.PointColors[i, j] = Color.FromArgb(128, 255, 128);
-                                if (DataGlobals.MonitoredBandsRawSignalStrengths[iDataPoint] >= (DataGlobals.ThisApp == WhichAppIsRunning.RD6002_RSSI ? Helpers.SignalStrength_DbmToRaw_Baseline_Generic(DataGlobals.AlertThresholdForMonitoredBands, 0, 100) : DataGlobals.AlertThresholdForMonitoredBands))
+                                if (DataGlobals.MonitoredBandsRawSignalStrengths[iDataPoint] >= iAlertThreshold)
                                 {
                                     m_pego.PeColor.PointColors[i, j] = Color.FromArgb(255, 128, 128);
                                 }
