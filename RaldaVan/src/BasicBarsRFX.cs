@@ -77,13 +77,13 @@ namespace RaldaVan {
                     this.m_pego.PeColor.SubsetColors[j] = (Color) this.m_oListSubsetColors[j];
                 }
             }
-            // This loop reads one subset colour per subset without a count check, so SubsetColors
-            // needs at least Subsets entries whenever there are points.
+            // Each point takes its subset's colour as the chart holds it, whether or not the
+            // list above supplied one.
             for (int k = 0; k < this.m_pego.PeData.Subsets; k++)
             {
                 for (int m = 0; m < this.m_pego.PeData.Points; m++)
                 {
-                    this.m_pego.PeColor.PointColors[k, m] = (Color) this.m_oListSubsetColors[k];
+                    this.m_pego.PeColor.PointColors[k, m] = this.m_pego.PeColor.SubsetColors[k];
                 }
             }
             this.ResetPointLabels();

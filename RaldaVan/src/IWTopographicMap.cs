@@ -280,8 +280,9 @@ namespace RaldaVan
             }
 
             // ok, now update the bottom-left and bottom-right texts where we show X-axis bounds
-            string strLeft = "Start: " + string.Format("{0:#.#} MHz", (CalvaTro.DataGlobals.SpectrumTrace_StartFrequency / 1000000.0));
-            string strRight = "Stop: " + string.Format("{0:#.#} MHz", (CalvaTro.DataGlobals.SpectrumTrace_EndFrequency / 1000000.0));
+            bool bRoi = eSpectrumType == SpectrumType.RoiSpectrum;
+            string strLeft = "Start: " + string.Format("{0:#.#} MHz", ((bRoi ? CalvaTro.DataGlobals.SpectrumTrace_RoiStartFrequency : CalvaTro.DataGlobals.SpectrumTrace_StartFrequency) / 1000000.0));
+            string strRight = "Stop: " + string.Format("{0:#.#} MHz", ((bRoi ? CalvaTro.DataGlobals.SpectrumTrace_RoiEndFrequency : CalvaTro.DataGlobals.SpectrumTrace_EndFrequency) / 1000000.0));
             // "||" separates the left-aligned start text from the right-aligned stop text in the
             // one bottom title.
             m_pesgo.PeString.MultiBottomTitles[0] = strLeft + "||" + strRight;

@@ -346,10 +346,11 @@ namespace RaldaVan {
                     this.pecommon.SetXScalingMode(ManualScaleControl.MinMax, DataGlobals.SpectrumTrace_RoiStartFrequency, DataGlobals.SpectrumTrace_RoiEndFrequency);
                     break;
             }
-            // The captions always show the full sweep span, even for ROI charts. Example:
-            // 433920000 Hz gives "Start: 433.9 MHz".
-            string str = "Start: " + string.Format("{0:#.#} MHz", DataGlobals.SpectrumTrace_StartFrequency / 1000000.0);
-            string str2 = "Stop: " + string.Format("{0:#.#} MHz", DataGlobals.SpectrumTrace_EndFrequency / 1000000.0);
+            // The captions show the span of the axis set above, the ROI span for ROI charts.
+            // Example: 433920000 Hz gives "Start: 433.9 MHz".
+            bool bRoi = eSpectrumType == SpectrumType.RoiSpectrum;
+            string str = "Start: " + string.Format("{0:#.#} MHz", (bRoi ? DataGlobals.SpectrumTrace_RoiStartFrequency : DataGlobals.SpectrumTrace_StartFrequency) / 1000000.0);
+            string str2 = "Stop: " + string.Format("{0:#.#} MHz", (bRoi ? DataGlobals.SpectrumTrace_RoiEndFrequency : DataGlobals.SpectrumTrace_EndFrequency) / 1000000.0);
             this.m_pesgo.PeString.MultiBottomTitles[0] = str + "||" + str2;
             this.m_pesgo.PeString.MultiBottomTitles[1] = " ";
             // Only full spectrum gets an annotation table. Its colour matches its background, so

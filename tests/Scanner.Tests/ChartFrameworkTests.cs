@@ -71,6 +71,32 @@ namespace Scanner.Tests
                 Assert.Equal(14f, oPesgo.PeData.Z[0, 1]);
                 Assert.Equal(12f, oPesgo.PeData.Z[19, 2]);    // (6 - 2) + 8
                 Assert.Equal(0f, oPesgo.PeData.Z[40, 2]);
+
+                // an ROI chart's captions show the ROI span of its axis
+                float fRoiStart = DataGlobals.SpectrumTrace_RoiStartFrequency;
+                DataGlobals.SpectrumTrace_RoiStartFrequency = 433.9e6f;
+                oMap.CreateChart(SpectrumType.RoiSpectrum, ContourData.InitialHeatMap);
+                DataGlobals.SpectrumTrace_RoiStartFrequency = fRoiStart;
+                Assert.StartsWith("Start: 433.9 MHz||", oPesgo.PeString.MultiBottomTitles[0]);
+            }
+        }
+
+        [Fact]
+        public void SimpleBar_BarsTakeTheChartsSubsetColours_WithoutAColourList()
+        {
+            EnsureUiContext();
+            using (Form oForm = new Form())
+            {
+                Pego oPego = new Pego();
+                oForm.Controls.Add(oPego);
+                RFXSimpleBar oBars = new RFXSimpleBar(oPego, "Bars", "");
+                oPego.PeColor.SubsetColors[1] = System.Drawing.Color.Red;
+                InitialProperties oProps = new InitialProperties();
+                oProps.PropNSubsets = 2;
+                oProps.PropNDataPoints = 3;
+                oBars.Recreate(oProps);
+
+                Assert.Equal(System.Drawing.Color.Red, oPego.PeColor.PointColors[1, 2]);
             }
         }
 
