@@ -213,7 +213,7 @@ namespace RaldaVan
                 if (oDataStreamResults.TotalSamples < 1) { return false; }
 
                 // Subset i selects the statistic (lowest, highest, average, as the ctor's subset
-                // colors) and point j is the stream index; with three subsets the highest is tracked.
+                // colors) and point j is the stream index.
                 if (3 == this.PeData.Subsets)
                 {
                     for (int i = 0; i < this.PeData.Subsets; i++)
@@ -231,8 +231,7 @@ namespace RaldaVan
                                     this.MyXData[(i * this.PeData.Points) + j] = j;
                                     this.MyYData[(i * this.PeData.Points) + j] = oDataStreamResults.Highest(j);
 
-                                    // Only this branch tracks the maximum. In the other branch it
-                                    // stays 0, which fixes the Y axis at 0-0.
+                                    // The highest values set the top of the Y axis below.
                                     if (MyYData[(i * this.PeData.Points) + j] > fMaxObservedYValue)
                                     {
                                         fMaxObservedYValue = MyYData[(i * this.PeData.Points) + j];
@@ -269,6 +268,10 @@ namespace RaldaVan
                                     this.MyXData[(i * this.PeData.Points) + j] = j;
                                     fHigh = oDataStreamResults.Highest (j);
                                     this.MyYData[(i * this.PeData.Points) + j] = fHigh;
+                                    if (fHigh > fMaxObservedYValue)
+                                    {
+                                        fMaxObservedYValue = fHigh;
+                                    }
                                     break;
 
                                 case 2:

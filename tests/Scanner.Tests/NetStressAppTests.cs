@@ -88,6 +88,13 @@ namespace Scanner.Tests
                 // subsets lowest, highest, average; one point per stream
                 Assert.Equal(new[] { oServerTotal.Lowest(7), oServerTotal.Highest(7), oServerTotal.Average(7) },
                     new[] { oHiLo.PeData.Y[0, 7], oHiLo.PeData.Y[1, 7], oHiLo.PeData.Y[2, 7] });
+                // with two subsets too the axis tops out at twice the highest value
+                InitialProperties oProps = new InitialProperties();
+                oProps.PropNSubsets = 2;
+                oHiLo.Recreate(oProps);
+                Assert.True(oHiLo.UpdateData_Real(oServerTotal));
+                float fHighest = Enumerable.Range(0, DataGlobals.MAX_DATA_STREAMS).Max(i => oServerTotal.Highest(i));
+                Assert.Equal(2.0 * fHighest, oHiLo.PeGrid.Configure.ManualMaxY, 3);
             });
         }
 
