@@ -587,7 +587,7 @@ namespace MiriLor
             AdapterConfiguration.GetListOfLocalAdapters_Version2(LocalAdapters);
             foreach(AdapterInfo LocalAdapter in LocalAdapters)
             {
-                if(LocalAdapter.IPAddress.Contains(strIpAddrToMatch))
+                if(LocalAdapter.IPAddress == strIpAddrToMatch)
                 {
                     return true;
                 }

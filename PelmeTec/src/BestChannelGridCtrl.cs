@@ -245,7 +245,7 @@ namespace PelmeTec
 
             foreach (DataGridViewRow row in myDataView_o.Rows)
             {
-                if (myDataView_o.Rows[0].Cells["BSSID (MAC)"].Value == null)
+                if (row.Cells["BSSID (MAC)"].Value == null)
                 {
                     return false;
                 }

@@ -98,12 +98,13 @@ namespace PelmeTec
         public static bool IsBssidChecked(string strBssidToMatch, SurveyGridCtrl gl)
         {
             // True only for a row whose BSSID matches, whose Active column is not "NO" and whose
-            // Visible box is ticked. An empty grid, or a null BSSID in the first row, gives false.
+            // Visible box is ticked. An empty grid, or a null BSSID in a row before the match,
+            // gives false.
             KryptonDataGridView _oGrid_     = gl.OurDataView;
             DataTable _dt_ = gl.OurDataTable;
             foreach(DataGridViewRow _row in _oGrid_.Rows)
             {
-                if (_oGrid_.Rows[0].Cells["BSSID (MAC)"].Value == null)
+                if (_row.Cells["BSSID (MAC)"].Value == null)
                 {
                     return false;
                 }

@@ -207,6 +207,17 @@ namespace Scanner.Tests
             }
         }
 
+        [Fact]
+        public void AdapterMgr_MatchesOnlyAWholeLocalAddress()
+        {
+            System.Collections.ArrayList aoAdapters = new System.Collections.ArrayList();
+            new AdapterMgr().GetListOfLocalAdapters_Version2(aoAdapters);
+            string strIp = aoAdapters.Cast<AdapterInfo>().Select(a => a.IPAddress).OrderByDescending(s => s.Length).First();
+            Assert.True(AdapterMgr.IsFoundAdapterWithMatchingIpAddress(strIp));
+            // the tail of an address is no match for it: 92.0.2.2 for 192.0.2.2
+            Assert.False(AdapterMgr.IsFoundAdapterWithMatchingIpAddress(strIp.Substring(1)));
+        }
+
         private static void Be(byte[] ax, int iOffset, int iValue, int iBytes)
         {
             for (int i = 0; i < iBytes; i++) ax[iOffset + i] = (byte)(iValue >> (8 * (iBytes - 1 - i)));
