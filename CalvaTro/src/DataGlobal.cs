@@ -320,7 +320,7 @@ namespace CalvaTro
 
         Unknown,
 
-        // Chart modes of the 001_RaldaVan charts
+        // Chart modes of the RaldaVan charts
         NoChange,           // InitialProperties: leave the chart's mode as it is
         Pie,
         Dots,
@@ -395,7 +395,7 @@ namespace CalvaTro
 
         Unknown,
 
-        // Spectrum-analyser and monitoring apps named by the 001_RaldaVan spectrum charts
+        // Spectrum-analyser and monitoring apps named by the RaldaVan spectrum charts
         Monitor,
         SPR,
         ContourRaw,
